@@ -1,0 +1,12 @@
+using Cysharp.Text;
+using UnityEngine;
+
+/// <summary>
+/// Empty component; it has no behaviour of its own.
+/// </summary>
+public class BattleUnitSpriteHp : MonoBehaviour
+{
+    void Start()
+    {
+    }
+}

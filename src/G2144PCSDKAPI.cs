@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using System;
+using UnityEngine;
+
+public class G2144PCSDKAPI
+{
+    //忘记密码跳转该Web网页
+    public const string ForgetPasswordWebUrl = "http://my.2144.cn/password";
+
+    //全局的
+    public static SDKPostData SDKGlobalParas { get; private set; }
+
+    /// <summary>
+    /// 初始化SDK全局参数
+    /// </summary>
+    public static void InitSDKGlobalParas()
+    {
+        if (SDKGlobalParas == null)
+        {
+            SDKGlobalParas = new SDKPostData();
+            SDKGlobalParas.TryAdd("appkey", "YOUR_APP_KEY");
+            SDKGlobalParas.TryAdd("device_id", SystemInfo.deviceUniqueIdentifier);
+            SDKGlobalParas.TryAdd("slug","ylqt");
+            SDKGlobalParas.TryAdd("pos_id", G2144PCSDKAPIInterface.PosID.ToString());
+            SDKGlobalParas.TryAdd("os", "pc_win");
+            SDKGlobalParas.TryAdd("timestamp", DateTimeExtensions.ToTimeStamp(DateTime.Now, true));
+            SDKGlobalParas.TryAdd("sdk_version", "v1.0.0");
+            SDKGlobalParas.TryAdd("game_version", "v1.0.1");
+        }
+    }
+}

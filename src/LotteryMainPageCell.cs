@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+public class LotteryMainPageCell : PageViewCell
+{
+	public UIImage Bg;
+
+
+	void Start()
+	{
+	}
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// Character cell showing gallery number, name and portrait icon.
+/// </summary>
+public class RoleBookItem : SubGridBookItem<RoleConfig>
+{
+	public override void SetBookConfig (RoleConfig config)
+	{
+		base.SetBookConfig (config);
+		if (config != null) {
+			RoleID.text = string.Format ("NO.{0:000}", config.gallery_id);
+			RoleName.text = config.role_name;
+
+			BookHelper.SetCharaIcon (Icon, config);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using LitJson;
+using UnityEngine;
+
+/// <summary>
+/// Holds no data.
+/// </summary>
+public class SettingModel
+{
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Holds one lottery result: its config plus whether it is new and whether the role is owned.
+/// </summary>
+public class TrumpLottery
+{
+    public TrumpConfig config;
+    public bool isnew;
+    public bool haveRole;
+}
