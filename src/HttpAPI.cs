@@ -224,7 +224,7 @@ public class HttpAPI
                 {
                     // A body that is not valid JSON sets status 999 but keeps the raw bytes in
                     // Data.
-                    state.Response.Json = JsonMapper.ToObject(state.Response.Data);
+                    state.Response.Json = JsonMapper.ToObject(System.Text.Encoding.UTF8.GetString(state.Response.Data));
                 }
                 catch (Exception e)
                 {

@@ -105,7 +105,7 @@ public static class Loader
     public static JsonData GetJsonData(string path, bool key = true)
     {
         var bytes = GetBytes(path, key);
-        var data = JsonMapper.ToObject(bytes);
+        var data = JsonMapper.ToObject(Encoding.UTF8.GetString(bytes));
         return data;
     }
 

@@ -1,0 +1,48 @@
+// Stand-in for the UniWebView plug-in: a web view that shows nothing and holds the history of the URLs it loads.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+// The game declares UniWebViewTransitionEdge itself (ScriptManager.cs), out of this assembly's
+// reach, so the edge is taken as any enum value.
+public class UniWebView : MonoBehaviour
+{
+    readonly List<string> history = new List<string>();
+
+    public void Load(string url)
+    {
+        history.Add(url);
+    }
+
+    public bool CanGoBack
+    {
+        get { return history.Count > 1; }
+    }
+
+    public void GoBack()
+    {
+        if (CanGoBack)
+        {
+            history.RemoveAt(history.Count - 1);
+        }
+    }
+
+    // Done at once: completionHandler runs before Show returns.
+    public bool Show(bool fade = false, Enum edge = null, float duration = 0.4f, Action completionHandler = null)
+    {
+        if (completionHandler != null)
+        {
+            completionHandler();
+        }
+        return true;
+    }
+
+    public bool Hide(bool fade = false, Enum edge = null, float duration = 0.4f, Action completionHandler = null)
+    {
+        if (completionHandler != null)
+        {
+            completionHandler();
+        }
+        return true;
+    }
+}
