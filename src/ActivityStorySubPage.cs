@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Sora;
 using DG.Tweening;
 using System;
 

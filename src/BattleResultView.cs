@@ -1,6 +1,4 @@
 using BattleECS;
-using VELDEBEXCurrency;
-using Renvoro;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -14,7 +14,7 @@ public class BattleScene : NavigateController
 	{
 	}
 
-	public override NavigateController.BGNode Bg
+	public override BGNode Bg
 	{
 		get
 		{

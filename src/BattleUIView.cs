@@ -1,5 +1,4 @@
 using BattleECS;
-using VELDEBEXCurrency;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using LitJson;
-using cfg.common;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using Story;
 
 public class BookModel
 {

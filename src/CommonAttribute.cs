@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using NorroFen;
 using LitJson;
 using DG.Tweening;
-using eui;
 
 /// <summary>
 /// One stat bonus; only hp, attack and speed have labels, so any other type makes dic[type] throw.

@@ -128,7 +128,7 @@ public class CommonTrumpInfoView : ViewController {
             skilldes2.anchoredPosition = layout.anchoredPosition - Vector2.up*( this.SkillDes1.preferredHeight +8);//文本行高+分格8像素
             this.SkillDes2.text = skillcfg.description2;
         }
-        this.Skill.SetConfig(skillcfg);
+        this.Skill.SetConfig(skillcfg, null);
 
         SubSkillConfig aidSkillCfg = null, masterSkillCfg = null;
         foreach (var subskillid in this.mTrumpConfig.SubSkillId)

@@ -93,7 +93,7 @@ public class CommonView :ViewController
         Utils.Log(VELDEBEXTownHelper.NavigationState);
         // A town navigation left in progress is rolled back (building data restored, helper reset)
         // before jumping, so the town opens from a clean state.
-        if (VELDEBEXTownHelper.NavigationState != VELDEBEX.NavigationState.NONE)
+        if (VELDEBEXTownHelper.NavigationState != TownNavigationState.None)
         {
             TownModel.RestoreTownBuildingDatas();
             VELDEBEXTownHelper.Reset();

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using NorroFen;
 using System.Text;
 using LitJson;
 using DG.Tweening;
-using eui;
 using BattleECS;
 
 /// <summary>

@@ -104,7 +104,7 @@ public class EnemyInfoConfig : ConfigModel<EnemyInfoConfig>
         }
     }
 
-    public void SetIconAsync(UIImage img, int star, bool nativeSize)
+    public void SetIconAsync(UIImage img, int star, bool nativeSize = false)
     {
         var ric = ConfigModel<ResourcesConfig>.Get(resource_id, true);
         if (star == 0)

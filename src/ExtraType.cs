@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using NorroFen;
 using LitJson;
 using DG.Tweening;
-using eui;
 
 public static class ExtraType
 {

@@ -269,7 +269,7 @@ public class FriendSearchIcon : TableViewCell {
 		if (_model.user_id == PlayerModel.I.user_id)
 		{
             Utils.LogError("好友出BUG了");
-			Navigation.OpenViewAsync<FriendInfoView> (true, (ret) => {
+			ViewController.Navigation.OpenViewAsync<FriendInfoView> (true, (ret) => {
 				(ret as FriendInfoView).SetModel (FriendInfoModel.GetSelfModel ());
 			});
 		}

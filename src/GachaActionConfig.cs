@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// One draw action: costs, pools, odds and the button art to show.
 /// </summary>
-public class GachaActionConfig : ConfigModel<GachaActionConfig>
+public partial class GachaActionConfig : ConfigModel<GachaActionConfig>
 {
     //类型(抽卡定义)
     public int id;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using protocol;
 using UnityEngine;
 
 /// <summary>

@@ -28,7 +28,7 @@ public class LotteryMainView : ViewController
 
 	public PageViewController Page;
 
-	public Live2DRole Live2DRole;
+	public AVG.Live2DRole Live2DRole;
 	public RectTransform CurrencyRect;
 	public RectTransform CurrencyRectExtra;
 

@@ -4,7 +4,7 @@ public class LotteryScene : NavigateController
 	public LotteryScene()
 	{
 	}
-	public override NavigateController.BGNode Bg
+	public override BGNode Bg
 	{
 		get
 		{

@@ -1,5 +1,3 @@
-using Story.UI;
-using UI.UIUnit;
 using UnityEngine;
 
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sora;
 using DG.Tweening;
 using System;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Assets.Script.Common;
 
 /// <summary>
 /// Detail screen for one memory card: art, rarity stars, sub-skills, the current wearer and the

@@ -3,7 +3,7 @@ public class MemoryLotteryScene : NavigateController
 	public MemoryLotteryScene()
 	{
 	}
-	public override NavigateController.BGNode Bg
+	public override BGNode Bg
 	{
 		get
 		{

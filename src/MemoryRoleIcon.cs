@@ -9,6 +9,6 @@ public class MemoryRoleIcon : TableViewCell
     /// </summary>
     public void SetRole(RoleConfig config)
     {
-        config.SetDefaultIcon(this.Role);
+        config.SetDefaultIcon(this.Role, 0);
     }
 }

@@ -106,13 +106,13 @@ public class MultyBossHistoryCell : TableViewCell
     {
         if (_helper.uid == PlayerModel.I.user_id)
         {
-            Navigation.OpenViewAsync<FriendInfoView>(true, ret => (ret as FriendInfoView).SetModel(FriendInfoModel.GetSelfModel()));
+            ViewController.Navigation.OpenViewAsync<FriendInfoView>(true, ret => (ret as FriendInfoView).SetModel(FriendInfoModel.GetSelfModel()));
         }
         else
         {
             FriendRequest.GetFriendInfo(_helper.uid, () =>
             {
-                Navigation.OpenViewAsync<FriendInfoView>(true,
+                ViewController.Navigation.OpenViewAsync<FriendInfoView>(true,
                     ret => (ret as FriendInfoView).SetModel(FriendInfoModel.CurrentFriend));
             });
         }

@@ -35,7 +35,7 @@ public class MultyBossRequest : Request
         PostData data = new PostData();
         // Sent as a JSON array string of the chosen types, e.g. t1 and t3 give "[1,3]"; no types
         // selected gives "[]".
-        JsonData id = new JsonData(JsonType.Array);
+        JsonData id = JsonMapper.ToObject("[]");
         if(t1)
             id.Add(1);
         if(t2)

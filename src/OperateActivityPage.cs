@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DarkTonic.MasterAudio;
 using UnityEngine;
-using ZhuXianTu_CN;
 
 /// <summary>
 /// Marks where the activity banner was opened from; event screens use it to decide where to return.
@@ -11,6 +10,8 @@ public enum OperateActJumpFrom
 {
     None,
     MainCity,
+    Home,
+    Quest,
 }
 
 /// <summary>

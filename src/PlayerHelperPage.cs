@@ -1,5 +1,4 @@
 using AVG;
-using protocol;
 
 /// <summary>
 /// Shows the player's chosen helper character, with touch disabled so the portrait does not react

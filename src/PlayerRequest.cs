@@ -1,6 +1,6 @@
 using LitJson;
 using UnityEngine;
-using DrariRo;
+using ChannelSDK = DrariRo.ChannelSDK;
 using System.Collections.Generic;
 using System;
 

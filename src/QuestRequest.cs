@@ -288,7 +288,7 @@ public class QuestRequest : Request
         {
             return;
         }
-        JsonData array = new JsonData(JsonType.Array);
+        JsonData array = JsonMapper.ToObject("[]");
         for (int i = 0; i < map_ids.Length; i++)
         {
             array.Add(map_ids[i]);

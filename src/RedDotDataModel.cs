@@ -2,11 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using cfg;
 using DragonU3DSDK.Asset;
 using DragonU3DSDK.Network.API;
 using LitJson;
-using Mod;
 using UnityEngine;
 
 

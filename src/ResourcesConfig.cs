@@ -61,7 +61,7 @@ public class ResourcesConfig : ConfigModel<ResourcesConfig>
         }
     }
 
-    public void SetBossIcon(UIImage image, bool nativeSize)
+    public void SetBossIcon(UIImage image, bool nativeSize = false)
     {
         Loader.SetSpriteAsync(image, PathInfo.ImageBossPath + daily_boss_windows, string.Empty, nativeSize);
         // The native size is set right after an async load is started, so it may apply to the

@@ -85,7 +85,7 @@ public class RoleBookInfoView : SubBookIntroduceInfoView<RoleConfig>
 	/// Toggles the text box's parent. Voice text is written only when shown and when a config
 	/// exists.
 	/// </summary>
-	public void SetRoleVoice(bool value, RoleVoiceConfig roleVoiceConfig){
+	public void SetRoleVoice(bool value, RoleVoiceConfig roleVoiceConfig = null){
 		VELDEBEXIntroduceText.transform.parent.SetActiveEx (value);
 		if (roleVoiceConfig == null) {
 			return;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using Sora;
 using DG.Tweening;
 
 public class RolesStoryView : ViewController

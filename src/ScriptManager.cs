@@ -28,6 +28,7 @@ public enum CompilePlatform
     Standalone_OSX = 20,
     Standalone_Win = 21,
     Standalone_Linux = 22,
+    Unknown = -1,
 }
 
 public enum Platform
@@ -417,27 +418,12 @@ public enum ViewQueue
     GuideView, // 教学 
 }
 
-public enum TableCellDefaultPos
-{
-    Top,
-    Bottom,
-}
-
 public interface IViewAnimation
 {
     void OnViewOpenBegan();
     void OnViewOpenEnded();
     void OnViewCloseBegan();
     void OnViewCloseEnded();
-}
-
-public interface ITableViewDataSource
-{
-    Vector2 OnCellSizeGet(TableViewController table, int index);
-    int OnCellCountGet(TableViewController table);
-    void OnCellUpdate(TableViewController table, TableViewCell cell);
-    void OnCellClick(TableViewController table, TableViewCell cell);
-    void OnCellLongTouch(TableViewController table, TableViewCell cell);
 }
 
 public enum LoadingType
@@ -682,6 +668,7 @@ public enum BattleSpineAnimName
     hurt2,
     idle2,
     idle,
+    None = -1,
 }
 
 public enum DamageAnimType
@@ -866,6 +853,7 @@ public enum SkillOperateType
 {
     Replace,
     Add,
+    Adding = Add,
 }
 
 public enum SkillConfigType
@@ -1017,6 +1005,7 @@ public enum FriendRelation
     All,
     InMyBlack,
     InOtherBlack,
+    Stranger = None,
 }
 
 public enum FeedType
@@ -1180,6 +1169,7 @@ public enum BuildingEffectType
     battle_prob = 9, // 战斗随机概率
     awake_lv_max = 10, //主角觉醒等级上限
     boudoir_down_time = 11,//闺房挂机时间加速
+    item = 12,
 }
 
 public enum BuildingDestoryType
@@ -1199,6 +1189,10 @@ public enum BuildingState
     ConfirmCreate = 2,//确认建造按钮显示状态
     Upgrading = 3,//升级状态
     ConfirmUpgrade = 4,//确认升级按钮显示状态
+    Building = Creating,
+    Lvuping = Upgrading,
+    BuildingSuccessed = ConfirmCreate,
+    UplvSuccessed = ConfirmUpgrade,
 }
 
 public enum SourceType
@@ -1278,6 +1272,7 @@ public enum RoleSortType
     PrdAbility,
     Attribute,
     AwakeLv,
+    ID_Earliest = CreateTime,
 }
 #endregion
 
@@ -1313,11 +1308,6 @@ public enum EquipSortType
 #endregion
 
 #region WareHouse
-public enum TrumpBatchType
-{
-    Sell,
-    Broken,
-}
 #endregion
 #endregion
 
@@ -1494,16 +1484,12 @@ public enum RoleViewFor
 {
     None,
     Helper,
+    Browse,
 }
 #endregion
 
 #region MultiBoss
 #region Activity
-public enum OperateActJumpFrom
-{
-    Home,
-    Quest,
-}
 #endregion
 #endregion
 
@@ -1527,7 +1513,13 @@ public enum ItemModelType
     Others,
     Gift,
     Material,
-    Chip
+    Chip,
+    UpgradeStuff,
+    Fragment,
+    Enhance,
+    GiftBox,
+    Key,
+    Other,
 }
 
 #endregion

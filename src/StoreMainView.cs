@@ -124,7 +124,7 @@ public class StoreMainView : ViewController, ITableViewDataSource
     }
     public void OnChangeClick()
     {
-        StoreRequest.GetBusiness();
+        StoreRequest.GetBusiness(false);
     }
 
 

@@ -1,5 +1,3 @@
-using Config;
-using Framework;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -1,5 +1,3 @@
-using Config;
-using Framework;
 using LitJson;
 using System.Collections.Generic;
 using UnityEngine;

@@ -114,7 +114,7 @@ public class TownModel
 	/// </summary>
 	public static void RestoreTownBuildingDatas()
     {
-        if (VELDEBEXTownHelper.NavigationState == VELDEBEXTownNavigationState.None)
+        if (VELDEBEXTownHelper.NavigationState == TownNavigationState.None)
             return;
 
         if(CacheDatas == null || CacheDatas.Count == 0)

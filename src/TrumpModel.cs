@@ -4,6 +4,7 @@ using LitJson;
 
 public class TrumpModel : UserModel<TrumpModel, TrumpConfig>
 {
+    public enum TrumpUseType { Sell, Break }
     public int star;
     public int sub_skill_level;
     public int max_sub_skill_level;

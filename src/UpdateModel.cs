@@ -51,7 +51,7 @@ public class UpdateModel
 
     public void Save()
     {
-        JsonData jd = new JsonData(JsonType.Object);
+        JsonData jd = JsonMapper.ToObject("{}");
         jd[ "base" ] = this.ClientVersion;
         jd[ "new" ] = this.CDNVersion;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using DG.Tweening;
-using DataModel;
 
 /// <summary>
 /// Followed-friends list used to jump into friends' towns; it also slides partly off screen on

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using System;
 using UnityEngine;
-using Sora;
 
 /// <summary>
 /// Table cell for one town story: its lock state, reward and name.

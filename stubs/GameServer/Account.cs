@@ -32,6 +32,9 @@ public partial class GameServer
         public Dictionary<int, int> Events = new Dictionary<int, int>(), ExploreFinish = new Dictionary<int, int>(),
             StoryActMax = new Dictionary<int, int>();
         public HashSet<int> RoleStories = new HashSet<int>(), TownStories = new HashSet<int>();
+        /// <summary>The open encounter {event_id, trigger_time, try_times}, or null; the day (unix days) daily counts were last reset.</summary>
+        public JsonData Encounter;
+        public int QuestDay;
     }
 
     /// <summary>

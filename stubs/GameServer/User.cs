@@ -36,7 +36,7 @@ public partial class GameServer
         r["trump_gallery"] = Arr(gallery);
         r["user_lottery"] = Obj();
         r["feed_record"] = Obj();
-        r["user_role_out"] = Obj();
+        r["user_role_out"] = QuestRolesOut(a);
         return r;
     }
 

@@ -1,7 +1,8 @@
-// Stand-in for the UniWebView plug-in: a web view that shows nothing and holds the history of the URLs it loads.
+// Stand-in for the UniWebView plug-in: a web view that shows no page, only its address (a Text on its object), and holds the history of the URLs it loads.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 // The game declares UniWebViewTransitionEdge itself (ScriptManager.cs), out of this assembly's
 // reach, so the edge is taken as any enum value.
@@ -12,6 +13,7 @@ public class UniWebView : MonoBehaviour
     public void Load(string url)
     {
         history.Add(url);
+        ShowAddress();
     }
 
     public bool CanGoBack
@@ -24,7 +26,18 @@ public class UniWebView : MonoBehaviour
         if (CanGoBack)
         {
             history.RemoveAt(history.Count - 1);
+            ShowAddress();
         }
+    }
+
+    void ShowAddress()
+    {
+        Text address = GetComponent<Text>();
+        if (address == null)
+        {
+            address = gameObject.AddComponent<Text>();
+        }
+        address.text = history[history.Count - 1];
     }
 
     // Done at once: completionHandler runs before Show returns.

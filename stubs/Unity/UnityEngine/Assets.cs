@@ -140,7 +140,17 @@ namespace UnityEngine
         {
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
-                if (current is Object o && o != null || type.IsAbstract && type != typeof(Component) || depth > MaxDepth) return null;
+                if (current is Object o && o != null || depth > MaxDepth) return null;
+                // A prefab wires a field of its own game type (a cell's View, say) to the object that owns it.
+                if (type.Assembly != typeof(Object).Assembly && typeof(MonoBehaviour).IsAssignableFrom(type))
+                {
+                    for (Transform p = owner.m_transform; p != null; p = p.m_parent)
+                    {
+                        Component own = p.gameObject.GetComponent(type);
+                        if (own != null) return own;
+                    }
+                }
+                if (type.IsAbstract && type != typeof(Component)) return null;
                 if (engine && typeof(Component).IsAssignableFrom(type) && !typeof(Transform).IsAssignableFrom(type) && owner.GetComponent(type) == null)
                 {
                     return owner.AddComponent(type);

@@ -51,6 +51,7 @@ namespace UnityEngine
         public float orthographicSize = 5;
         public float depth;
         public RenderTexture targetTexture;
+        public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
     }
 
     public sealed class Canvas : Behaviour

@@ -25,10 +25,15 @@ namespace UnityEngine.SceneManagement
     {
         internal SceneData data;
         public string name => data?.name;
+        public GameObject[] GetRootGameObjects() => data.roots.ToArray();
     }
 
     public static class SceneManager
     {
+        // Loaded scenes; the DontDestroyOnLoad one is not counted, as in Unity.
+        public static int sceneCount => Engine.scenes.Count;
+        public static Scene GetSceneAt(int index) => new Scene { data = Engine.scenes[index] };
+
         public static Scene GetActiveScene() => new Scene { data = Engine.ActiveScene };
 
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => LoadSceneAsync(sceneName, mode);

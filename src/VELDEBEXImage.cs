@@ -1,0 +1,6 @@
+/// <summary>
+/// The project's image widget; a UIImage.
+/// </summary>
+public class VELDEBEXImage : UIImage
+{
+}

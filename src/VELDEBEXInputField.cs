@@ -1,0 +1,8 @@
+using UnityEngine.UI;
+
+/// <summary>
+/// The project's input field; an InputField.
+/// </summary>
+public class VELDEBEXInputField : InputField
+{
+}
