@@ -666,7 +666,7 @@ public class BattleUnit : ActionEventSendObject
             idx = DamageAnimList.Count;
             DamageAnimList.Add(vt);
         }
-        Vector3 position = cfg.GetPos(this.GetComponent<ActionEventSendObject>());
+        Vector3 position = cfg.GetPos(this.GetComponent<ActionEventSendObject>(), true);
         // Drawn 200 units nearer than the unit on z so the number appears in front of it.
         position.z = transform.localPosition.z - 200f;
 

@@ -297,7 +297,7 @@ public class PlayerModel
         {
             // guide_id is forced to an array type before it is read, so each entry's key is used
             // as the guide type and its value as the guide id.
-            user_base["guide_force"]["guide_id"].SetJsonType(JsonType.Array);
+            user_base["guide_force"]["guide_id"].SetJsonType(JsonType.Object);
             foreach (var pair in user_base["guide_force"]["guide_id"].ToObject())
             {
                 var result = new GuideModel.GuideResult();

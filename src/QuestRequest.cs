@@ -158,7 +158,7 @@ public class QuestRequest : Request
             Utils.Log("Battledata:" + json.ToJson());
             try
             {
-                BattleECS.BattleJson = json;
+                ECS.BattleJson = json;
                 if (cb != null)
                 {
                     cb();
@@ -256,7 +256,7 @@ public class QuestRequest : Request
         },false);
     }
 
-    public static void GetMapInfo(int map_id , Callback cb , bool ignoreMessage=false)
+    public static void GetMapInfo(int map_id , Callback cb = null, bool ignoreMessage=false)
     {
         PostData data = new PostData();
         data.Add("map_id", map_id);

@@ -35,6 +35,8 @@ public partial class GameServer
         /// <summary>The open encounter {event_id, trigger_time, try_times}, or null; the day (unix days) daily counts were last reset.</summary>
         public JsonData Encounter;
         public int QuestDay;
+        /// <summary>The battle begun and not finished yet: {kind, event_id, map_id, battle_id, reward, exp, roles}, or null.</summary>
+        public JsonData Battle;
     }
 
     /// <summary>

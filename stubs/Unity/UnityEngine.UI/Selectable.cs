@@ -18,6 +18,7 @@ namespace UnityEngine.UI
         public Image image
         {
             get { return m_TargetGraphic; }
+            set { m_TargetGraphic = value; }
         }
 
         public bool interactable

@@ -410,9 +410,11 @@ namespace UnityEngine
         static void Fired(object key) => timerFires[key] = timerFires.TryGetValue(key, out int n) ? n + 1 : 1;
         static bool Periodic(object key) => timerFires.TryGetValue(key, out int n) && n >= 3;
 
-        // True while a one-off coroutine wait or Invoke is due within `horizon` seconds of game time.
+        // True while a one-off coroutine wait or Invoke is due within `horizon` seconds of game time, or a behaviour
+        // made this frame has yet to Start.
         internal static bool TimersPending(float horizon) =>
-            invokes.Any(i => i.rate <= 0 && i.time - Time.time < horizon && !Periodic((i.owner, i.method)))
+            behaviours.Any(b => !b.started && b.enabledCalled && !b.destroyed && b.m_go.Live)
+            || invokes.Any(i => i.rate <= 0 && i.time - Time.time < horizon && !Periodic((i.owner, i.method)))
             || coroutines.Any(c => c.wait is WaitForSeconds && c.until - Time.time < horizon && !Periodic(c))
             || pendingDestroy.Any(p => p.Value - Time.time < horizon) || operations.Any(o => o.allowSceneActivation);
 

@@ -1,0 +1,40 @@
+using UnityEngine.UI;
+
+/// <summary>
+/// The battle's option dialog: the battle pauses while it is open; continue, or give up (the
+/// battle is lost).
+/// </summary>
+public class BattleOptionView : ViewController
+{
+    public Button ContinueBtn;
+    public Button QuitBtn;
+
+    private bool paused;
+
+    public override ViewQueue MyViewQueue
+    {
+        get { return ViewQueue.DialogView; }
+    }
+
+    protected override void Awake()
+    {
+        base.Awake();
+        ContinueBtn.onClick.AddListener(OnCloseClick);
+        QuitBtn.onClick.AddListener(OnQuitClick);
+        paused = GameOption.BattlePause;
+        GameOption.BattlePause = true;
+    }
+
+    public void OnQuitClick()
+    {
+        GameOption.BattlePause = paused;
+        ECS.Progress.End(false);
+        OnCloseClick();
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        GameOption.BattlePause = paused;
+    }
+}

@@ -1,0 +1,40 @@
+using UnityEngine.UI;
+
+/// <summary>
+/// A role's picture at full size (RoleInfoView.ShowFullPic); any click closes it.
+/// </summary>
+public class RoleFullView : ViewController
+{
+    public UIImage Icon;
+    public UIText RoleName;
+    public Button CloseBtn;
+
+    private RoleModel _model;
+
+    public override ViewQueue MyViewQueue
+    {
+        get { return ViewQueue.DialogView; }
+    }
+
+    protected override void Awake()
+    {
+        base.Awake();
+        CloseBtn.onClick.AddListener(OnCloseClick);
+    }
+
+    public void SetModel(RoleModel model)
+    {
+        _model = model;
+        RefreshUI();
+    }
+
+    public override void RefreshUI()
+    {
+        base.RefreshUI();
+        if (_model != null)
+        {
+            RoleName.text = _model.GetNickName();
+            Icon.spriteInfo = _model.Config.GetCharaIcon(_model.star);
+        }
+    }
+}

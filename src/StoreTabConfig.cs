@@ -1,0 +1,7 @@
+/// <summary>
+/// A row of table store_tab; no code reads more than its id.
+/// </summary>
+public class StoreTabConfig : ConfigModel<StoreTabConfig>
+{
+    public int id;
+}

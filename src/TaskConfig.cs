@@ -1,0 +1,7 @@
+/// <summary>
+/// A mission (MissionModel's config); no code reads more than its id.
+/// </summary>
+public class TaskConfig : ConfigModel<TaskConfig>
+{
+    public int task_id;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A row of table town_build_mask; no code reads more than its id.
+/// </summary>
+public class TownBuildMaskConfig : ConfigModel<TownBuildMaskConfig>
+{
+    public int id;
+}

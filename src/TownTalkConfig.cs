@@ -1,0 +1,7 @@
+/// <summary>
+/// A row of table town_talk; no code reads more than its id.
+/// </summary>
+public class TownTalkConfig : ConfigModel<TownTalkConfig>
+{
+    public int id;
+}

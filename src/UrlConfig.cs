@@ -1,0 +1,7 @@
+/// <summary>
+/// A row of table url; no code reads more than its id.
+/// </summary>
+public class UrlConfig : ConfigModel<UrlConfig>
+{
+    public int id;
+}
