@@ -65,8 +65,16 @@ public class AssetsLoadMgr
         }
     }
 
+    /// <summary>
+    /// A Live2D model prefab carries the project's Live2DObject, which the blank placeholder lacks.
+    /// </summary>
     private static Object LoadAsset(string path)
     {
-        return Resources.Load(path, path.StartsWith("Sound/") ? typeof(AudioClip) : typeof(GameObject));
+        Object asset = Resources.Load(path, path.StartsWith("Sound/") ? typeof(AudioClip) : typeof(GameObject));
+        if (asset != null && path.StartsWith("Live2D/"))
+        {
+            (asset as GameObject).GetOrAddComponent<Live2DObject>();
+        }
+        return asset;
     }
 }

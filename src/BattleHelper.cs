@@ -50,6 +50,11 @@ public static class BattleHelper
 
     private static void Jump(SceneSwitchState state)
     {
+        // Rewards add up over a repeat run only (System_Reward); any other battle starts from none.
+        if (RepeatBattle < 0)
+        {
+            RepeatBattleReward = null;
+        }
         NavigateController.SwitchState = state;
         NavigateController.SwitchScene<BattleScene>(true);
     }

@@ -27,7 +27,7 @@ public class BattleView : ViewController
         base.Awake();
         // What the battle prefabs carry and BattleScene uses (the stand-in's blank prefabs lack them): a
         // Canvas on the scene and on the screen, a Camera on the battle camera and the effect layer, the
-        // cut-in stage's component, a unit's hit tint.
+        // cut-in stage's component, a unit's hit tint, the floating numbers' lifetime.
         BattleScene.Instance.gameObject.GetOrAddComponent<Canvas>();
         Resources.Load<GameObject>("UI/Battle/View/BattleScreen").GetOrAddComponent<Canvas>();
         Resources.Load<GameObject>("UI/Battle/View/BattleCamera").GetOrAddComponent<Camera>();
@@ -36,6 +36,18 @@ public class BattleView : ViewController
         if (cutIn.Camera == null)
         {
             cutIn.Camera = cutIn.gameObject.GetOrAddComponent<Camera>();
+        }
+        // A floating number goes away when its animation ends: after a second.
+        foreach (var name in new[] { "DamageNormalAnim", "DamageHealthAnim", "DamageMissAnim", "DamageImmunityAnim" })
+        {
+            Resources.Load<GameObject>("UI/Battle/Unit/" + name).GetOrAddComponent<AutoRelease>();
+        }
+        // The total damage of a cut-in: its timer and its digits' fade-out.
+        var sum = Resources.Load<GameObject>("UI/Battle/Unit/DamageSumAnim").GetComponent<DamageSumAnim>();
+        sum.gameObject.GetOrAddComponent<AutoRelease>();
+        foreach (var text in sum.Texts)
+        {
+            text.gameObject.GetOrAddComponent<Animator>();
         }
         // The unit's hit tint, which System_Unit.CreateUnit moves onto the spine.
         var unit = Resources.Load<GameObject>("UI/Battle/Unit/BattleUnit").GetComponent<BattleUnit>();
@@ -55,6 +67,8 @@ public class BattleView : ViewController
             }
         }
         UIView.BtnOption.onClick.AddListener(UIView.OnOptionClick);
+        Show(UIView.BtnAuto, GameOption.BattleAuto);
+        Show(UIView.BtnPause, GameOption.BattlePause);
         Wire(UIView.BtnAuto, UIView.OnAutoClick);
         Wire(UIView.BtnSpeed, UIView.OnSpeedClick);
         Wire(UIView.BtnPause, UIView.OnPauseClick);
@@ -86,6 +100,13 @@ public class BattleView : ViewController
             copy.name = list[0].gameObject.name.TrimEnd('0') + list.Count;
             list.Add(copy.GetComponent<BattleUnitInfoUI>());
         }
+    }
+
+    /// <summary>A switch shows its Selected button when on, its Normal one when off.</summary>
+    private static void Show(SwitchButton button, bool on)
+    {
+        button.Normal.gameObject.SetActive(!on);
+        button.Selected.gameObject.SetActive(on);
     }
 
     private static void Wire(SwitchButton button, UnityEngine.Events.UnityAction<bool> action)
@@ -173,7 +194,7 @@ public class BattleView : ViewController
             AddClick(view.LastBtn, view.OnLastClick);
             AddClick(view.ExitBtn, view.OnQuitClick);
             AddClick(view.VELDEBEXButton.gameObject, view.OnSkipClick);
-            view.VELDEBEXStatisticsButton.onClick.AddListener(view.OnBattleStatisticsClick);
+            view.VELDEBEXStatisticsButton.onClick.AddListener(OpenStatistics);
             view.VELDEBEXAgainButton.onClick.AddListener(view.OnAgainBattleClick);
             view.Invoke("PlayUserExp", 0.1f);
             if (BattleHelper.RepeatBattle >= 0)
@@ -181,6 +202,32 @@ public class BattleView : ViewController
                 view.StartCoroutine(Repeat());
             }
         });
+    }
+
+    /// <summary>
+    /// BattleResultView.OnBattleStatisticsClick, with the statistics prefab's slots: one row per role,
+    /// three bars and values a row.
+    /// </summary>
+    private void OpenStatistics()
+    {
+        Navigation.OpenViewAsync<BattleStatisicView>(ViewHideType.None, ret =>
+        {
+            var view = ret as BattleStatisicView;
+            var cell = view.Cells[0];
+            cell.bars = Grow(cell.bars, 3);
+            cell.texts = Grow(cell.texts, 3);
+            System.Array.Resize(ref view.Cells, Mathf.Max(view.Cells.Length, ECS.EntityManager.users.Count));
+        });
+    }
+
+    private static T[] Grow<T>(T[] items, int count) where T : Component
+    {
+        var list = new System.Collections.Generic.List<T>(items);
+        while (list.Count < count)
+        {
+            list.Add(Instantiate(items[0].gameObject, items[0].transform.parent).GetComponent<T>());
+        }
+        return list.ToArray();
     }
 
     private static void AddClick(GameObject go, UnityEngine.Events.UnityAction action)

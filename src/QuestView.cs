@@ -23,6 +23,11 @@ public class QuestView : ViewController
     public Button AutoQuestBtn;
     public Button EncounterBtn;
 
+    /// <summary>
+    /// An auto exploration's rewards wait for the map its encounter reopens.
+    /// </summary>
+    private static bool sRewardAfterMap;
+
     private MapModel mMap;
     private readonly List<Button> mPoints = new List<Button>();
 
@@ -64,6 +69,12 @@ public class QuestView : ViewController
         {
             QuestView view = ret as QuestView;
             view.InitWithMapId(mapId);
+            if (sRewardAfterMap)
+            {
+                sRewardAfterMap = false;
+                AlertHelper.OpenAutoQuestReward();
+                view.AnnounceEncounter();
+            }
             if (exploreId > 0)
             {
                 view.OpenPoint(MapExploreModel.Get(exploreId));
@@ -169,15 +180,20 @@ public class QuestView : ViewController
     /// </summary>
     public void CheckCanShowRewardView()
     {
+        AnnounceEncounter();
+        if (RewardModel.NeedShow)
+        {
+            AlertHelper.OpenReward(RewardModel.Rewards);
+        }
+    }
+
+    private void AnnounceEncounter()
+    {
         EncounterBattleModel encounter = PlayerModel.I.encounter;
         if (encounter != null && encounter.newTrigger)
         {
             encounter.newTrigger = false;
             TextChangedView.AddChangedAndShow(encounter.Config.name);
-        }
-        if (RewardModel.NeedShow)
-        {
-            AlertHelper.OpenReward(RewardModel.Rewards);
         }
     }
 
@@ -210,6 +226,22 @@ public class QuestView : ViewController
         Navigation.OpenViewAsync<AutoQuestListView>(false, ret => (ret as AutoQuestListView).SetMapType(type));
     }
 
+    /// <summary>
+    /// A skipped or finished auto exploration: its rewards show now, or once the map of the
+    /// encounter it triggered is open (QuestRequest reopens it, closing the views over this one).
+    /// </summary>
+    private void OnAutoQuestEnded()
+    {
+        if (PlayerModel.I.encounter != null && PlayerModel.I.encounter.newTrigger)
+        {
+            sRewardAfterMap = true;
+        }
+        else
+        {
+            AlertHelper.OpenAutoQuestReward();
+        }
+    }
+
     public void OnEncounterClick()
     {
         EncounterBattleModel encounter = PlayerModel.I.encounter;
@@ -230,12 +262,12 @@ public class QuestView : ViewController
 
     void __Quest_SkipAutoQuest()
     {
-        AlertHelper.OpenAutoQuestReward();
+        OnAutoQuestEnded();
     }
 
     void __Quest_FinishAutoQuest()
     {
-        AlertHelper.OpenAutoQuestReward();
+        OnAutoQuestEnded();
         AutoQuestListView list = Navigation.IsReOpen<AutoQuestListView>();
         if (list != null)
         {

@@ -56,6 +56,9 @@ public class System_Progress : BattleECSSystem
             {
                 continue;
             }
+            // Off the field; the damage log names a skill's owner by position.
+            trump.Position = new Com_Transform();
+            trump.Position.posIndex = i;
             var go = new GameObject("Trump" + i);
             go.transform.SetParent(ECS.Screen.transform, false);
             trump.TrumpUnit = go.AddComponent<TrumpUnit>();

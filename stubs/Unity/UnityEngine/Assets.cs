@@ -116,7 +116,8 @@ namespace UnityEngine
     {
         const int MaxDepth = 3;
         const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        // Unity messages and the game framework's hooks: called by code, not by a button.
+        // Unity messages and the game framework's hooks (TableViewCell.OnCreate, EffectAction.OnPlayBegan...) that match the
+        // button name rule: called by code, not by a button.
         static readonly HashSet<string> Hooks = new HashSet<string> { "OnEnable", "OnDisable", "OnDestroy", "OnApplicationFocus",
             "OnApplicationPause", "OnApplicationQuit", "OnValidate", "OnGUI", "OnStart", "OnAwakeFinished", "OnStartFinished",
             "OnViewOpenBegan", "OnViewOpenEnded", "OnViewCloseBegan", "OnViewCloseEnded", "OnCreate", "OnPlayBegan" };
@@ -243,6 +244,7 @@ namespace UnityEngine
             }
         }
 
+        // Rule 3's cell type for a list's template whose code takes `cell` from each copy.
         static Type Cell(Component list, Type cell)
         {
             MonoBehaviour source = null;
@@ -260,12 +262,12 @@ namespace UnityEngine
             }
             if (!picked.TryGetValue(source, out List<Type> taken)) picked[source] = taken = new List<Type>();
             Type pick = casts.FirstOrDefault(t => !taken.Contains(t)) ?? casts.FirstOrDefault() ?? (cell.IsAbstract ? null : cell);
-            taken.Add(pick);
+            if (pick != null) taken.Add(pick);
             return pick;
         }
 
-        // The members used by the methods and constructors a type declares (calls, casts, field loads), read off the IL;
-        // a method whose body or tokens do not resolve is skipped.
+        // The members used by the methods and constructors a type declares (calls, casts, field loads), read off the IL
+        // in order; a token that does not resolve is skipped, a body that cannot be read ends that method's list.
         static List<Use> Uses(Type t)
         {
             if (uses.TryGetValue(t, out List<Use> list)) return list;
@@ -292,7 +294,8 @@ namespace UnityEngine
                         };
                         if (op == OpCodes.Call || op == OpCodes.Callvirt || op == OpCodes.Isinst || op == OpCodes.Castclass || op == OpCodes.Ldfld)
                         {
-                            list.Add(new Use { In = m, Op = op, Member = m.Module.ResolveMember(BitConverter.ToInt32(il, i), ta, ma), OnThis = onThis });
+                            try { list.Add(new Use { In = m, Op = op, Member = m.Module.ResolveMember(BitConverter.ToInt32(il, i), ta, ma), OnThis = onThis }); }
+                            catch (Exception) { }
                         }
                         onThis = op == OpCodes.Ldarg_0;
                         i += size;
@@ -331,7 +334,8 @@ namespace UnityEngine
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 if (current is Object o && o != null || depth > MaxDepth) return null;
-                // A prefab wires a single field of a game type (a cell's View, say) to the object above that carries it.
+                // A prefab wires a single field of a game type (a cell's View, say) to the object above that carries it (never
+                // the component itself; array and list elements get blank objects, so a view's Pages do not loop back to it).
                 if (self != null && Game(type) && typeof(MonoBehaviour).IsAssignableFrom(type))
                 {
                     for (Transform p = owner.m_transform; p != null; p = p.m_parent)
