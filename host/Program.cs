@@ -1,6 +1,7 @@
 // The start: does Unity's part for the game's scripts. It starts the stand-in game server (unless
-// --server URL names one), points the game's version call at it, boots the first scene and then
-// runs the typed commands of the player (click, type, wait, show, quit) read from standard input.
+// --server URL names one), points the game's version call and the 2144 SDK's web API at it, boots
+// the first scene and then runs the typed commands of the player (click, type, wait, show, quit)
+// read from standard input.
 using System;
 using System.IO;
 using UnityEngine;
@@ -26,6 +27,8 @@ static class Program
             serverUrl = server.Url;
         }
         Request.VersionUrl = serverUrl;
+        G2144PCSDKAPIInterface.api_domain = serverUrl.TrimEnd('/');
+        G2144PCSDKAPI.ForgetPasswordWebUrl = serverUrl + "password";
         Player.AddBusyCheck(() => Request.Pending > 0);
 
         Player.Boot("StartupScene");

@@ -16,7 +16,6 @@ public class AutoQuestOverView : ViewController
     public Button CancelBtn;
     public Button SkipBtn;
     public Button FinishBtn;
-    public Button CloseBtn;
 
     private int mExploreId;
 
@@ -31,7 +30,6 @@ public class AutoQuestOverView : ViewController
         CancelBtn.onClick.AddListener(() => Send(QuestRequest.CancelAutoQuest));
         SkipBtn.onClick.AddListener(OnSkipClick);
         FinishBtn.onClick.AddListener(() => Send(QuestRequest.FinishAutoQuest));
-        CloseBtn.onClick.AddListener(OnCloseClick);
     }
 
     public void SetQuestInfo(int exploreId)
@@ -91,7 +89,7 @@ public class AutoQuestOverView : ViewController
         FinishBtn.gameObject.SetActiveEx(rest <= 0);
     }
 
-    public void OnSkipClick()
+    private void OnSkipClick()
     {
         AutoQuestModel quest = Quest;
         if (quest == null)

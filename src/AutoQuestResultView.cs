@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// What a finished or skipped auto exploration brought: the role that went
@@ -10,7 +9,6 @@ public class AutoQuestResultView : ViewController
 {
     public UIText RoleName;
     public UIText ItemTemplate;
-    public Button OkBtn;
 
     private readonly List<UIText> mItems = new List<UIText>();
 
@@ -23,7 +21,6 @@ public class AutoQuestResultView : ViewController
     {
         base.Awake();
         ItemTemplate.gameObject.SetActiveEx(false);
-        OkBtn.onClick.AddListener(OnCloseClick);
     }
 
     public override void RefreshUI()

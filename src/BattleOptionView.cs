@@ -27,7 +27,8 @@ public class BattleOptionView : ViewController
 
     public void OnQuitClick()
     {
-        GameOption.BattlePause = paused;
+        // The battle is over (End lifts the pause): nothing to restore on closing.
+        paused = false;
         ECS.Progress.End(false);
         OnCloseClick();
     }

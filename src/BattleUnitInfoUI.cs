@@ -1,10 +1,9 @@
 using System.Text;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// A head on the battle HUD (a role, a boss or a trump): icon, name, hp (a trump's power) and the
-/// buffs it carries; a trump's head is its skill button.
+/// buffs it carries.
 /// </summary>
 public class BattleUnitInfoUI : MonoBehaviour
 {
@@ -12,7 +11,6 @@ public class BattleUnitInfoUI : MonoBehaviour
     public UIText Name;
     public BattleUnitHp HpBar;
     public UIText Buffs;
-    public Button Btn;
 
     public BattleEntity Entity;
 

@@ -26,9 +26,8 @@ public class BattleView : ViewController
     {
         base.Awake();
         // What the battle prefabs carry and BattleScene uses (the stand-in's blank prefabs lack them): a
-        // Canvas on the scene and on the screen, a Camera on the battle camera and the effect layer, the
+        // Canvas on the screen, a Camera on the battle camera and the effect layer, the
         // cut-in stage's component, a unit's hit tint, the floating numbers' lifetime.
-        BattleScene.Instance.gameObject.GetOrAddComponent<Canvas>();
         Resources.Load<GameObject>("UI/Battle/View/BattleScreen").GetOrAddComponent<Canvas>();
         Resources.Load<GameObject>("UI/Battle/View/BattleCamera").GetOrAddComponent<Camera>();
         Resources.Load<GameObject>("UI/Battle/View/BattleEffectTrans").GetOrAddComponent<Camera>();
@@ -55,7 +54,7 @@ public class BattleView : ViewController
         Fill(UIView.Heads, Slots);
         Fill(UIView.Enemys, Slots);
         Fill(UIView.Trumps, 2);
-        // The HUD prefab's wiring, and the graphics its switches grey out.
+        // The graphics the HUD's switches grey out, and their state.
         foreach (var button in new[] { UIView.BtnAuto, UIView.BtnSpeed, UIView.BtnPause })
         {
             foreach (var b in new[] { button.Normal, button.Selected })
@@ -66,17 +65,18 @@ public class BattleView : ViewController
                 }
             }
         }
-        UIView.BtnOption.onClick.AddListener(UIView.OnOptionClick);
         Show(UIView.BtnAuto, GameOption.BattleAuto);
         Show(UIView.BtnPause, GameOption.BattlePause);
+        // The option button and the switches' buttons, which the HUD greys out between waves.
+        UIView.BtnOption.onClick.AddListener(UIView.OnOptionClick);
         Wire(UIView.BtnAuto, UIView.OnAutoClick);
         Wire(UIView.BtnSpeed, UIView.OnSpeedClick);
         Wire(UIView.BtnPause, UIView.OnPauseClick);
-        for (int i = 0; i < UIView.Trumps.Count; i++)
-        {
-            var btn = UIView.Trumps[i].Btn;
-            btn.onClick.AddListener(i == 0 ? (UnityEngine.Events.UnityAction)UIView.OnTrumpSkill1Click : UIView.OnTrumpSkill2Click);
-        }
+        // The statistics dialog: a row per role, three bars and values a row.
+        var stats = Resources.Load<GameObject>(ViewPath.GetViewPath("BattleStatisicView").Replace("Prefabs/", "UI/")).GetComponent<BattleStatisicView>();
+        stats.Cells[0].bars = Grow(stats.Cells[0].bars, 3);
+        stats.Cells[0].texts = Grow(stats.Cells[0].texts, 3);
+        System.Array.Resize(ref stats.Cells, Mathf.Max(stats.Cells.Length, Slots));
     }
 
     /// <summary>Gives a list of HUD slots count entries, copies of its first.</summary>
@@ -173,7 +173,7 @@ public class BattleView : ViewController
 
     /// <summary>
     /// The result screen: one role cell per role, then the exp animation (the prefab's opening
-    /// animation starts it); its buttons wired as the prefab has them.
+    /// animation starts it).
     /// </summary>
     private void ShowResult()
     {
@@ -187,14 +187,16 @@ public class BattleView : ViewController
                     view.RoleCells.Add(null);
                 }
             }
+            // The drops' cell (the blank list template is too deep to hold its icon).
             var cell = Loader.GetViewPrefab("Prefabs/Battle/View/BattleResultItemCell", view.ItemTable.transform);
             cell.SetActive(false);
             view.ItemTable.CellTemplate = cell;
+            // The buttons the view shows and hides as the result plays.
             AddClick(view.NextBtn, view.OnNextClick);
             AddClick(view.LastBtn, view.OnLastClick);
             AddClick(view.ExitBtn, view.OnQuitClick);
             AddClick(view.VELDEBEXButton.gameObject, view.OnSkipClick);
-            view.VELDEBEXStatisticsButton.onClick.AddListener(OpenStatistics);
+            view.VELDEBEXStatisticsButton.onClick.AddListener(view.OnBattleStatisticsClick);
             view.VELDEBEXAgainButton.onClick.AddListener(view.OnAgainBattleClick);
             view.Invoke("PlayUserExp", 0.1f);
             if (BattleHelper.RepeatBattle >= 0)
@@ -204,22 +206,7 @@ public class BattleView : ViewController
         });
     }
 
-    /// <summary>
-    /// BattleResultView.OnBattleStatisticsClick, with the statistics prefab's slots: one row per role,
-    /// three bars and values a row.
-    /// </summary>
-    private void OpenStatistics()
-    {
-        Navigation.OpenViewAsync<BattleStatisicView>(ViewHideType.None, ret =>
-        {
-            var view = ret as BattleStatisicView;
-            var cell = view.Cells[0];
-            cell.bars = Grow(cell.bars, 3);
-            cell.texts = Grow(cell.texts, 3);
-            System.Array.Resize(ref view.Cells, Mathf.Max(view.Cells.Length, ECS.EntityManager.users.Count));
-        });
-    }
-
+    /// <summary>Gives a prefab's array count entries, copies of its first.</summary>
     private static T[] Grow<T>(T[] items, int count) where T : Component
     {
         var list = new System.Collections.Generic.List<T>(items);

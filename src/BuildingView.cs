@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// What the town can build, by kind (function, resource, warehouse, addition, decoration, one tab
 /// each): the buildings built and those whose blueprint is in the bag, with how many stand of the
-/// most allowed and whether one more can be built now.
+/// most allowed and whether one more can be built now: its row's button builds it (Build/Build) on
+/// the first free ground of the map.
 /// </summary>
 public class BuildingView : ViewController
 {
@@ -57,12 +58,23 @@ public class BuildingView : ViewController
         mCells.Clear();
         BuildingModel.RefreshLvDatas();
         BuildingModel.UpdateList(mCells, mType);
-        ListRowCell.Show(BuildingRow, mRows, mCells.Count, null);
+        ListRowCell.Show(BuildingRow, mRows, mCells.Count, OnBuildClick);
         for (int i = 0; i < mCells.Count; i++)
         {
             BuildingCellData cell = mCells[i];
             string name = (cell.Config.build_id == mBuildId ? "> " : string.Empty) + cell.Config.build_name;
-            mRows[i].Set(name, cell.Count + "/" + cell.Config.build_max + (cell.buildState ? " +" : string.Empty), false);
+            mRows[i].Set(name, cell.Count + "/" + cell.Config.build_max, cell.buildState);
         }
+    }
+
+    private void OnBuildClick(int index)
+    {
+        BuildingConfig config = mCells[index].Config;
+        TownRequest.Build(config.build_id, TilemapInterface.FreeTile(config.Space[0], config.Space[1]), 1);
+    }
+
+    void __Build_Build()
+    {
+        RefreshUI();
     }
 }

@@ -16,7 +16,6 @@ public class CanAutoQuestView : ViewController
     public Button RoleTemplate;
     public Button TimeTemplate;
     public Button StartBtn;
-    public Button CloseBtn;
 
     private MapType mMapType;
     private MapExploreModel mPoint;
@@ -38,7 +37,6 @@ public class CanAutoQuestView : ViewController
         RoleTemplate.gameObject.SetActiveEx(false);
         TimeTemplate.gameObject.SetActiveEx(false);
         StartBtn.onClick.AddListener(OnStartClick);
-        CloseBtn.onClick.AddListener(OnCloseClick);
     }
 
     public void SetMapType(MapType mapType)
@@ -119,7 +117,7 @@ public class CanAutoQuestView : ViewController
         return chosen ? "> " : string.Empty;
     }
 
-    public void OnStartClick()
+    private void OnStartClick()
     {
         if (mPoint == null || mRole == null || mTimeIndex < 0)
         {

@@ -5,7 +5,7 @@ using UnityEngine;
 public class G2144PCSDKAPI
 {
     //忘记密码跳转该Web网页
-    public const string ForgetPasswordWebUrl = "http://my.2144.cn/password";
+    public static string ForgetPasswordWebUrl = string.Empty; // set by the host: the stand-in server
 
     //全局的
     public static SDKPostData SDKGlobalParas { get; private set; }

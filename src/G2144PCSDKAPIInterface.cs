@@ -64,7 +64,7 @@ public class G2144PCSDKAPIInterface
     }
 
     //域名API
-    protected const string api_domain = "https://api.mgame.2144.cn";
+    public static string api_domain = string.Empty; // set by the host: the stand-in server
 
     /// <summary>
     /// 交互接口类型-对应[关键字]

@@ -13,9 +13,11 @@ public class LoginRewardDataModel : BaseDataModel
 
     /// <summary>
     /// From the heartbeat: new pages mean a new day's rewards, to show with the stamp animation.
+    /// The heartbeat comes before any of the views SocialPrefabs prepares can open.
     /// </summary>
     public void Init(JsonData userDaily)
     {
+        SocialPrefabs.Prepare();
         if (Load(JsonField.Get(userDaily, "login_reward")))
         {
             openState = LoginRewardOpenState.ShowGetingAni;

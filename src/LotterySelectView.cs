@@ -25,12 +25,6 @@ public class LotterySelectView : ViewController
         get { return "LotterySelectView"; }
     }
 
-    protected override void Awake()
-    {
-        base.Awake();
-        ShopPrefabs.Prepare();
-    }
-
     public override void CheckNetwork()
     {
         LotteryRequest.List(RefreshUI);

@@ -2,14 +2,16 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 
 /// <summary>
-/// The mail box: a page of mails of the chosen tab (common or time-limited), each with its reward
-/// and a button that takes it (Mail/GetAward); GetAllBtn takes every reward of the tab
-/// (Mail/BatchGetAward). What was taken shows in BatchRewardListView.
+/// The mail box: a page of mails of the chosen tab (common, time-limited with their expiry, or the
+/// record of those taken), each with its text, its reward and a button that takes it
+/// (Mail/GetAward); GetAllBtn takes every reward of the tab (Mail/BatchGetAward). What was taken
+/// shows in BatchRewardListView.
 /// </summary>
 public class MailListView : ViewController
 {
     public Button CommonTab;
     public Button LimitTab;
+    public Button RecordTab;
     public Button LastPageBtn;
     public Button NextPageBtn;
     public Button GetAllBtn;
@@ -30,6 +32,7 @@ public class MailListView : ViewController
         mModel = ModelMgr.GetInstance().GetModel<MailDataModel>();
         CommonTab.onClick.AddListener(() => SetTag(MailTagType.Common));
         LimitTab.onClick.AddListener(() => SetTag(MailTagType.LimitTime));
+        RecordTab.onClick.AddListener(() => SetTag(MailTagType.Record));
         LastPageBtn.onClick.AddListener(() => TurnPage(-1));
         NextPageBtn.onClick.AddListener(() => TurnPage(1));
         GetAllBtn.onClick.AddListener(OnGetAllClick);
@@ -39,18 +42,25 @@ public class MailListView : ViewController
     {
         base.RefreshUI();
         List<MailModel> mails = mModel._models;
+        bool taken = mModel.mailTag == MailTagType.Record;
         ListRowCell.Show(MailRow, mRows, mails.Count, OnGetClick);
         for (int i = 0; i < mails.Count; i++)
         {
             MailModel mail = mails[i];
-            string info = string.Format("{0} | {1} x{2} | {3}", mail.content, mail.reward.GetName(), mail.reward.num,
-                GameTimeTool.GetTimeStr(mail.expire_time));
-            mRows[i].Set(mail.title, info, true);
+            string info = string.Format("{0} | {1} x{2}", mail.content, mail.reward.GetName(), mail.reward.num);
+            if (mModel.mailTag == MailTagType.LimitTime)
+            {
+                info += " | " + GameTimeTool.GetTimeStr(mail.expire_time);
+            }
+            mRows[i].Set(mail.title, info, !taken);
         }
         PageText.text = (mModel.PageIndex + 1) + "/" + mModel.PageMax;
         LastPageBtn.gameObject.SetActiveEx(mModel.PageIndex > 0);
         NextPageBtn.gameObject.SetActiveEx(mModel.PageIndex + 1 < mModel.PageMax);
-        GetAllBtn.gameObject.SetActiveEx(mails.Count > 0);
+        GetAllBtn.gameObject.SetActiveEx(mails.Count > 0 && !taken);
+        CommonTab.gameObject.SetActiveEx(mModel.mailTag != MailTagType.Common);
+        LimitTab.gameObject.SetActiveEx(mModel.mailTag != MailTagType.LimitTime);
+        RecordTab.gameObject.SetActiveEx(!taken);
     }
 
     private void SetTag(MailTagType tag)

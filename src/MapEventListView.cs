@@ -1,17 +1,15 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// The events of the explore point shown (MapExploreModel.CurrentShowingPoint) that the player may
-/// see, one MapEventCell each: a cell enters its event (TeamChooseView.OpenWithQuest, or
-/// DailyBossView for an event with a limited number of runs), its Info child opens MapEventInfoView.
+/// see, one MapEventCell each: a cell's click enters its event (TeamChooseView.OpenWithQuest, or
+/// DailyBossView for an event with a limited number of runs), its info click opens MapEventInfoView.
 /// </summary>
 public class MapEventListView : ViewController
 {
     public UIText PointName;
     public MapEventCell CellTemplate;
-    public Button CloseBtn;
 
     private readonly List<MapEventCell> mCells = new List<MapEventCell>();
 
@@ -29,19 +27,7 @@ public class MapEventListView : ViewController
     {
         base.Awake();
         CellTemplate.gameObject.SetActiveEx(false);
-        // A blank prefab gives the cell's [HideInInspector] links objects of their own; the game's
-        // prefab leaves them empty.
-        foreach (Component link in new Component[] { CellTemplate.tableViewController, CellTemplate.rectTransform })
-        {
-            if (link != null && link.transform != CellTemplate.transform)
-            {
-                link.transform.SetParent(null);
-                Destroy(link.gameObject);
-            }
-        }
-        CellTemplate.tableViewController = null;
-        CellTemplate.rectTransform = null;
-        CloseBtn.onClick.AddListener(OnCloseClick);
+        QuestUI.Group(CellTemplate, CellTemplate.LockText, "Lock");
     }
 
     public override void RefreshUI()
@@ -71,21 +57,12 @@ public class MapEventListView : ViewController
         }
     }
 
-    /// <summary>
-    /// A clone of the template: clicking it is the cell's click, its Info child the info click, and
-    /// its lock text sits on a Lock child that the cell shows only while the event is locked.
-    /// </summary>
     private MapEventCell GetCell(int index)
     {
         while (mCells.Count <= index)
         {
             MapEventCell cell = Instantiate(CellTemplate, CellTemplate.transform.parent);
             cell.OnCreate();
-            cell.gameObject.AddComponent<Button>().onClick.AddListener(cell.OnCellClick);
-            GameObject info = new GameObject("Info");
-            info.transform.SetParent(cell.transform, false);
-            info.AddComponent<Button>().onClick.AddListener(cell.OnInfoClick);
-            QuestUI.Group(cell, cell.LockText, "Lock");
             mCells.Add(cell);
         }
         return mCells[index];
@@ -94,44 +71,30 @@ public class MapEventListView : ViewController
     private void OnEventClick(MapEventConfig config)
     {
         MapEventModel model = MapEventModel.Get(config.event_id);
-        if (!model.CanShow())
-        {
-            TextChangedView.AddChangedAndShow(config.GetCondText());
-            return;
-        }
         if (config.event_type == 6)
         {
             if (MultyBossUser.MyBossDic.ContainsKey(config.event_id))
             {
                 TeamChooseView.OpenWithMultyBoss(MultyBossUser.MyBossDic[config.event_id]);
             }
+            else
+            {
+                Navigation.OpenViewAsync<MultyBossEntryView>(false, ret => (ret as MultyBossEntryView).SetConfig(config));
+            }
             return;
         }
         MapExploreModel point = model.Explore;
         if (point.total_count > -1 || config.challenge_times > -1)
         {
-            Navigation.OpenViewAsync<DailyBossView>(false, ret =>
-            {
-                DailyBossView view = ret as DailyBossView;
-                view.SetModel(point, model);
-                QuestUI.MethodButton(view, "OnOkClick", () => { view.OnOkClick(); QuestUI.WireBattleEntry(); });
-                QuestUI.MethodButton(view, "OnCloseClick", view.OnCloseClick);
-            });
+            Navigation.OpenViewAsync<DailyBossView>(false, ret => (ret as DailyBossView).SetModel(point, model));
             return;
         }
         TeamChooseView.OpenWithQuest(config);
-        QuestUI.WireBattleEntry();
     }
 
     private void OpenInfo(MapEventConfig config)
     {
-        Navigation.OpenViewAsync<MapEventInfoView>(false, ret =>
-        {
-            MapEventInfoView view = ret as MapEventInfoView;
-            view.SetConfig(config);
-            QuestUI.MethodButton(view, "OnCloseClick", view.OnCloseClick);
-            QuestUI.Group(view, view.ElementIcon, "Elements");
-        });
+        Navigation.OpenViewAsync<MapEventInfoView>(false, ret => (ret as MapEventInfoView).SetConfig(config));
     }
 
     void __Quest_Map()

@@ -13,7 +13,6 @@ public class MaterialView : ViewController
     public UIText Count;
     public UIText DesText;
     public Button SourceTemplate;
-    public Button CloseBtn;
 
     private ItemConfig _config;
     private readonly List<Button> mSources = new List<Button>();
@@ -21,12 +20,6 @@ public class MaterialView : ViewController
     public override ViewQueue MyViewQueue
     {
         get { return ViewQueue.DialogView; }
-    }
-
-    protected override void Awake()
-    {
-        base.Awake();
-        CloseBtn.onClick.AddListener(OnCloseClick);
     }
 
     public void SetMaterial(ItemConfig config)

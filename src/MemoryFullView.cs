@@ -13,7 +13,6 @@ public class MemoryFullView : ViewController
     public UIText DesText;
     public UIText CostText;
     public Button ActiveBtn;
-    public Button CloseBtn;
 
     private MemoryModel _model;
 
@@ -26,7 +25,6 @@ public class MemoryFullView : ViewController
     {
         base.Awake();
         ActiveBtn.onClick.AddListener(OnActiveClick);
-        CloseBtn.onClick.AddListener(OnCloseClick);
     }
 
     public void SetModel(MemoryModel model)

@@ -78,7 +78,7 @@ public class MissionListView : ViewController
             {
                 mTaskIds.Add(task.id);
                 titles.Add(task.id);
-                infos.Add(Progress(task));
+                infos.Add(Progress(task) + (task.Config != null ? " | " + RewardText(task.Config.Reward) : string.Empty));
                 finished.Add(task.finish);
             }
         }
@@ -145,25 +145,32 @@ public class MissionListView : ViewController
         }
     }
 
-    void __Task_CompletedTask()
+    /// <summary>
+    /// After a claim every tab is asked again: a claim can finish missions of other tabs (a level,
+    /// a count of missions claimed).
+    /// </summary>
+    private void Reload()
     {
         BatchRewardListView.ShowPending();
-        MissionRequest.GetTaskTabList(mTabId);
+        MissionRequest.GetTaskList(() =>
+        {
+            CreateTabControl();
+            RefreshUI();
+        });
+    }
+
+    void __Task_CompletedTask()
+    {
+        Reload();
     }
 
     void __Task_BatchCompletedTask()
     {
-        BatchRewardListView.ShowPending();
+        Reload();
     }
 
     void __Task_BatchCompletedTaskAct()
     {
-        BatchRewardListView.ShowPending();
-    }
-
-    void __Task_TaskTabList()
-    {
-        CreateTabControl();
-        RefreshUI();
+        Reload();
     }
 }

@@ -78,6 +78,11 @@ public class NavigateController : MonoBehaviour
     protected virtual void Awake()
     {
         ViewController.Navigation = this;
+        GameOptionPrefab.Prepare();
+        ShopPrefabs.Prepare();
+        StoryPrefabs.Prepare();
+        EventPrefabs.Prepare();
+        TownPrefabs.Prepare();
         gameObject.GetOrAddComponent<Canvas>();
         BgNode.transform.SetAsFirstSibling();
         OnAwakeFinished();
@@ -250,6 +255,7 @@ public class NavigateController : MonoBehaviour
                     break;
                 }
             }
+            BubbleAVGView.CheckAndOpen(unit.guide);
         });
     }
 
@@ -330,6 +336,7 @@ public class NavigateController : MonoBehaviour
             Utils.LogError("no view " + type.Name);
             return null;
         }
+        ViewLinks.Apply(view);
         for (int i = mViews.Count - 1; i >= 0; i--)
         {
             ViewController under = mViews[i];

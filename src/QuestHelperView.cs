@@ -12,7 +12,6 @@ public class QuestHelperView : ViewController
     public UIText TeamName;
     public Button HelperTemplate;
     public Button NoHelperBtn;
-    public Button CloseBtn;
 
     private int mTeamId;
     private readonly List<Button> mHelpers = new List<Button>();
@@ -27,7 +26,6 @@ public class QuestHelperView : ViewController
         base.Awake();
         HelperTemplate.gameObject.SetActiveEx(false);
         NoHelperBtn.onClick.AddListener(() => Choose(null));
-        CloseBtn.onClick.AddListener(OnCloseClick);
     }
 
     public void SetTeam(int teamId)

@@ -103,10 +103,11 @@ public class QuestView : ViewController
     {
         base.Awake();
         currQuestView = this;
+        QuestUI.Prepare();
         PointTemplate.gameObject.SetActiveEx(false);
         LeftBtn.onClick.AddListener(() => JumpMap(mMap.PreMapModel));
         RightBtn.onClick.AddListener(() => JumpMap(mMap.NextMapModel));
-        MapListBtn.onClick.AddListener(OnMapListClick);
+        MapListBtn.onClick.AddListener(() => Navigation.OpenViewAsync<MapView>(false));
         AutoQuestBtn.onClick.AddListener(OnAutoQuestClick);
         EncounterBtn.onClick.AddListener(OnEncounterClick);
         // The monitor's object wakes after SysName is set, so Awake picks the encounter check.
@@ -205,22 +206,7 @@ public class QuestView : ViewController
         }
     }
 
-    public void OnMapListClick()
-    {
-        Navigation.OpenViewAsync<MapView>(false, ret =>
-        {
-            // MapView's page prefab holds MapItemPage in the game's prefab.
-            MapView view = ret as MapView;
-            QuestUI.MethodButton(view, "OnCloseClick", view.OnCloseClick);
-            PageViewController page = view.Page;
-            if (page.PagePrefab.GetComponent<MapItemPage>() == null)
-            {
-                page.PagePrefab.AddComponent<MapItemPage>();
-            }
-        });
-    }
-
-    public void OnAutoQuestClick()
+    private void OnAutoQuestClick()
     {
         MapType type = (MapType)mMap.Config.map_type;
         Navigation.OpenViewAsync<AutoQuestListView>(false, ret => (ret as AutoQuestListView).SetMapType(type));
@@ -242,13 +228,12 @@ public class QuestView : ViewController
         }
     }
 
-    public void OnEncounterClick()
+    private void OnEncounterClick()
     {
         EncounterBattleModel encounter = PlayerModel.I.encounter;
         if (encounter != null && encounter.IsOpen)
         {
             TeamChooseView.OpenWithEncounterBattle(encounter);
-            QuestUI.WireBattleEntry();
         }
     }
 
@@ -278,7 +263,7 @@ public class QuestView : ViewController
 
 /// <summary>
 /// Rows of labelled buttons cloned from a template, as the quest views list points, events, maps,
-/// roles and run lengths; and the buttons a first-commit view's prefab wired to its click methods.
+/// roles and run lengths; and what the quest views' prefabs held that a blank prefab lacks.
 /// </summary>
 public static class QuestUI
 {
@@ -319,27 +304,30 @@ public static class QuestUI
     }
 
     /// <summary>
-    /// The buttons of the battle entry views open now (TeamChooseView, MapEventInfoEnterView), whose
-    /// prefabs wired them to their click methods.
+    /// Gives the loaded prefabs of views opened from the quest map what the game's held:
+    /// AutoQuestListView's grid controller (screen-sized), the event info's element icons in a group.
     /// </summary>
-    public static void WireBattleEntry()
+    public static void Prepare()
     {
-        TeamChooseView team = ViewController.Navigation.IsReOpen<TeamChooseView>();
-        if (team != null)
+        AutoQuestListView list = Prefab<AutoQuestListView>();
+        if (!(list.Grid is QuestGrid))
         {
-            MethodButton(team, "OnClickConfirm", team.OnClickConfirm);
-            MethodButton(team, "OnClickPageLeft", team.OnClickPageLeft);
-            MethodButton(team, "OnClickPageRight", team.OnClickPageRight);
-            MethodButton(team, "OnCloseClick", team.OnCloseClick);
+            QuestGrid grid = list.Grid.gameObject.AddComponent<QuestGrid>();
+            grid.CellPrefab = list.Grid.CellPrefab;
+            grid.View = list.Grid.View;
+            grid.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
+            Object.Destroy(list.Grid);
+            list.Grid = grid;
         }
-        MapEventInfoEnterView enter = ViewController.Navigation.IsReOpen<MapEventInfoEnterView>();
-        if (enter != null)
+        foreach (MapEventInfoView info in new MapEventInfoView[] { Prefab<MapEventInfoView>(), Prefab<MapEventInfoEnterView>() })
         {
-            MethodButton(enter, "OnOnceClick", () => { enter.OnOnceClick(); WireBattleEntry(); });
-            MethodButton(enter, "OnRepeatClick", enter.OnRepeatClick);
-            MethodButton(enter, "OnCloseClick", enter.OnCloseClick);
-            Group(enter, enter.ElementIcon, "Elements");
+            Group(info, info.ElementIcon, "Elements");
         }
+    }
+
+    private static T Prefab<T>() where T : Component
+    {
+        return Resources.Load<GameObject>(ViewPath.GetViewPath(typeof(T).Name).Replace("Prefabs/", "UI/")).GetComponent<T>();
     }
 
     /// <summary>
@@ -355,22 +343,5 @@ public static class QuestUI
             group.transform.SetParent(view.transform, false);
             part.transform.SetParent(group.transform, false);
         }
-    }
-
-    /// <summary>
-    /// The child of view named method, a Button calling click (made when the view has none).
-    /// </summary>
-    public static Button MethodButton(Component view, string method, UnityAction click)
-    {
-        Transform child = view.transform.Find(method);
-        if (child != null)
-        {
-            return child.GetComponent<Button>();
-        }
-        GameObject go = new GameObject(method);
-        go.transform.SetParent(view.transform, false);
-        Button button = go.AddComponent<Button>();
-        button.onClick.AddListener(click);
-        return button;
     }
 }

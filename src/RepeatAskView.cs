@@ -13,7 +13,6 @@ public class RepeatAskView : ViewController
     public Button PlusBtn;
     public Button MaxBtn;
     public Button OkBtn;
-    public Button CloseBtn;
 
     private int mCost;
     private int mCount;
@@ -30,7 +29,6 @@ public class RepeatAskView : ViewController
         PlusBtn.onClick.AddListener(() => SetCount(mCount + 1));
         MaxBtn.onClick.AddListener(() => SetCount(MaxCount));
         OkBtn.onClick.AddListener(OnOkClick);
-        CloseBtn.onClick.AddListener(OnCloseClick);
     }
 
     /// <summary>
@@ -60,11 +58,10 @@ public class RepeatAskView : ViewController
         CostText.SetText(mCount * mCost);
     }
 
-    public void OnOkClick()
+    private void OnOkClick()
     {
         BattleHelper.RepeatBattle = mCount;
         OnCloseClick();
         Navigation.OpenViewAsync<TeamChooseView>();
-        QuestUI.WireBattleEntry();
     }
 }

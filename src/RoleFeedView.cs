@@ -14,7 +14,6 @@ public class RoleFeedView : ViewController
     public UIText MoodText;
     public UIText ResultText;
     public Button ItemTemplate;
-    public Button CloseBtn;
 
     private RoleModel _model;
     private List<ItemModel> mItems = new List<ItemModel>();
@@ -23,12 +22,6 @@ public class RoleFeedView : ViewController
     public override ViewQueue MyViewQueue
     {
         get { return ViewQueue.DialogView; }
-    }
-
-    protected override void Awake()
-    {
-        base.Awake();
-        CloseBtn.onClick.AddListener(OnCloseClick);
     }
 
     public void SetModel(RoleModel model)

@@ -1,25 +1,16 @@
-using UnityEngine.UI;
-
 /// <summary>
-/// A role's picture at full size (RoleInfoView.ShowFullPic); any click closes it.
+/// A role's picture at full size (RoleInfoView.ShowFullPic).
 /// </summary>
 public class RoleFullView : ViewController
 {
     public UIImage Icon;
     public UIText RoleName;
-    public Button CloseBtn;
 
     private RoleModel _model;
 
     public override ViewQueue MyViewQueue
     {
         get { return ViewQueue.DialogView; }
-    }
-
-    protected override void Awake()
-    {
-        base.Awake();
-        CloseBtn.onClick.AddListener(OnCloseClick);
     }
 
     public void SetModel(RoleModel model)

@@ -20,7 +20,6 @@ public abstract class RoleGrowthView : ViewController
     public UIText CostText;
     public UIText ResultText;
     public Button OkBtn;
-    public Button CloseBtn;
 
     protected RoleModel _model;
 
@@ -33,7 +32,6 @@ public abstract class RoleGrowthView : ViewController
     {
         base.Awake();
         OkBtn.onClick.AddListener(OnOkClick);
-        CloseBtn.onClick.AddListener(OnCloseClick);
     }
 
     public void SetModel(RoleModel model)

@@ -13,7 +13,7 @@ public class RoleListView : ViewController, ITableViewDataSource
     private RoleSortType _sortType = RoleSortType.ID_Earliest;   // 当前的排序模式
     List<RoleModel> _models;//数据
     int _increase = 1; //是否反转
-    RoleViewFor m_ViewFor;
+    RoleViewFor m_ViewFor = RoleViewFor.Browse;
 
     public override ViewQueue MyViewQueue
     {

@@ -15,6 +15,7 @@ public class RoleStrengthenView : RoleGrowthView
     {
         base.Awake();
         MaxBtn.onClick.AddListener(OnMaxClick);
+        SoulInput.onValueChanged.AddListener(soul => RefreshUI());
     }
 
     private static int ExpPerSoul

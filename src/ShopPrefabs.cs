@@ -1,14 +1,18 @@
 using System.Collections.Generic;
 using Spine.Unity;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// Stands in for what the gacha's, the memory lottery's and the barter's view prefabs hold and a
-/// blank placeholder prefab lacks: LotteryMainView's page is a LotteryMainPageCell;
+/// Stands in for what the gacha's, the memory lottery's, the stores' and the barter's view prefabs
+/// hold and a blank placeholder prefab lacks: LotteryMainView's page is a LotteryMainPageCell;
 /// LotteryEffectView has a light and two effects per rarity (4), ten balls with a look per rarity
 /// and the chip effect's sprite; the memory reveal's effects have the parts MemoryLotteryEffectView
-/// finds by path, and its card front an icon and a frame; BusinessView has three offer cells with
-/// three button states each. Applied to the loaded view prefabs, so the views made from them have it.
+/// finds by path, and its card front an icon and a frame, and its skip button calls Skip; the memory
+/// lottery's draw buttons and the result's go-to button; the goods, activity-store and recharge
+/// lists are grids; StoreView's currency icon and count sit in one group; BuyConfirmView's count
+/// input calls InputChange; BusinessView has three offer cells with three button states each.
+/// NavigateController applies it to the loaded view prefabs, so the views made from them have it.
 /// </summary>
 public static class ShopPrefabs
 {
@@ -52,6 +56,46 @@ public static class ShopPrefabs
             Part(memory.CardForeRoot.transform, "VELDEBEXMaskImage/Icon").GetOrAddComponent<UIImage>();
             Part(memory.CardForeRoot.transform, "MemoryFrame").GetOrAddComponent<UIImage>();
             memory.Stars = Pad(memory.Stars, Rarities);
+            Link(memory.SkipBtn.gameObject, memory, "Skip");
+        }
+        MemoryLotteryView memoryLottery = ViewPrefab<MemoryLotteryView>();
+        if (memoryLottery != null && memoryLottery.btns.transform.Find("LotteryByGold") == null)
+        {
+            Link(Part(memoryLottery.btns.transform, "LotteryByGold"), memoryLottery, "LotteryByGold");
+            Link(Part(memoryLottery.btns.transform, "LotteryByFaith"), memoryLottery, "LotteryByFaith");
+        }
+        MemoryLotteryResultView memoryResult = ViewPrefab<MemoryLotteryResultView>();
+        if (memoryResult != null && memoryResult.transform.Find("GotoMemory") == null)
+        {
+            Link(Part(memoryResult.transform, "GotoMemory"), memoryResult, "GotoMemory");
+        }
+        StoreView store = ViewPrefab<StoreView>();
+        if (store != null)
+        {
+            store.Table = Grid(store.Table, 4);
+            if (store.Icon.transform.parent == store.transform)
+            {
+                Transform currency = Part(store.transform, "Currency").transform;
+                store.Icon.transform.SetParent(currency, false);
+                store.Count.transform.SetParent(currency, false);
+            }
+        }
+        StoreMainView storeMain = ViewPrefab<StoreMainView>();
+        if (storeMain != null)
+        {
+            storeMain.Table = Grid(storeMain.Table, 1);
+        }
+        RechargeStoreView recharge = ViewPrefab<RechargeStoreView>();
+        if (recharge != null)
+        {
+            recharge.Table = Grid(recharge.Table, 4);
+        }
+        BuyConfirmView buy = ViewPrefab<BuyConfirmView>();
+        if (buy != null && buy.CountInput.GetComponent<PrefabInputCall>() == null)
+        {
+            PrefabInputCall input = buy.CountInput.gameObject.AddComponent<PrefabInputCall>();
+            input.Target = buy;
+            input.Method = "InputChange";
         }
         BusinessView business = ViewPrefab<BusinessView>();
         if (business != null && business.Cells.Length < Offers)
@@ -65,6 +109,37 @@ public static class ShopPrefabs
     {
         GameObject prefab = Resources.Load<GameObject>(ViewPath.GetViewPath(typeof(T).Name).Replace("Prefabs/", "UI/"));
         return prefab == null ? null : prefab.GetComponent<T>();
+    }
+
+    /// <summary>
+    /// The grid list that a list field typed as the base TableViewController held (the placeholder
+    /// makes the base type, which lays out no cells).
+    /// </summary>
+    private static TableViewController Grid(TableViewController table, int columns)
+    {
+        if (table is GridListController)
+        {
+            return table;
+        }
+        GridListController grid = table.gameObject.AddComponent<GridListController>();
+        grid.CellPrefab = table.CellPrefab;
+        grid.View = table.View;
+        grid.LastPageBtn = table.LastPageBtn;
+        grid.NextPageBtn = table.NextPageBtn;
+        grid.ColumnCount = columns;
+        Object.Destroy(table);
+        return grid;
+    }
+
+    /// <summary>
+    /// The button on go calls the method of the view, as the inspector wired it.
+    /// </summary>
+    private static void Link(GameObject go, MonoBehaviour view, string method)
+    {
+        go.GetOrAddComponent<Button>();
+        PrefabCall call = go.AddComponent<PrefabCall>();
+        call.Target = view;
+        call.Method = method;
     }
 
     private static T[] Pad<T>(T[] array, int count) where T : Object
@@ -106,5 +181,22 @@ public static class ShopPrefabs
             root = child;
         }
         return root.gameObject;
+    }
+}
+
+/// <summary>
+/// A prefab's inspector link: its input field's text change calls Method (taking the text) on Target.
+/// </summary>
+public class PrefabInputCall : MonoBehaviour
+{
+    public MonoBehaviour Target;
+    public string Method;
+
+    void Awake()
+    {
+        GetComponent<InputField>().onValueChanged.AddListener(text =>
+        {
+            Target.GetType().GetMethod(Method).Invoke(Target, new object[] { text });
+        });
     }
 }

@@ -11,8 +11,12 @@ public class StoreItemIcon : TableViewCell
     public UIText CostText;
     public UIText RestText;
 
+    /// <summary>
+    /// Shows a goods; the cell is named after it (Goods101...).
+    /// </summary>
     public void SetModel(StoreModel model)
     {
+        name = "Goods" + model.id;
         CRUnit reward = model.Config.Reward.Unit;
         CRUnit cost = model.Config.Cost.Unit;
         Icon.spriteInfo = reward.GetIcon();
@@ -24,8 +28,12 @@ public class StoreItemIcon : TableViewCell
         RestText.SetText(model.RestTip);
     }
 
+    /// <summary>
+    /// Shows a recharge pack; the cell is named after it (Product1...).
+    /// </summary>
     public void SetRechargeInfo(RechargeCommodityDataVo data)
     {
+        name = "Product" + data.recharge_id;
         Icon.spriteInfo = new SpriteInfo { _atlasName = "Recharge", _spriteName = data.recharge_pic };
         NameText.text = data.recharge_name;
         CountText.text = string.Empty;

@@ -125,8 +125,15 @@ public class System_Progress : BattleECSSystem
         }
         if (!BattleView.OpenTalk(1))
         {
-            OnEventTriggerFinished();
+            Runner.StartCoroutine(Begin());
         }
+    }
+
+    /// <summary>The wave begins the frame after it enters, once the HUD has started (its switches start greyed out).</summary>
+    private IEnumerator Begin()
+    {
+        yield return null;
+        OnEventTriggerFinished();
     }
 
     /// <summary>The wave's opening talk is over (or there was none): the units act.</summary>

@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// One tab bound to a TabControl: its title and the page shown while it is selected.
 /// </summary>
+[System.Serializable]
 public class TabControlEntry
 {
     public string TabHeadTitle;

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// Edits the battle teams (HomeView, CommonView, TeamChooseView). LeftBtn/RightBtn page through
 /// them; a role slot (Role0..Role4) opens RoleSelectView to put a role there (choosing the role
 /// already there takes it out); TrumpBtn opens TrumpListView to choose the master trump. Each
-/// change is saved at once (Team/SetTeam) and the team redrawn from the reply.
+/// change is saved at once (TeamRequest.SetTeam) and the team redrawn from the reply.
 /// </summary>
 public class TeamEditView : ViewController
 {
@@ -129,12 +129,7 @@ public class TeamEditView : ViewController
 
     private void Save(List<RoleModel> roles, List<TrumpModel> trumps)
     {
-        // TODO: TeamRequest.SetTeam once the network helper adds it (/tmp/team/requests.md).
-        PostData data = new PostData();
-        data.Add("team_id", mTeamId);
-        data.Add("roles", LitJson.JsonMapper.ToJson(roles.ConvertAll(role => role.id)));
-        data.Add("trumps", LitJson.JsonMapper.ToJson(trumps.ConvertAll(trump => trump.id)));
-        Request.Post("Team/SetTeam", data, json => TeamModel.ParserTeamInfo(json["user_team"]));
+        TeamRequest.SetTeam(mTeamId, roles, trumps);
     }
 
     private void __Team_SetTeam()

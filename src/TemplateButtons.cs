@@ -39,17 +39,6 @@ public static class TemplateButtons
     }
 
     /// <summary>
-    /// Makes an object of a first-commit page clickable as its prefab does: a click calls action.
-    /// </summary>
-    public static void Wire(GameObject go, UnityAction action)
-    {
-        if (go != null)
-        {
-            go.GetOrAddComponent<Button>().onClick.AddListener(action);
-        }
-    }
-
-    /// <summary>
     /// What a growth step costs, as name need/held per unit.
     /// </summary>
     public static string CostText(Cost cost)

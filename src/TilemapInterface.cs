@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The town map of the open town (one at a time, I): the player's buildings placed on their tiles
-/// under MapRoot, the camera that looks at it, and the building menus.
+/// under MapRoot (a new one as it is built), the first free ground for a new building, the camera
+/// that looks at it, and the building menus.
 /// </summary>
 public class TilemapInterface : MonoBehaviour
 {
@@ -23,15 +24,59 @@ public class TilemapInterface : MonoBehaviour
 
     private void Start()
     {
+        PlaceBuildings();
+    }
+
+    /// <summary>
+    /// Places each building not on the map yet.
+    /// </summary>
+    private void PlaceBuildings()
+    {
         foreach (BuildingModel building in UserModel<BuildingModel, BuildingConfig>.Datas.Values)
         {
             BuildingModel placed = building;
+            if (mBuildings.ContainsKey(placed.config_id))
+            {
+                continue;
+            }
+            mBuildings[placed.config_id] = null;
             placed.Config.AddBuild(MapRoot, ret =>
             {
                 GameObject go = ret as GameObject;
                 go.transform.localPosition = TilePosition.TilePosToPosition(placed.Pos.x, placed.Pos.y);
                 mBuildings[placed.config_id] = go.GetOrAddComponent<BuildingUnit>();
             });
+        }
+    }
+
+    void __Build_Build()
+    {
+        PlaceBuildings();
+    }
+
+    /// <summary>
+    /// The first tile, row by row from the map's corner, from which a building of that width and
+    /// height covers no other building.
+    /// </summary>
+    public static Vector3Int FreeTile(int width, int height)
+    {
+        for (int y = 0; ; y++)
+        {
+            for (int x = 0; x <= y; x++)
+            {
+                foreach (Vector2Int p in new[] { new Vector2Int(x, y), new Vector2Int(y, x) })
+                {
+                    bool free = true;
+                    foreach (BuildingModel b in UserModel<BuildingModel, BuildingConfig>.Datas.Values)
+                    {
+                        free &= p.x >= b.Pos.x + b.Space.x || b.Pos.x >= p.x + width || p.y >= b.Pos.y + b.Space.y || b.Pos.y >= p.y + height;
+                    }
+                    if (free)
+                    {
+                        return new Vector3Int(p.x, p.y, 0);
+                    }
+                }
+            }
         }
     }
 

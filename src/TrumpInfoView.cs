@@ -17,7 +17,6 @@ public class TrumpInfoView : ViewController
     public UIText SkillName;
     public UIText LockText;
     public Button UseBtn;
-    public Button CloseBtn;
 
     private TrumpModel _model;
 
@@ -35,7 +34,6 @@ public class TrumpInfoView : ViewController
     {
         base.Awake();
         UseBtn.onClick.AddListener(OnUseClick);
-        CloseBtn.onClick.AddListener(OnCloseClick);
     }
 
     public void SetModel(string uuid)

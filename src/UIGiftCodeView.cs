@@ -6,6 +6,6 @@ public class UIGiftCodeView : UIHelpView
 {
     protected override string Url
     {
-        get { return string.Empty; }
+        get { return Request.GiftCodeUrl; }
     }
 }

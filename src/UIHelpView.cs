@@ -18,7 +18,7 @@ public class UIHelpView : ViewController
 
     protected virtual string Url
     {
-        get { return string.Empty; }
+        get { return Request.HelpUrl; }
     }
 
     protected override void Awake()

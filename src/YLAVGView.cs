@@ -43,6 +43,7 @@ public class YLAVGView : ViewController
     public bool Skip;
 
     private static readonly Queue<string> mPending = new Queue<string>();
+    private static readonly HashSet<string> mRead = new HashSet<string>();
     private List<KSElm> mElms;
     private int mPos;
     private Wait mWait = Wait.None;
@@ -60,6 +61,7 @@ public class YLAVGView : ViewController
     public static void SwitchToAVG(params string[] scenarios)
     {
         mPending.Clear();
+        mRead.Clear();
         foreach (string name in scenarios)
         {
             if (!string.IsNullOrEmpty(name))
@@ -132,6 +134,10 @@ public class YLAVGView : ViewController
             if (mElms == null)
             {
                 Utils.LogError("no scenario " + name);
+            }
+            else
+            {
+                mRead.Add(name);
             }
         }
         mPos = 0;
@@ -374,7 +380,8 @@ public class YLAVGView : ViewController
     }
 
     /// <summary>
-    /// The end of the reading: marks the story read (once) and goes back.
+    /// The end of the reading: the story entered is marked read (once) when its scenario was read
+    /// (a missing one is not), and the reader goes back.
     /// </summary>
     private void Finish()
     {
@@ -382,7 +389,8 @@ public class YLAVGView : ViewController
         Skip = false;
         Auto = false;
         StoryModel story = StoryRequest.CurrentAVG;
-        if (story == null || story.State == StoryState.Done)
+        string file = story == null ? null : story.StoryTownConfig != null ? story.StoryTownConfig.file_name : story.StoryRoleConfig.file_name;
+        if (story == null || story.State == StoryState.Done || !mRead.Contains(file))
         {
             NavigateController.SwitchScene<MainScene>();
             return;

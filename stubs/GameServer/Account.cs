@@ -71,6 +71,7 @@ public partial class GameServer
             a.Teams.Add(Obj("team_id", i, "team_name", "", "roles", i == 1 ? team : Arr(), "trumps", Arr()));
         }
         a.Town = Obj("level", 1, "name", "", "next_level_time", 0, "role", Obj(), "design", Arr(), "guard", Arr());
+        BuildSeed(a);
         return a;
     }
 
@@ -109,7 +110,7 @@ public partial class GameServer
                 }
                 break;
             case "memory":
-                if (!a.Memories.Exists(m => Num(m, "memory_id") == id)) a.Memories.Add(Obj("memory_id", id, "role_id", 0, "index", 0));
+                if (!a.Memories.Exists(m => Num(m, "memory_id") == id)) a.Memories.Add(Obj("memory_id", id, "role_id", 0, "memory_index", 0, "createtime", Now));
                 break;
             case "exp":
                 a.Exp += (int)num;

@@ -6,8 +6,8 @@ public partial class GameServer
     /// <summary>The version call (root path): the shipped version, and this server as game server and CDN.</summary>
     JsonData GetVersion(Call c)
     {
-        return Obj("version", Obj("base", Shipped("base"), "new", CdnVersion), "update_url", Url + "update", "server", Url,
-            "cdn", Url + "cdn", "note", Url + "notice", "help_url", null, "gift_code_url", null);
+        return Obj("version", Obj("base", Shipped("base"), "new", CdnVersion), "update_url", Url + "update", "server", verify ? Url + "verify/" : Url,
+            "cdn", Url + "cdn", "note", Url + "notice", "help_url", Url + "help", "gift_code_url", Url + "giftcode");
     }
 
     JsonData Common_GetRequestId(Call c)

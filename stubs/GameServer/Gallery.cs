@@ -66,7 +66,7 @@ public partial class GameServer
 
     /// <summary>
     /// {gallery: {data: [voice ids]}, new: []}: the role's voices (role_voice rows enabled) the account
-    /// hears: those of a role it has whose Condition is empty.
+    /// hears: those of a role it has whose Condition is met (empty, or a user level, type 20, reached).
     /// </summary>
     JsonData Gallery_RoleVoice(Call c)
     {
@@ -78,7 +78,12 @@ public partial class GameServer
             foreach (JsonData row in Rows("role_voice"))
             {
                 JsonData cond = Field(row, "Condition");
-                if (Int(row, "role_id") == role && Int(row, "enable") == 1 && (cond == null || cond.Count == 0))
+                bool met = true;
+                for (int i = 0; cond != null && i < cond.Count; i++)
+                {
+                    met &= Int(cond[i], "type") == 20 && a.Level >= Num(cond[i]["values"][0]);
+                }
+                if (Int(row, "role_id") == role && Int(row, "enable") == 1 && met)
                 {
                     ids.Add(Num(row, "id"));
                 }

@@ -15,9 +15,10 @@ using LitJson;
 
 /// <summary>
 /// HttpListener on 127.0.0.1. A POST to /Controller/Action runs the method named Controller_Action
-/// (matched case-insensitively) under one lock; the root path "" is the version call; GET serves
-/// the CDN under /cdn/ and the notice page. Replies are JSON with the domain keys at the root and
-/// "time"; a game error is {"error": code, "msg": text} with HTTP 200.
+/// (matched case-insensitively; a further '_' stands for '/': V1_auth_login is /v1/auth/login; a
+/// leading /verify/ is the verify server) under one lock; the root path "" is the version call;
+/// GET serves the CDN under /cdn/ and the notice page. Replies are JSON with the domain keys at the
+/// root and "time"; a game error is {"error": code, "msg": text} with HTTP 200.
 /// </summary>
 public partial class GameServer : IDisposable
 {
@@ -36,6 +37,7 @@ public partial class GameServer : IDisposable
 
     public static GameServer Start(int port, string configDir)
     {
+        clockShift = 0;
         return new GameServer(port, configDir);
     }
 
@@ -48,10 +50,11 @@ public partial class GameServer : IDisposable
             int i = m.Name.IndexOf('_');
             if (i > 0 && m.ReturnType == typeof(JsonData) && p.Length == 1 && p[0].ParameterType == typeof(Call))
             {
-                routes[m.Name.Substring(0, i) + "/" + m.Name.Substring(i + 1)] = m;
+                routes[m.Name.Substring(0, i) + "/" + m.Name.Substring(i + 1).Replace('_', '/')] = m;
             }
         }
         routes[""] = typeof(GameServer).GetMethod("GetVersion", BindingFlags.Instance | BindingFlags.NonPublic);
+        SeedNpcs();
         if (port == 0)
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -123,6 +126,15 @@ public partial class GameServer : IDisposable
         }
     }
 
+    /// <summary>
+    /// The server's clock moves on by seconds (a run of time a test lets pass); the clock is the
+    /// process's, and a new server starts it on the real time again.
+    /// </summary>
+    public void PassTime(int seconds)
+    {
+        lock (sync) clockShift += seconds;
+    }
+
     public void SetNote(string text)
     {
         lock (sync) note = text ?? "";
@@ -167,6 +179,7 @@ public partial class GameServer : IDisposable
     void Serve(HttpListenerContext ctx)
     {
         string path = Uri.UnescapeDataString(ctx.Request.Url.AbsolutePath).Trim('/');
+        path = path.StartsWith("verify/") ? path.Substring(7) : path;
         string type = "application/json; charset=utf-8";
         int status = 200;
         byte[] body;
@@ -366,9 +379,11 @@ public partial class GameServer : IDisposable
         return Obj("error", code, "msg", msg, "time", Now);
     }
 
+    static int clockShift;
+
     static int Now
     {
-        get { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+        get { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + clockShift; }
     }
 
     static string NewId()

@@ -4,6 +4,21 @@ using LitJson;
 
 public partial class GameServer
 {
+    /// <summary>Test flag: the account of this name is past the tutorial (guide type 1 at its last step), so a
+    /// draw's reveal returns to the lottery views instead of leading on to the tutorial's next step.</summary>
+    public void EndTutorial(string username)
+    {
+        lock (sync)
+        {
+            int last = 0;
+            foreach (JsonData row in Rows("guide"))
+            {
+                if (Int(row, "guide_type") == 1) last = System.Math.Max(last, Int(row, "guide_id"));
+            }
+            accounts[username].Guide["1"] = last;
+        }
+    }
+
     /// <summary>The draw action (gacha_action row of type 1) with this action_id.</summary>
     JsonData ShopAction(int actionId)
     {

@@ -34,7 +34,7 @@ public partial class GameServer
         return reply;
     }
 
-    /// <summary>winner: 0 the player won. Gives the event's reward and the battle exp on a win.</summary>
+    /// <summary>winner: 0 the player won. Gives the event's reward and the battle exp on a win, and counts the event and its point.</summary>
     JsonData Quest_QuestFinish(Call c)
     {
         Account a = c.User;
@@ -43,8 +43,9 @@ public partial class GameServer
         JsonData encounter = null;
         if (win)
         {
-            int id = Int(battle, "event_id");
+            int id = Int(battle, "event_id"), point = Int(Row("map_event", "event_id", id), "explore_id");
             a.Events[id] = a.Events.GetValueOrDefault(id) + 1;
+            a.ExploreFinish[point] = a.ExploreFinish.GetValueOrDefault(point) + 1;
             a.LastEvent = id;
             if (Int(Row("map_event", "event_id", id), "event_type") == 1 && id > a.LatestEvent)
             {

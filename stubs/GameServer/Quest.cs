@@ -7,6 +7,19 @@ using LitJson;
 
 public partial class GameServer
 {
+    /// <summary>Test flag: sets the ap and the faith (all of it free) of the account of this name.</summary>
+    public void SetApAndFaith(string username, int ap, long faith)
+    {
+        lock (sync)
+        {
+            Account a = accounts[username];
+            a.Ap = ap;
+            a.ApTime = Now;
+            a.Wallet["faith"] = 0;
+            a.Wallet["faith_free"] = faith;
+        }
+    }
+
     /// <summary>{map_id: 1} for each map holding an event whose prev_event_id the account has reached.</summary>
     JsonData Quest_GetOpenMap(Call c)
     {

@@ -3,16 +3,26 @@ using LitJson;
 
 public partial class GameServer
 {
-    /// <summary>{story: [story ids]}: the role stories (table story) the account has read.</summary>
-    JsonData Story_RoleStoryView(Call c)
+    /// <summary>Test view: whether the account of this name has read the story (a row of story or story_town).</summary>
+    public bool HasRead(string username, int storyId)
     {
-        return Obj("story", Arr(c.User.RoleStories));
+        lock (sync)
+        {
+            Account a = accounts[username];
+            return a.RoleStories.Contains(storyId) || a.TownStories.Contains(storyId);
+        }
     }
 
-    /// <summary>{story_town: [story ids]}: the town stories (table story_town) the account has read.</summary>
+    /// <summary>{done: [story ids]}: the role stories (table story) the account has read.</summary>
+    JsonData Story_RoleStoryView(Call c)
+    {
+        return Obj("done", Arr(c.User.RoleStories));
+    }
+
+    /// <summary>{done: [story ids]}: the town stories (table story_town) the account has read.</summary>
     JsonData Story_TownStoryRecord(Call c)
     {
-        return Obj("story_town", Arr(c.User.TownStories));
+        return Obj("done", Arr(c.User.TownStories));
     }
 
     /// <summary>{story: [story ids]}: the role's stories (role_id) the account has read; the role must be the account's.</summary>

@@ -28,13 +28,13 @@ public partial class GameServer
         r["user_trump"] = Arr(a.Trumps);
         r["user_memory"] = Arr(a.Memories);
         r["user_item"] = items;
-        r["mystery_shop"] = 0;
+        r["mystery_shop"] = ShopMysteryEnd(a);
         r["user_build"] = Arr(a.Builds);
         r["user_team"] = Arr(a.Teams);
-        r["user_town"] = a.Town;
+        r["user_town"] = TownLogin(a);
         r["user_auto_quest"] = Arr(a.AutoQuests);
         r["trump_gallery"] = Arr(gallery);
-        r["user_lottery"] = Obj();
+        r["user_lottery"] = ShopLotteryUsed(a);
         r["feed_record"] = Obj();
         r["user_role_out"] = QuestRolesOut(a);
         return r;
@@ -59,8 +59,8 @@ public partial class GameServer
         {
             dot[k] = 0;
         }
-        return Obj("user_dot", dot, "user_daily", Obj("day", a.LoginDays, "friendly", Obj()), "user_base", UserBase(a),
-            "act", Obj("map", Obj(), "town", Obj(), "role", Obj(), "task", Obj()), "operate_act", Arr());
+        SocialBeat(a, dot);
+        return Obj("user_dot", dot, "user_daily", UserDaily(a), "user_base", UserBase(a), "act", DailyAct(), "operate_act", OperateActList());
     }
 
     /// <summary>user_base with every field PlayerModel, AutoQuestModel and MapEventModel read.</summary>
@@ -70,7 +70,7 @@ public partial class GameServer
             "ap", a.Ap, "ap_updatetime", a.ApTime, "team_count_incr", 0, "main_team_id", a.MainTeam, "helper_id", a.HelperId,
             "summary", a.Summary, "bonus_friend_follow", Int(GameConfig, "friend_num_max"), "bonus_friend_black", 0,
             "help_trumps_main", a.HelpTrumpsMain, "help_trumps", a.HelpTrumps, "building_group", 0, "building_group_use", 0,
-            "build_group_buyTimes", 0, "ap_buy_count", 0, "town_boom", 0, "guide_force", Obj("guide_id", a.Guide),
+            "build_group_buyTimes", 0, "ap_buy_count", ShopApBuys(a), "town_boom", TownBoom(a), "guide_force", Obj("guide_id", a.Guide),
             "auto_quest_time", a.AutoQuestTime, "last_event_id", a.LastEvent, "latest_event_id", a.LatestEvent,
             "story_act_max_event_id", a.ActEvent);
         foreach (string k in Currencies)

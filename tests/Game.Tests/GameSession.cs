@@ -12,19 +12,24 @@ using Xunit;
 public sealed class GameSession : IDisposable
 {
     public readonly GameServer Server;
+    /// <summary>The player's data folder (PlayerPrefs); pass it to a new session to restart the same device.</summary>
+    public readonly string DataPath;
     private readonly bool ownServer;
 
-    /// <summary>Boots to the login view against the given server, or a new one set up by setUp.</summary>
-    public GameSession(Action<GameServer> setUp = null, GameServer server = null)
+    /// <summary>Boots to the login view against the given server, or a new one set up by setUp, on the given
+    /// data folder or a new one.</summary>
+    public GameSession(Action<GameServer> setUp = null, GameServer server = null, string dataPath = null)
     {
         Player.Reset();
-        string data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(data);
-        Application.persistentDataPath = data;
+        DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(DataPath);
+        Application.persistentDataPath = DataPath;
         ownServer = server == null;
         Server = server ?? GameServer.Start(0, Path.Combine(AppContext.BaseDirectory, "Resources", "Config"));
         setUp?.Invoke(Server);
         Request.VersionUrl = Server.Url;
+        G2144PCSDKAPIInterface.api_domain = Server.Url.TrimEnd('/');
+        G2144PCSDKAPI.ForgetPasswordWebUrl = Server.Url + "password";
         Player.AddBusyCheck(() => Request.Pending > 0);
         Player.Boot("StartupScene");
     }
@@ -42,9 +47,10 @@ public sealed class GameSession : IDisposable
 
     /// <summary>
     /// From the login view: registers a new account, reads the opening story to its name input, names
-    /// the player and enters the game (the README's example session).
+    /// the player and enters the game (the README's example session). The day's first home screen
+    /// opens the login calendar with the day's reward popup; they are closed unless keepCalendar.
     /// </summary>
-    public string RegisterAndEnter(string account, string password, string nickname)
+    public string RegisterAndEnter(string account, string password, string nickname, bool keepCalendar = false)
     {
         Run("click LoginScene/LoginView/StartBtn",
             "type LoginScene/LoginInputView/AccountInput " + account,
@@ -54,7 +60,12 @@ public sealed class GameSession : IDisposable
         {
             Run("click AVGScene/YLAVGView/NextBtn");
         }
-        return Run("type AVGScene/YLAVGView/NameInput " + nickname, "click AVGScene/YLAVGView/NameOkBtn", "show");
+        Run("type AVGScene/YLAVGView/NameInput " + nickname, "click AVGScene/YLAVGView/NameOkBtn");
+        for (int page = 0; page < 5 && !keepCalendar && GameObject.Find("MainScene/LoginRewardView") != null; page++)
+        {
+            Run("click MainScene/AlertRewardView/BtnConfirm", "click MainScene/LoginRewardView/OnCloseClick");
+        }
+        return Run("show");
     }
 
     public string Show()

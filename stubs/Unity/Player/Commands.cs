@@ -61,9 +61,17 @@ namespace UnityEngine
                     GameObject target = Target(path, output);
                     if (target == null) break;
                     InputField field = target.GetComponent<InputField>();
+                    // A slider is dragged to the typed number.
+                    Slider slider = target.GetComponent<Slider>();
+                    if (slider != null && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
+                    {
+                        slider.value = value;
+                        RunUntilIdle();
+                        break;
+                    }
                     if (field == null)
                     {
-                        output.WriteLine("error: no InputField at " + path);
+                        output.WriteLine("error: no InputField or Slider at " + path);
                         break;
                     }
                     field.text = text;
@@ -123,6 +131,7 @@ namespace UnityEngine
                 if (c is Behaviour b && !b.enabled) continue;
                 if (c is Button) line += " [button]";
                 else if (c is InputField f) line += " [input \"" + Escape(f.text) + "\"]";
+                else if (c is Slider s) line += " [slider " + s.value.ToString(CultureInfo.InvariantCulture) + "]";
                 else if (c is Text t && go.GetComponent<InputField>() == null) line += " \"" + Escape(t.text) + "\"";
             }
             output.WriteLine(line);
