@@ -10,9 +10,8 @@ public class BattleTests
     /// <summary>A new player on point 1-1 of the quest map.</summary>
     static GameSession AtPoint(string name)
     {
-        var game = new GameSession();
-        game.RegisterAndEnter(name, "pw", name);
-        game.Run("click MainScene/LoginRewardView/OnCloseClick", "click MainScene/HomeView/OnClickTanSuo", Map + "Point100101");
+        GameSession game = GameSession.AtHome(name);
+        game.Run("click MainScene/HomeView/OnClickTanSuo", Map + "Point100101");
         return game;
     }
 

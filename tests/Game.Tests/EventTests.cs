@@ -12,15 +12,6 @@ public class EventTests
         return GameServer.Start(0, Path.Combine(System.AppContext.BaseDirectory, "Resources", "Config"));
     }
 
-    /// <summary>A new player on the home screen (the day's login reward closed, when it shows).</summary>
-    static GameSession Enter(string name, GameServer server = null)
-    {
-        var game = new GameSession(null, server);
-        game.RegisterAndEnter(name, "pw", name);
-        game.Run("click MainScene/AlertRewardView/BtnConfirm", "click MainScene/LoginRewardView/OnCloseClick");
-        return game;
-    }
-
     /// <summary>From the team choice: no helper, the battle to its end, then the end screen's button.</summary>
     static string Fight(GameSession game, string end)
     {
@@ -31,7 +22,7 @@ public class EventTests
     [Fact]
     public void HomeBannersShowTheRunningEventsAndOpenThem()
     {
-        using (var game = Enter("ev1"))
+        using (var game = GameSession.AtHome("ev1"))
         {
             Assert.Contains("OperateActivityUI", game.Show());
             var acts = ModelMgr.GetInstance().GetModel<OperateActivityData>();
@@ -52,7 +43,7 @@ public class EventTests
     [Fact]
     public void BossActivityFloorFallsThenRanksRewardsAndReset()
     {
-        using (var game = Enter("ev2"))
+        using (var game = GameSession.AtHome("ev2"))
         {
             long gold = PlayerModel.I.gold;
             string screen = game.Run(Banner + "Page/Page", "show");
@@ -76,7 +67,7 @@ public class EventTests
     [Fact]
     public void WorldBossTakesEachFightsDamageAndRanksIt()
     {
-        using (var game = Enter("ev3"))
+        using (var game = GameSession.AtHome("ev3"))
         {
             string screen = game.Run(Banner + "OnClickRightBtn", Banner + "Page/Page", World + "OnRankBtnClick", "show");
             Assert.Contains("NoRankText \"11900021\"", screen);
@@ -99,7 +90,7 @@ public class EventTests
     [Fact]
     public void CollectHandsInItemsTakesEachReachedTierOnceAndRanks()
     {
-        using (var game = Enter("ev4"))
+        using (var game = GameSession.AtHome("ev4"))
         {
             game.Run(Banner + "OnClickLeftBtn", Banner + "Page/Page", Collect + "TableView/m_Content/CollectActInfoCell(Clone)/CollectBtn");
             string screen = game.Run("click MainScene/CollectConfirmView/OnRightClick", "click MainScene/CollectConfirmView/OnRightClick",
@@ -134,7 +125,7 @@ public class EventTests
         GameServer server = NewServer();
         string oid;
         long left;
-        using (var a = Enter("raidA", server))
+        using (var a = GameSession.AtHome("raidA", server))
         {
             string screen = a.Run(Home + "OnClickMultyBoss", Raids + "Tabs/Tab1", "show");
             Assert.Contains("CountText \"3/3\"", screen);
@@ -153,7 +144,7 @@ public class EventTests
             screen = a.Run("click BattleScene/MultyBossFinishedView/Toggles2", "click BattleScene/MultyBossFinishedView/OnOkClick", "show");
             Assert.Contains("Info \"" + left + "/15000 raidA\"", screen);
         }
-        using (var b = Enter("raidB", server))
+        using (var b = GameSession.AtHome("raidB", server))
         {
             long gold = PlayerModel.I.gold;
             string screen = b.Run(Home + "OnClickMultyBoss", Raids + "Tabs/Tab1", "show");

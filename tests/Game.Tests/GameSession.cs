@@ -68,6 +68,14 @@ public sealed class GameSession : IDisposable
         return Run("show");
     }
 
+    /// <summary>A new player (account, password "pw" and nickname all name) on the home screen.</summary>
+    public static GameSession AtHome(string name, GameServer server = null)
+    {
+        var game = new GameSession(null, server);
+        game.RegisterAndEnter(name, "pw", name);
+        return game;
+    }
+
     public string Show()
     {
         return Run("show");

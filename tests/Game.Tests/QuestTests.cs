@@ -12,19 +12,10 @@ public class QuestTests
             "click BattleScene/BattleResultView/OnQuitClick", "click MainScene/AlertRewardView/BtnConfirm");
     }
 
-    /// <summary>A new player on the home screen (past the login bonus, when it shows).</summary>
-    static GameSession Home(string name)
-    {
-        var game = new GameSession();
-        game.RegisterAndEnter(name, "pw", name);
-        game.Run("click MainScene/AlertRewardView/BtnConfirm", "click MainScene/LoginRewardView/OnCloseClick");
-        return game;
-    }
-
     /// <summary>A new player clears both events of point 1-1 and is back on the map, now of map 1002.</summary>
     static GameSession Explored(string name)
     {
-        GameSession game = Home(name);
+        GameSession game = GameSession.AtHome(name);
         game.Run("click MainScene/HomeView/OnClickTanSuo", Map + "Point100101", Events + "Event10010101/OnCellClick");
         Fight(game);
         game.Run(Map + "Point100101", Events + "Event10010102/OnCellClick");
@@ -36,7 +27,7 @@ public class QuestTests
     [Fact]
     public void MapFromHomeShowsItsEventsAndInfoAndEntersOnceOrRepeated()
     {
-        using (GameSession game = Home("quest1"))
+        using (GameSession game = GameSession.AtHome("quest1"))
         {
             string screen = game.Run("click MainScene/HomeView/OnClickTanSuo", Map + "MapListBtn", "show");
             Assert.Contains("Map1001 [button] \"1001\"", screen);
@@ -66,7 +57,7 @@ public class QuestTests
     [Fact]
     public void LockedEventAndMapOpenOnceThePreviousEventIsCleared()
     {
-        using (GameSession game = Home("quest2"))
+        using (GameSession game = GameSession.AtHome("quest2"))
         {
             string screen = game.Run("click MainScene/HomeView/OnClickTanSuo", Map + "MapListBtn", "show");
             Assert.DoesNotContain("Map1002", screen);
@@ -89,7 +80,7 @@ public class QuestTests
     [Fact]
     public void NotEnoughApOpensTheEnergyTipInsteadOfTheTeamChoice()
     {
-        using (GameSession game = Home("quest4"))
+        using (GameSession game = GameSession.AtHome("quest4"))
         {
             game.Server.SetApAndFaith("quest4", 3, 300);
             string screen = game.Run("wait 300", "click MainScene/HomeView/OnClickTanSuo", Map + "Point100101",
@@ -103,7 +94,7 @@ public class QuestTests
     [Fact]
     public void DailyBossShowsItsRunsLeftAndARunCounts()
     {
-        using (GameSession game = Home("quest5"))
+        using (GameSession game = GameSession.AtHome("quest5"))
         {
             string screen = game.Run("click MainScene/HomeView/OnClickTanSuo", Map + "Point100101",
                 Events + "Event10010103/OnCellClick", "show");
@@ -178,7 +169,7 @@ public class QuestTests
     [Fact]
     public void EncounterAfterABattleShowsItsButtonAndLeadsToTheTeamChoice()
     {
-        using (GameSession game = Home("quest8"))
+        using (GameSession game = GameSession.AtHome("quest8"))
         {
             string screen = game.Run("click MainScene/HomeView/OnClickTanSuo", "show");
             Assert.DoesNotContain("EncounterBtn", screen);

@@ -6,15 +6,6 @@ public class RoleTests
     const string FirstRole = "click MainScene/RoleListView/GridListView/m_Content/CellPrefab(Clone)/OnCellClick";
     const string FirstTrump = Trumps + "TrumpPage/GridListView/m_Content/TrumpIconNew(Clone)/OnCellClick";
 
-    /// <summary>A new player on the home screen (past the login bonus, when it shows).</summary>
-    static GameSession Home(string name)
-    {
-        var game = new GameSession();
-        game.RegisterAndEnter(name, "pw", name);
-        game.Run("click MainScene/AlertRewardView/BtnConfirm", "click MainScene/LoginRewardView/OnCloseClick");
-        return game;
-    }
-
     /// <summary>
     /// The role list from home, sorted by speed up, closed and opened again (its new cells follow the
     /// saved order): role 1002 (speed 95) comes first.
@@ -29,7 +20,7 @@ public class RoleTests
     [Fact]
     public void RolesSortOpenDetailsTakeANicknameAndTheHelper()
     {
-        using (GameSession game = Home("role1"))
+        using (GameSession game = GameSession.AtHome("role1"))
         {
             string screen = BySpeed(game);
             Assert.Contains("SortText \"SpeedUp\"", screen);
@@ -51,7 +42,7 @@ public class RoleTests
     [Fact]
     public void GrowthStepsSpendTheirCostAndRaiseTheRole()
     {
-        using (GameSession game = Home("role2"))
+        using (GameSession game = GameSession.AtHome("role2"))
         {
             BySpeed(game);
             string screen = game.Run(FirstRole, Info + "OnQiangHuaClick", "click MainScene/RoleStrengthenView/MaxBtn",
@@ -84,7 +75,7 @@ public class RoleTests
     [Fact]
     public void NotEnoughSoulShowsTheShortageAndSpendsNothing()
     {
-        using (GameSession game = Home("role3"))
+        using (GameSession game = GameSession.AtHome("role3"))
         {
             string screen = game.Run("click MainScene/HomeView/OnClickRoleList", FirstRole, Info + "OnQiangHuaClick",
                 "type MainScene/RoleStrengthenView/SoulInput 5000", "click MainScene/RoleStrengthenView/OkBtn", "show");
@@ -97,7 +88,7 @@ public class RoleTests
     [Fact]
     public void EvolvingBelowTheLevelCapIsRefused()
     {
-        using (GameSession game = Home("role4"))
+        using (GameSession game = GameSession.AtHome("role4"))
         {
             string screen = game.Run("click MainScene/HomeView/OnClickRoleList", FirstRole, Info + "OnJinHuaClick",
                 "click MainScene/RoleEvolutionView/OkBtn", "show");
@@ -110,7 +101,7 @@ public class RoleTests
     [Fact]
     public void TeamsAreEditedAndOneIsPickedForBattle()
     {
-        using (GameSession game = Home("team1"))
+        using (GameSession game = GameSession.AtHome("team1"))
         {
             string screen = game.Run("click MainScene/HomeView/OnClickBianDui", "click MainScene/TeamEditView/RightBtn",
                 "click MainScene/TeamEditView/Role0", "wait 1", "click MainScene/RoleSelectView/HTableView/m_Content/CellPrefab(Clone)/OnCellClick",
@@ -140,7 +131,7 @@ public class RoleTests
     [Fact]
     public void TrumpsShowSellDecomposeAndServeAsHelpers()
     {
-        using (GameSession game = Home("trump1"))
+        using (GameSession game = GameSession.AtHome("trump1"))
         {
             string screen = game.Run("click MainScene/HomeView/OnClickTrump", FirstTrump, "show");
             Assert.Contains("Name \"2003\"", screen);
@@ -165,7 +156,7 @@ public class RoleTests
     [Fact]
     public void MemoriesShowGoOnARoleAndUnlockTheNextForItsCost()
     {
-        using (GameSession game = Home("memory1"))
+        using (GameSession game = GameSession.AtHome("memory1"))
         {
             string screen = game.Run("click MainScene/HomeView/OnClickRoleList", FirstRole, Info + "FavoPageBtn",
                 Info + "MemoryIcons0/OnCellClick", "click MainScene/MemoryView/Grid/m_Content/CellPrefab(Clone)/OnCellClick", "show");
@@ -189,7 +180,7 @@ public class RoleTests
     [Fact]
     public void WarehouseTabsListItemsAndOpenTheirDetails()
     {
-        using (GameSession game = Home("item1"))
+        using (GameSession game = GameSession.AtHome("item1"))
         {
             string screen = game.Run("click MainScene/HomeView/OnClickWareHouse", "show");
             Assert.Contains("Tab3 [button] \"Material\"", screen);

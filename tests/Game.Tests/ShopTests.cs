@@ -10,8 +10,7 @@ public class ShopTests
     /// </summary>
     private static GameSession Home(string name, Action<GameServer> setUp = null)
     {
-        var game = new GameSession();
-        game.RegisterAndEnter(name, "pw", name);
+        GameSession game = GameSession.AtHome(name);
         game.Server.EndTutorial(name);
         setUp?.Invoke(game.Server);
         new GameSession(null, game.Server);
