@@ -58,6 +58,21 @@ public class PrefabCall : MonoBehaviour
     public MonoBehaviour Target;
     public string Method;
 
+    /// <summary>
+    /// The Button on go (added if missing) calls target's method, as the inspector wired it; a part
+    /// already wired keeps its link.
+    /// </summary>
+    public static void Wire(GameObject go, MonoBehaviour target, string method)
+    {
+        if (go.GetComponent<PrefabCall>() == null)
+        {
+            go.GetOrAddComponent<Button>();
+            PrefabCall call = go.AddComponent<PrefabCall>();
+            call.Target = target;
+            call.Method = method;
+        }
+    }
+
     void Awake()
     {
         Button button = GetComponent<Button>();

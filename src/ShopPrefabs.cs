@@ -56,18 +56,18 @@ public static class ShopPrefabs
             Part(memory.CardForeRoot.transform, "VELDEBEXMaskImage/Icon").GetOrAddComponent<UIImage>();
             Part(memory.CardForeRoot.transform, "MemoryFrame").GetOrAddComponent<UIImage>();
             memory.Stars = Pad(memory.Stars, Rarities);
-            Link(memory.SkipBtn.gameObject, memory, "Skip");
+            PrefabCall.Wire(memory.SkipBtn.gameObject, memory, "Skip");
         }
         MemoryLotteryView memoryLottery = ViewPrefab<MemoryLotteryView>();
         if (memoryLottery != null && memoryLottery.btns.transform.Find("LotteryByGold") == null)
         {
-            Link(Part(memoryLottery.btns.transform, "LotteryByGold"), memoryLottery, "LotteryByGold");
-            Link(Part(memoryLottery.btns.transform, "LotteryByFaith"), memoryLottery, "LotteryByFaith");
+            PrefabCall.Wire(Part(memoryLottery.btns.transform, "LotteryByGold"), memoryLottery, "LotteryByGold");
+            PrefabCall.Wire(Part(memoryLottery.btns.transform, "LotteryByFaith"), memoryLottery, "LotteryByFaith");
         }
         MemoryLotteryResultView memoryResult = ViewPrefab<MemoryLotteryResultView>();
         if (memoryResult != null && memoryResult.transform.Find("GotoMemory") == null)
         {
-            Link(Part(memoryResult.transform, "GotoMemory"), memoryResult, "GotoMemory");
+            PrefabCall.Wire(Part(memoryResult.transform, "GotoMemory"), memoryResult, "GotoMemory");
         }
         StoreView store = ViewPrefab<StoreView>();
         if (store != null)
@@ -129,17 +129,6 @@ public static class ShopPrefabs
         grid.ColumnCount = columns;
         Object.Destroy(table);
         return grid;
-    }
-
-    /// <summary>
-    /// The button on go calls the method of the view, as the inspector wired it.
-    /// </summary>
-    private static void Link(GameObject go, MonoBehaviour view, string method)
-    {
-        go.GetOrAddComponent<Button>();
-        PrefabCall call = go.AddComponent<PrefabCall>();
-        call.Target = view;
-        call.Method = method;
     }
 
     private static T[] Pad<T>(T[] array, int count) where T : Object

@@ -80,16 +80,16 @@ public static class SocialPrefabs
         MessageBoardView board = ViewPrefab<MessageBoardView>();
         if (board != null && board.transform.Find("SendBtn") == null)
         {
-            Link(Blank("SendBtn", board.transform).transform, board, "LeaveMessage");
-            Link(Blank("EmoteBtn", board.transform).transform, board, "OpenEmote");
-            Link(board.backBtn, board, "Back");
+            PrefabCall.Wire(Blank("SendBtn", board.transform), board, "LeaveMessage");
+            PrefabCall.Wire(Blank("EmoteBtn", board.transform), board, "OpenEmote");
+            PrefabCall.Wire(board.backBtn.gameObject, board, "Back");
             board.tab.TabTargets[0].Target.SetActive(false);
             Tabs(board.tab, "LeaveMessage", "Footmark");
             MessageListCell cell = board.Table.CellPrefab.GetComponent<MessageListCell>();
-            Link(Blank("Like", cell.transform).transform, cell, "Like");
+            PrefabCall.Wire(Blank("Like", cell.transform), cell, "Like");
             cell.emoji = Whole(cell.emoji, cell.emoji.Icon == null);
-            Link(cell.addBtn, cell, "AddOne");
-            Link(cell.delBtn, cell, "Delete");
+            PrefabCall.Wire(cell.addBtn.gameObject, cell, "AddOne");
+            PrefabCall.Wire(cell.delBtn.gameObject, cell, "Delete");
         }
         EmoteView emote = ViewPrefab<EmoteView>();
         if (emote != null && emote.tabs.Length < EmoteTabs)
@@ -109,7 +109,7 @@ public static class SocialPrefabs
         {
             daily.Table = List(daily.Table);
             DailyActivityCell cell = daily.Table.CellPrefab.GetComponent<DailyActivityCell>();
-            Link(cell.jumpBtn, cell, "Jump");
+            PrefabCall.Wire(cell.jumpBtn.gameObject, cell, "Jump");
         }
         FriendResultView result = ViewPrefab<FriendResultView>();
         if (result != null)
@@ -120,8 +120,8 @@ public static class SocialPrefabs
         if (find != null)
         {
             find.SearchInput.placeholder.GetOrAddComponent<UIText>();
-            Link(find.IDImage, find, "SetIDSearch");
-            Link(find.NickNameImage, find, "SetNickNameSearch");
+            PrefabCall.Wire(find.IDImage.gameObject, find, "SetIDSearch");
+            PrefabCall.Wire(find.NickNameImage.gameObject, find, "SetNickNameSearch");
         }
     }
 
@@ -162,20 +162,6 @@ public static class SocialPrefabs
         whole.name = part.name;
         part.gameObject.SetActive(false);
         return whole.GetComponent<T>();
-    }
-
-    /// <summary>
-    /// A button on the part that calls the view's method, as the prefab's inspector link did.
-    /// </summary>
-    private static void Link(Component part, MonoBehaviour view, string method)
-    {
-        if (part.GetComponent<PrefabCall>() == null)
-        {
-            part.GetOrAddComponent<Button>();
-            PrefabCall call = part.gameObject.AddComponent<PrefabCall>();
-            call.Target = view;
-            call.Method = method;
-        }
     }
 
     /// <summary>

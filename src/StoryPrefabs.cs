@@ -118,7 +118,7 @@ public static class StoryPrefabs
             details.GridView.CellPrefab.AddComponent<CellName>();
             details.GridView.transform.SetParent(details.AreaItems[(int)RoleDetailsBookTab.Appearance].transform, false);
             details.RoleVoiceGridView.transform.SetParent(details.AreaItems[(int)RoleDetailsBookTab.Voice].transform, false);
-            Call(Add(details.transform, "HelperBtn"), details, "SetToHelper");
+            PrefabCall.Wire(Add(details.transform, "HelperBtn"), details, "SetToHelper");
         }
         BacklogView log = ViewPrefab<BacklogView>();
         if (log != null)
@@ -229,21 +229,10 @@ public static class StoryPrefabs
         MemoryBookInfoView memory = panel as MemoryBookInfoView;
         if (memory != null)
         {
-            Call(memory.storyBtn, memory, "GoStory");
+            PrefabCall.Wire(memory.storyBtn, memory, "GoStory");
         }
         TableViewController grid = view.GetField("GridView").GetValue(book) as TableViewController;
         grid.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
-    }
-
-    /// <summary>
-    /// The button on go calls the method of target, as the inspector wired it.
-    /// </summary>
-    private static void Call(GameObject go, MonoBehaviour target, string method)
-    {
-        go.GetOrAddComponent<UnityEngine.UI.Button>();
-        PrefabCall call = go.AddComponent<PrefabCall>();
-        call.Target = target;
-        call.Method = method;
     }
 
     private static GameObject Add(Transform parent, string name)
