@@ -17,7 +17,7 @@ public static class EventPrefabs
 
     public static void Prepare()
     {
-        HomeView home = ViewPrefab<HomeView>();
+        HomeView home = ViewPath.CachedPrefab<HomeView>();
         PageViewController banner = home == null ? null : home.OperateActivityUI.Page;
         if (banner != null && banner.PagePrefab.GetComponentInChildren<UIImage>(true) == null)
         {
@@ -25,42 +25,42 @@ public static class EventPrefabs
             banner.PagePrefab.transform.SetParent(banner.transform, false);
             Part(banner.PagePrefab.transform, "Icon").AddComponent<UIImage>();
         }
-        WorldBossActRankView worldRank = ViewPrefab<WorldBossActRankView>();
+        WorldBossActRankView worldRank = ViewPath.CachedPrefab<WorldBossActRankView>();
         if (worldRank != null && worldRank.TabControl.TabEntrys.Count == 0)
         {
             worldRank.TabControl.TabEntrys = Tabs();
             worldRank.TableView = Grid(worldRank.TableView, 1);
             worldRank.SelfRankCell = Cell<WorldBossActRankCell>(worldRank, worldRank.SelfRankCell);
         }
-        CollectActRankView collectRank = ViewPrefab<CollectActRankView>();
+        CollectActRankView collectRank = ViewPath.CachedPrefab<CollectActRankView>();
         if (collectRank != null && collectRank.TabControl.TabEntrys.Count == 0)
         {
             collectRank.TabControl.TabEntrys = Tabs();
             collectRank.TableView = Grid(collectRank.TableView, 1);
             collectRank.SelfRankCell = Cell<CollectActRankCell>(collectRank, collectRank.SelfRankCell);
         }
-        CollectActInfoView collect = ViewPrefab<CollectActInfoView>();
+        CollectActInfoView collect = ViewPath.CachedPrefab<CollectActInfoView>();
         if (collect != null && !(collect.TableView is GridListController))
         {
             collect.TableView = Grid(collect.TableView, 1);
         }
-        CollectActRewardView reward = ViewPrefab<CollectActRewardView>();
+        CollectActRewardView reward = ViewPath.CachedPrefab<CollectActRewardView>();
         if (reward != null && !(reward.TableView is GridListController))
         {
             reward.TableView = Grid(reward.TableView, 1);
             reward.TableView.CellPrefab.GetComponent<CollectActRewardCell>().CanSelfGather = true;
         }
-        WorldBossActInfoView world = ViewPrefab<WorldBossActInfoView>();
+        WorldBossActInfoView world = ViewPath.CachedPrefab<WorldBossActInfoView>();
         if (world != null && !(world.TableView is GridListController))
         {
             world.TableView = Grid(world.TableView, 5);
         }
-        MultyBossFinishedView finished = ViewPrefab<MultyBossFinishedView>();
+        MultyBossFinishedView finished = ViewPath.CachedPrefab<MultyBossFinishedView>();
         if (finished != null && finished.Toggles.Length < Invites)
         {
             finished.Toggles = Pad(finished.Toggles, Invites);
         }
-        MultyBossSendView send = ViewPrefab<MultyBossSendView>();
+        MultyBossSendView send = ViewPath.CachedPrefab<MultyBossSendView>();
         if (send != null && send.SelectImgs.Length < Invites)
         {
             // A choice's look: its graphic holds the unsent mark and the check.
@@ -78,18 +78,12 @@ public static class EventPrefabs
         HeldList<MultyBossRewardView, ResourceIcon>();
     }
 
-    private static T ViewPrefab<T>() where T : ViewController
-    {
-        GameObject prefab = Resources.Load<GameObject>(ViewPath.GetViewPath(typeof(T).Name).Replace("Prefabs/", "UI/"));
-        return prefab == null ? null : prefab.GetComponent<T>();
-    }
-
     /// <summary>
     /// A list the view's prefab holds without a field (the view is its data source): a grid of TCell cells.
     /// </summary>
     private static void HeldList<TView, TCell>() where TView : ViewController where TCell : TableViewCell
     {
-        TView view = ViewPrefab<TView>();
+        TView view = ViewPath.CachedPrefab<TView>();
         if (view == null || view.GetComponentInChildren<GridListController>(true) != null)
         {
             return;

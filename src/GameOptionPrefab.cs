@@ -13,8 +13,7 @@ public static class GameOptionPrefab
 {
     public static void Prepare()
     {
-        GameObject prefab = Resources.Load<GameObject>(ViewPath.GetViewPath("GameOptionView").Replace("Prefabs/", "UI/"));
-        GameOptionView view = prefab == null ? null : prefab.GetComponent<GameOptionView>();
+        GameOptionView view = ViewPath.CachedPrefab<GameOptionView>();
         if (view == null || view.transform.Find("NextAVGType") != null)
         {
             return;

@@ -309,7 +309,7 @@ public static class QuestUI
     /// </summary>
     public static void Prepare()
     {
-        AutoQuestListView list = Prefab<AutoQuestListView>();
+        AutoQuestListView list = ViewPath.CachedPrefab<AutoQuestListView>();
         if (!(list.Grid is QuestGrid))
         {
             QuestGrid grid = list.Grid.gameObject.AddComponent<QuestGrid>();
@@ -319,15 +319,10 @@ public static class QuestUI
             Object.Destroy(list.Grid);
             list.Grid = grid;
         }
-        foreach (MapEventInfoView info in new MapEventInfoView[] { Prefab<MapEventInfoView>(), Prefab<MapEventInfoEnterView>() })
+        foreach (MapEventInfoView info in new MapEventInfoView[] { ViewPath.CachedPrefab<MapEventInfoView>(), ViewPath.CachedPrefab<MapEventInfoEnterView>() })
         {
             Group(info, info.ElementIcon, "Elements");
         }
-    }
-
-    private static T Prefab<T>() where T : Component
-    {
-        return Resources.Load<GameObject>(ViewPath.GetViewPath(typeof(T).Name).Replace("Prefabs/", "UI/")).GetComponent<T>();
     }
 
     /// <summary>

@@ -23,12 +23,12 @@ public static class ShopPrefabs
 
     public static void Prepare()
     {
-        LotteryMainView main = ViewPrefab<LotteryMainView>();
+        LotteryMainView main = ViewPath.CachedPrefab<LotteryMainView>();
         if (main != null && (main.Page.PagePrefab == null || main.Page.PagePrefab.GetComponent<LotteryMainPageCell>() == null))
         {
             main.Page.PagePrefab = Resources.Load<GameObject>("UI/LotteryMainPageCell");
         }
-        LotteryEffectView effect = ViewPrefab<LotteryEffectView>();
+        LotteryEffectView effect = ViewPath.CachedPrefab<LotteryEffectView>();
         if (effect != null && effect.E_lights.Count < Rarities)
         {
             Pad(effect.E_lights, Rarities);
@@ -40,7 +40,7 @@ public static class ShopPrefabs
             Part(effect.SuiEfffectGo.transform, "Particle System/bg (2)/Sprite").GetOrAddComponent<SpriteRenderer>();
             effect.SuiEfffectGo.GetOrAddComponent<AssetBundleLoader>();
         }
-        MemoryLotteryEffectView memory = ViewPrefab<MemoryLotteryEffectView>();
+        MemoryLotteryEffectView memory = ViewPath.CachedPrefab<MemoryLotteryEffectView>();
         if (memory != null && memory.CardForeRoot.transform.Find("MemoryFrame") == null)
         {
             Part(memory.Idle.transform, "My3 (1)").GetOrAddComponent<SkeletonAnimation>();
@@ -58,18 +58,18 @@ public static class ShopPrefabs
             memory.Stars = Pad(memory.Stars, Rarities);
             PrefabCall.Wire(memory.SkipBtn.gameObject, memory, "Skip");
         }
-        MemoryLotteryView memoryLottery = ViewPrefab<MemoryLotteryView>();
+        MemoryLotteryView memoryLottery = ViewPath.CachedPrefab<MemoryLotteryView>();
         if (memoryLottery != null && memoryLottery.btns.transform.Find("LotteryByGold") == null)
         {
             PrefabCall.Wire(Part(memoryLottery.btns.transform, "LotteryByGold"), memoryLottery, "LotteryByGold");
             PrefabCall.Wire(Part(memoryLottery.btns.transform, "LotteryByFaith"), memoryLottery, "LotteryByFaith");
         }
-        MemoryLotteryResultView memoryResult = ViewPrefab<MemoryLotteryResultView>();
+        MemoryLotteryResultView memoryResult = ViewPath.CachedPrefab<MemoryLotteryResultView>();
         if (memoryResult != null && memoryResult.transform.Find("GotoMemory") == null)
         {
             PrefabCall.Wire(Part(memoryResult.transform, "GotoMemory"), memoryResult, "GotoMemory");
         }
-        StoreView store = ViewPrefab<StoreView>();
+        StoreView store = ViewPath.CachedPrefab<StoreView>();
         if (store != null)
         {
             store.Table = Grid(store.Table, 4);
@@ -80,35 +80,29 @@ public static class ShopPrefabs
                 store.Count.transform.SetParent(currency, false);
             }
         }
-        StoreMainView storeMain = ViewPrefab<StoreMainView>();
+        StoreMainView storeMain = ViewPath.CachedPrefab<StoreMainView>();
         if (storeMain != null)
         {
             storeMain.Table = Grid(storeMain.Table, 1);
         }
-        RechargeStoreView recharge = ViewPrefab<RechargeStoreView>();
+        RechargeStoreView recharge = ViewPath.CachedPrefab<RechargeStoreView>();
         if (recharge != null)
         {
             recharge.Table = Grid(recharge.Table, 4);
         }
-        BuyConfirmView buy = ViewPrefab<BuyConfirmView>();
+        BuyConfirmView buy = ViewPath.CachedPrefab<BuyConfirmView>();
         if (buy != null && buy.CountInput.GetComponent<PrefabInputCall>() == null)
         {
             PrefabInputCall input = buy.CountInput.gameObject.AddComponent<PrefabInputCall>();
             input.Target = buy;
             input.Method = "InputChange";
         }
-        BusinessView business = ViewPrefab<BusinessView>();
+        BusinessView business = ViewPath.CachedPrefab<BusinessView>();
         if (business != null && business.Cells.Length < Offers)
         {
             business.Cells[0].Btns = Pad(business.Cells[0].Btns, Offers);
             business.Cells = Pad(business.Cells, Offers);
         }
-    }
-
-    private static T ViewPrefab<T>() where T : ViewController
-    {
-        GameObject prefab = Resources.Load<GameObject>(ViewPath.GetViewPath(typeof(T).Name).Replace("Prefabs/", "UI/"));
-        return prefab == null ? null : prefab.GetComponent<T>();
     }
 
     /// <summary>

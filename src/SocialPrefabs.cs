@@ -29,7 +29,7 @@ public static class SocialPrefabs
 
     public static void Prepare()
     {
-        LoginRewardView login = ViewPrefab<LoginRewardView>();
+        LoginRewardView login = ViewPath.CachedPrefab<LoginRewardView>();
         if (login != null && login.ItemPar.parent == login.transform)
         {
             GameObject scroll = Blank("Scroll", login.transform);
@@ -40,7 +40,7 @@ public static class SocialPrefabs
             login.horizontalGroup.transform.SetParent(login.ItemPar, false);
             ResourceIconOf(login.ItemPrefab.GetComponent<LoginRewardIconNew>().ResourceIcon);
         }
-        FriendView friend = ViewPrefab<FriendView>();
+        FriendView friend = ViewPath.CachedPrefab<FriendView>();
         if (friend != null && !(friend.Views[0] is ConcernedPage))
         {
             ConcernedPage concerned = Page<ConcernedPage>(friend);
@@ -64,7 +64,7 @@ public static class SocialPrefabs
             }
             SetTabs(friend.Tabs, tabs);
         }
-        FriendInfoView info = ViewPrefab<FriendInfoView>();
+        FriendInfoView info = ViewPath.CachedPrefab<FriendInfoView>();
         if (info != null && info.TrumpPage.ElementTrumps.Length < HelperSlots)
         {
             List<TeamTrumpIcon> icons = new List<TeamTrumpIcon>(info.TrumpPage.ElementTrumps);
@@ -77,7 +77,7 @@ public static class SocialPrefabs
             }
             info.TrumpPage.ElementTrumps = icons.ToArray();
         }
-        MessageBoardView board = ViewPrefab<MessageBoardView>();
+        MessageBoardView board = ViewPath.CachedPrefab<MessageBoardView>();
         if (board != null && board.transform.Find("SendBtn") == null)
         {
             PrefabCall.Wire(Blank("SendBtn", board.transform), board, "LeaveMessage");
@@ -91,7 +91,7 @@ public static class SocialPrefabs
             PrefabCall.Wire(cell.addBtn.gameObject, cell, "AddOne");
             PrefabCall.Wire(cell.delBtn.gameObject, cell, "Delete");
         }
-        EmoteView emote = ViewPrefab<EmoteView>();
+        EmoteView emote = ViewPath.CachedPrefab<EmoteView>();
         if (emote != null && emote.tabs.Length < EmoteTabs)
         {
             List<EmoteGroupIcon> tabs = new List<EmoteGroupIcon>(emote.tabs);
@@ -104,19 +104,19 @@ public static class SocialPrefabs
             emote.tabs = tabs.ToArray();
             emote.Table = List(emote.Table);
         }
-        DailyActivityView daily = ViewPrefab<DailyActivityView>();
+        DailyActivityView daily = ViewPath.CachedPrefab<DailyActivityView>();
         if (daily != null && daily.Table.GetType() == typeof(TableViewController))
         {
             daily.Table = List(daily.Table);
             DailyActivityCell cell = daily.Table.CellPrefab.GetComponent<DailyActivityCell>();
             PrefabCall.Wire(cell.jumpBtn.gameObject, cell, "Jump");
         }
-        FriendResultView result = ViewPrefab<FriendResultView>();
+        FriendResultView result = ViewPath.CachedPrefab<FriendResultView>();
         if (result != null)
         {
             result.Table = List(result.Table);
         }
-        FriendFindView find = ViewPrefab<FriendFindView>();
+        FriendFindView find = ViewPath.CachedPrefab<FriendFindView>();
         if (find != null)
         {
             find.SearchInput.placeholder.GetOrAddComponent<UIText>();
@@ -191,12 +191,6 @@ public static class SocialPrefabs
         list.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
         Object.Destroy(table);
         return list;
-    }
-
-    private static T ViewPrefab<T>() where T : ViewController
-    {
-        GameObject prefab = Resources.Load<GameObject>(ViewPath.GetViewPath(typeof(T).Name).Replace("Prefabs/", "UI/"));
-        return prefab == null ? null : prefab.GetComponent<T>();
     }
 
     private static GameObject Blank(string name, Transform parent)

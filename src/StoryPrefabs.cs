@@ -23,7 +23,7 @@ public static class StoryPrefabs
 
     public static void Prepare()
     {
-        RolesStoryView roles = ViewPrefab<RolesStoryView>();
+        RolesStoryView roles = ViewPath.CachedPrefab<RolesStoryView>();
         if (roles != null && roles.Pages.Length < Tabs)
         {
             foreach (ViewController blank in roles.Pages)
@@ -46,17 +46,17 @@ public static class StoryPrefabs
             roles.Pages = new ViewController[] { main, role, Part<RoleStoryPage>(roles.transform, "SpecialStoryPage"), town, activity };
             roles.BtnAnis = Pad(roles.BtnAnis, Tabs, roles.transform);
         }
-        StoryView story = ViewPrefab<StoryView>();
+        StoryView story = ViewPath.CachedPrefab<StoryView>();
         if (story != null)
         {
             Groups(story.Page.FirstGroup, story.Page.SecondGroup, story.Page.ThirdGroup);
         }
-        RoleStoryDetailsBookView book = ViewPrefab<RoleStoryDetailsBookView>();
+        RoleStoryDetailsBookView book = ViewPath.CachedPrefab<RoleStoryDetailsBookView>();
         if (book != null)
         {
             Groups(book.FirstGroup, book.SecondGroup, book.ThirdGroup);
         }
-        YLAVGView reader = ViewPrefab<YLAVGView>();
+        YLAVGView reader = ViewPath.CachedPrefab<YLAVGView>();
         if (reader != null)
         {
             foreach (AVG.Live2DRole slot in new[] { reader.LeftRole, reader.CenterRole, reader.RightRole })
@@ -69,7 +69,7 @@ public static class StoryPrefabs
                 }
             }
         }
-        BubbleAVGView bubble = ViewPrefab<BubbleAVGView>();
+        BubbleAVGView bubble = ViewPath.CachedPrefab<BubbleAVGView>();
         if (bubble != null && bubble.Mask.Masks.Length < MaskParts)
         {
             Sides(bubble.TipTalk);
@@ -79,7 +79,7 @@ public static class StoryPrefabs
             Object.Destroy(bubble.Mask.Target.gameObject);
             bubble.Mask.Target = null;
         }
-        BookView books = ViewPrefab<BookView>();
+        BookView books = ViewPath.CachedPrefab<BookView>();
         if (books != null)
         {
             foreach (GameObject locked in new[] { books.RoleLockGo, books.BuildLockGo, books.TrumpLockGo, books.MonsterrLockGo, books.StoryLockGo,
@@ -108,7 +108,7 @@ public static class StoryPrefabs
                 }
             }
         }
-        RoleDetailsBookView details = ViewPrefab<RoleDetailsBookView>();
+        RoleDetailsBookView details = ViewPath.CachedPrefab<RoleDetailsBookView>();
         if (details != null && details.AreaItems.Length < Tabs - 1)
         {
             details.AreaItems = Pad(details.AreaItems, Tabs - 1, details.transform);
@@ -120,7 +120,7 @@ public static class StoryPrefabs
             details.RoleVoiceGridView.transform.SetParent(details.AreaItems[(int)RoleDetailsBookTab.Voice].transform, false);
             PrefabCall.Wire(Add(details.transform, "HelperBtn"), details, "SetToHelper");
         }
-        BacklogView log = ViewPrefab<BacklogView>();
+        BacklogView log = ViewPath.CachedPrefab<BacklogView>();
         if (log != null)
         {
             log.vlctlr.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
@@ -240,12 +240,6 @@ public static class StoryPrefabs
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent, false);
         return go;
-    }
-
-    private static T ViewPrefab<T>() where T : ViewController
-    {
-        GameObject prefab = Resources.Load<GameObject>(ViewPath.GetViewPath(typeof(T).Name).Replace("Prefabs/", "UI/"));
-        return prefab == null ? null : prefab.GetComponent<T>();
     }
 
     /// <summary>

@@ -22,22 +22,22 @@ public static class TownPrefabs
 
     public static void Prepare()
     {
-        RoleSelectView select = ViewPrefab<RoleSelectView>();
+        RoleSelectView select = ViewPath.CachedPrefab<RoleSelectView>();
         if (select != null)
         {
             select.RoleView.gameObject.name = "HTableView";
         }
-        VELDEBEXRoleEffectView effect = ViewPrefab<VELDEBEXRoleEffectView>();
+        VELDEBEXRoleEffectView effect = ViewPath.CachedPrefab<VELDEBEXRoleEffectView>();
         if (effect != null)
         {
             effect.Grid = Lay(effect.Grid);
         }
-        VELDEBEXTownRewardListView rewards = ViewPrefab<VELDEBEXTownRewardListView>();
+        VELDEBEXTownRewardListView rewards = ViewPath.CachedPrefab<VELDEBEXTownRewardListView>();
         if (rewards != null)
         {
             rewards.Grid = Lay(rewards.Grid);
         }
-        BoudoirView boudoir = ViewPrefab<BoudoirView>();
+        BoudoirView boudoir = ViewPath.CachedPrefab<BoudoirView>();
         if (boudoir != null && boudoir.effectPrefabs.Length < 4)
         {
             foreach (Component part in new Component[] { boudoir.talkText, boudoir.progress, boudoir.countDown, boudoir.combo, boudoir.cdText })
@@ -62,12 +62,6 @@ public static class TownPrefabs
                 Part(drawables.transform, area).AddComponent<Renderer>();
             }
         }
-    }
-
-    private static T ViewPrefab<T>() where T : ViewController
-    {
-        GameObject prefab = Resources.Load<GameObject>(ViewPath.GetViewPath(typeof(T).Name).Replace("Prefabs/", "UI/"));
-        return prefab == null ? null : prefab.GetComponent<T>();
     }
 
     /// <summary>

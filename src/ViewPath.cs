@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Names every view (each ViewController class) with its prefab path, "Prefabs/View/" + name unless
@@ -8,6 +9,16 @@ using System.Collections.Generic;
 public static class ViewPath
 {
     public const string ViewFolder = "Prefabs/View/";
+
+    /// <summary>
+    /// The view's cached prefab, the one Loader instantiates it from (Loader reads view paths under
+    /// UI/); the area's prefab shapes are applied to it once.
+    /// </summary>
+    public static T CachedPrefab<T>() where T : Component
+    {
+        GameObject prefab = Resources.Load<GameObject>(GetViewPath(typeof(T).Name).Replace("Prefabs/", "UI/"));
+        return prefab == null ? null : prefab.GetComponent<T>();
+    }
 
     private static Dictionary<string, Type> mTypes;
     private static Dictionary<string, string> mPaths;
