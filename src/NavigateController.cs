@@ -27,6 +27,8 @@ public class NavigateController : MonoBehaviour
     private readonly List<ViewController> mViews = new List<ViewController>();
     private CommonView mCommonView;
     private bool mStartFinished;
+    private Callback mStartCallback;
+    private int mLoadingViews;
 
     public virtual BGNode Bg
     {
@@ -111,15 +113,30 @@ public class NavigateController : MonoBehaviour
     {
         LoadHeldView(GetType().Name, transform);
         OnStart();
-        Callback callback = mSwitchCallback;
+        mStartCallback = mSwitchCallback;
         mSwitchCallback = null;
-        if (callback != null)
-        {
-            callback();
-        }
         if (!haveLoading())
         {
             OnStartFinished();
+        }
+        OnViewsLoaded();
+    }
+
+    /// <summary>
+    /// Once no view is loading (the ones the start opened, and those their callbacks opened): the
+    /// switch's callback, then the queued popups.
+    /// </summary>
+    private void OnViewsLoaded()
+    {
+        if (mLoadingViews > 0)
+        {
+            return;
+        }
+        Callback callback = mStartCallback;
+        mStartCallback = null;
+        if (callback != null)
+        {
+            callback();
         }
         ViewSequence.I.Next();
     }
@@ -168,7 +185,7 @@ public class NavigateController : MonoBehaviour
 
     /// <summary>
     /// Loads the scene; with loading, through EmptyScene's tip screen, which loads it after a
-    /// second. The callback runs once the new scene has started.
+    /// second. The callback runs once the new scene has started and the views it opened have loaded.
     /// </summary>
     public static void SwitchScene(string sceneName, bool loading = false, Callback callback = null)
     {
@@ -265,7 +282,7 @@ public class NavigateController : MonoBehaviour
 
     public T OpenViewAsync<T>(bool needHistory = false, Callback_Object callback = null) where T : ViewController
     {
-        return (T)OpenView(typeof(T), HideTypeOf(ViewHideType.None, needHistory), callback);
+        return (T)OpenViewLoaded(typeof(T), HideTypeOf(ViewHideType.None, needHistory), callback);
     }
 
     /// <summary>
@@ -278,7 +295,7 @@ public class NavigateController : MonoBehaviour
 
     public T OpenViewAsync<T>(ViewHideType hideType, Callback_Object callback = null, bool needHistory = false) where T : ViewController
     {
-        return (T)OpenView(typeof(T), HideTypeOf(hideType, needHistory), callback);
+        return (T)OpenViewLoaded(typeof(T), HideTypeOf(hideType, needHistory), callback);
     }
 
     public ViewController OpenViewAsync(string viewName, bool needHistory, Callback_Object callback)
@@ -294,12 +311,12 @@ public class NavigateController : MonoBehaviour
             Utils.LogError("no view named " + viewName);
             return null;
         }
-        return OpenView(type, HideTypeOf(hideType, needHistory), callback);
+        return OpenViewLoaded(type, HideTypeOf(hideType, needHistory), callback);
     }
 
     public T OpenViewSync<T>(bool needHistory = false, Callback_Object callback = null) where T : ViewController
     {
-        return OpenViewAsync<T>(needHistory, callback);
+        return (T)OpenView(typeof(T), HideTypeOf(ViewHideType.None, needHistory), callback);
     }
 
     /// <summary>
@@ -313,6 +330,25 @@ public class NavigateController : MonoBehaviour
     private static ViewHideType HideTypeOf(ViewHideType hideType, bool needHistory)
     {
         return hideType == ViewHideType.None && needHistory ? ViewHideType.HideAll : hideType;
+    }
+
+    /// <summary>
+    /// Opens the view once its prefab has loaded: after the calling code has returned, so the view is
+    /// not open yet when this returns null. Nothing opens if this scene has gone by then.
+    /// </summary>
+    private ViewController OpenViewLoaded(Type type, ViewHideType hideType, Callback_Object callback)
+    {
+        mLoadingViews++;
+        Resources.LoadAsync<GameObject>(ViewPath.GetViewPath(type.Name).Replace("Prefabs/", "UI/")).completed += loaded =>
+        {
+            if (this != null)
+            {
+                mLoadingViews--;
+                OpenView(type, hideType, callback);
+                OnViewsLoaded();
+            }
+        };
+        return null;
     }
 
     /// <summary>

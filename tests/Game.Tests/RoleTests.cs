@@ -40,6 +40,21 @@ public class RoleTests
     }
 
     [Fact]
+    public void TheNthRowOfTheRoleListOpensThatRole()
+    {
+        using (GameSession game = GameSession.AtHome("role3"))
+        {
+            string rows = "click MainScene/RoleListView/GridListView/m_Content/CellPrefab(Clone)";
+            string screen = game.Run("click MainScene/HomeView/OnClickRoleList", rows + "[1]/OnCellClick", "show");
+            Assert.Contains("RoleInfoView", screen);
+            Assert.Contains("NickName [input \"1001\"]", screen);
+            screen = game.Run(Info + "OnCloseClick", rows + "[2]/OnCellClick", "show");
+            Assert.Contains("error: no active object at", screen);
+            Assert.DoesNotContain("RoleInfoView", screen);
+        }
+    }
+
+    [Fact]
     public void GrowthStepsSpendTheirCostAndRaiseTheRole()
     {
         using (GameSession game = GameSession.AtHome("role2"))

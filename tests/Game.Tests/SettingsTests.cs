@@ -96,7 +96,7 @@ public class SettingsTests
             Assert.Equal(game.Server.Url + "v1/auth/login", G2144PCSDKAPIInterface.GenAPIUrl(G2144PCSDKAPIInterface.APIInterfaceType.Login));
 
             // The 2144 PC sign-in opens only in a channel build; here it is opened by hand.
-            ViewController.Navigation.OpenViewAsync<PCLogin2144View>();
+            ViewController.Navigation.OpenViewSync<PCLogin2144View>();
             string screen = game.Run("type LoginScene/PCLogin2144View/AccountInput hal", "type LoginScene/PCLogin2144View/PasswordInput pw",
                 "click LoginScene/PCLogin2144View/LoginBtn", "show");
             Assert.Contains("sign-in refused", screen);

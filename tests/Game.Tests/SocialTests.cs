@@ -114,6 +114,21 @@ public class SocialTests
     }
 
     [Fact]
+    public void ASearchResultsDetailClosesTheSearchAndShowsThatPlayer()
+    {
+        using (GameSession game = GameSession.AtHome("finn2"))
+        {
+            string info = game.Run("click MainScene/HomeView/OnClickFriends", "click MainScene/FriendView/OnClickSearch",
+                "type MainScene/FriendFindView/SearchInput 900002", "click MainScene/FriendFindView/OnClickConfirm",
+                "click MainScene/FriendResultView" + Cell + "OnDetail", "show");
+            Assert.Contains("FriendInfoView", info);
+            Assert.Contains("NameText \"npc2\"", info);
+            Assert.DoesNotContain("FriendFindView", info);
+            Assert.DoesNotContain("FriendResultView", info);
+        }
+    }
+
+    [Fact]
     public void AFollowerShowsInTheFansList()
     {
         GameServer server = GameServer.Start(0, System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources", "Config"));

@@ -4,6 +4,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -97,8 +98,26 @@ namespace UnityEngine
 
         static GameObject Target(string path, TextWriter output)
         {
-            GameObject go = path.Length > 0 ? GameObject.Find(path) : null;
+            GameObject go = path.Length > 0 ? Find(path) : null;
             if (go == null) output.WriteLine("error: no active object at " + path);
+            return go;
+        }
+
+        // As GameObject.Find, but a part "name[n]" after the first is the n-th (from 0) active child of that name: the
+        // path up to the first such part is found by GameObject.Find, the rest child by child.
+        static GameObject Find(string path)
+        {
+            int cut = path.IndexOf('[') < 0 ? -1 : path.LastIndexOf('/', path.IndexOf('['));
+            if (cut < 0) return GameObject.Find(path);
+            GameObject go = GameObject.Find(path.Substring(0, cut));
+            foreach (string part in path.Substring(cut + 1).Split('/'))
+            {
+                if (go == null) break;
+                Match m = Regex.Match(part, @"^(.*)\[(\d+)\]$");
+                string name = m.Success ? m.Groups[1].Value : part;
+                int n = m.Success ? int.Parse(m.Groups[2].Value) : 0;
+                go = go.transform.Cast<Transform>().Select(t => t.gameObject).Where(c => c && c.name == name && c.activeInHierarchy).ElementAtOrDefault(n);
+            }
             return go;
         }
 

@@ -51,6 +51,14 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static Object Load(string path) => Load(path, typeof(Object));
 
+        // Loads finish at the start of the next frame, as an asset load finishes after the calling code has returned.
+        public static AsyncOperation LoadAsync<T>(string path) where T : Object
+        {
+            var request = new AsyncOperation { action = () => Load(path, typeof(T)) };
+            Engine.operations.Add(request);
+            return request;
+        }
+
         public static Object Load(string path, Type type)
         {
             if (type == typeof(TextAsset) || type == typeof(Object))
