@@ -1,16 +1,11 @@
 // Stand-in for the game's server: the mystery shop (mystery), open for a while after the server opens it for an account.
+// Its rule: a won quest battle opens the shop when it is closed (Quest_QuestFinish's mystery_shop).
 using System;
 using System.Collections.Generic;
 using LitJson;
 
 public partial class GameServer
 {
-    /// <summary>Test flag: opens the mystery shop of the account of this name (as a won battle may).</summary>
-    public void OpenMysteryShop(string username)
-    {
-        lock (sync) ShopOpenMystery(accounts[username]);
-    }
-
     /// <summary>
     /// Opens the account's mystery shop for game_config mystery_shop_countdown hours with mystery_shop_item_num
     /// goods of mystery_store picked by goods_weight among those for the account's level (UserLv [min, max]);

@@ -40,7 +40,7 @@ public partial class GameServer
         Account a = c.User;
         JsonData battle = BattleTake(a, "quest");
         bool win = c.Int("winner") == 0;
-        JsonData encounter = null;
+        JsonData encounter = null, shop = null;
         if (win)
         {
             int id = Int(battle, "event_id"), point = Int(Row("map_event", "event_id", id), "explore_id");
@@ -52,9 +52,11 @@ public partial class GameServer
                 a.LatestEvent = id;
             }
             encounter = QuestTrigger(a, Int(battle, "map_id"));
+            shop = ShopMysteryEnd(a) == 0 ? ShopOpenMystery(a) : (JsonData)null;
         }
         JsonData r = BattleFinish(a, battle, win);
         r["encounter"] = encounter;
+        r["mystery_shop"] = shop;
         return r;
     }
 

@@ -1,4 +1,3 @@
-using System;
 using Xunit;
 
 public class ShopTests
@@ -6,13 +5,12 @@ public class ShopTests
     private const string Draw = "click MainScene/HomeView/OnClickZhaoHuan";
 
     /// <summary>
-    /// A new account past the tutorial (set-up flags given), logged in anew at the home screen.
+    /// A new account past the tutorial, logged in anew at the home screen.
     /// </summary>
-    private static GameSession Home(string name, Action<GameServer> setUp = null)
+    private static GameSession Home(string name)
     {
         GameSession game = GameSession.AtHome(name);
         game.Server.EndTutorial(name);
-        setUp?.Invoke(game.Server);
         new GameSession(null, game.Server);
         game.Run("click LoginScene/LoginView/StartBtn", "type LoginScene/LoginInputView/AccountInput " + name,
             "type LoginScene/LoginInputView/PasswordInput pw", "click LoginScene/LoginInputView/LoginBtn");
@@ -144,18 +142,19 @@ public class ShopTests
     }
 
     [Fact]
-    public void MysteryShopOpensWhenTheAccountHasItAndBuys()
+    public void MysteryShopOpensAfterAWonQuestBattleAndBuys()
     {
-        using (var game = Home("closed"))
+        using (var game = Home("mystery"))
         {
             string screen = game.Run("click MainScene/HomeView/OnClickMysteryShop", "show");
             Assert.DoesNotContain("MysteryShopView", screen);
             Assert.DoesNotContain("mysteryShopBtn", screen);
-        }
-        using (var game = Home("mystery", server => server.OpenMysteryShop("mystery")))
-        {
+            game.Run("click MainScene/HomeView/OnClickTanSuo", "click MainScene/QuestView/Point100101",
+                "click MainScene/MapEventListView/Event10010101/OnCellClick", "click MainScene/TeamChooseView/OnClickConfirm",
+                "click MainScene/QuestHelperView/NoHelperBtn", "wait 60", "click BattleScene/BattleResultView/OnQuitClick",
+                "click MainScene/AlertRewardView/BtnConfirm", "click MainScene/CommonView/TopInfo/CommonTop/OnGoHomeClick");
             long wealth = PlayerModel.I.gold + PlayerModel.I.faith_free;
-            string screen = game.Run("click MainScene/HomeView/OnClickMysteryShop", "show");
+            screen = game.Run("click MainScene/HomeView/OnClickMysteryShop", "show");
             Assert.Matches("TimeText \"(2:00:00|1:59:..)\"", screen);
             Assert.Contains("GoodsRow2", screen);
             Assert.Contains("  0/", screen);
