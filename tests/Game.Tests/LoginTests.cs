@@ -50,6 +50,7 @@ public class LoginTests
             screen = game.Run("type LoginScene/LoginInviteCodeView/CodeInput 1234",
                 "click LoginScene/LoginInviteCodeView/ConfirmBtn", "show");
             Assert.Contains("LoginInviteCodeView", screen);
+            Assert.Contains("MsgText \"invite code not accepted (5)\"", screen);
             Assert.DoesNotContain("[scene MainScene]", screen);
         }
     }
