@@ -71,27 +71,38 @@ public class StoryModel
     public StoryInfo Config;
     public StoryState State = StoryState.Opend;
 
+    /// <summary>
+    /// The story of this id, made from the loaded story tables if no InitWithConfig has run yet (the
+    /// login block's activities look their stories up before the login calls it).
+    /// </summary>
     public static StoryModel Get(int id)
     {
+        if (Datas.Count == 0)
+        {
+            InitWithConfig();
+        }
         StoryModel model;
         Datas.TryGetValue(id, out model);
         return model;
     }
 
+    /// <summary>
+    /// A story per row, Opend. A story made before keeps its object, so that the lists taken before
+    /// this call (the activities') hold the stories that the story records then mark.
+    /// </summary>
     public static void InitWithConfig()
     {
-        Datas.Clear();
         StoryWithTypeSon.Clear();
         StoryWithTypeSon[0] = new List<StoryModel>();
         TownStorys.Clear();
         foreach (StoryConfig config in ConfigModel<StoryConfig>.Datas.Values)
         {
-            Datas[config.id] = new StoryModel { StoryRoleConfig = config, Config = new StoryInfo(config) };
+            Made(config).StoryRoleConfig = config;
         }
         foreach (StoryTownConfig config in ConfigModel<StoryTownConfig>.Datas.Values)
         {
-            StoryModel model = new StoryModel { StoryTownConfig = config, Config = new StoryInfo(config) };
-            Datas[config.id] = model;
+            StoryModel model = Made(config);
+            model.StoryTownConfig = config;
             if (!StoryWithTypeSon.ContainsKey(config.type_son))
             {
                 StoryWithTypeSon[config.type_son] = new List<StoryModel>();
@@ -106,6 +117,21 @@ public class StoryModel
         {
             list.Sort((a, b) => a.StoryTownConfig.index.CompareTo(b.StoryTownConfig.index));
         }
+    }
+
+    /// <summary>
+    /// The story of this row, Opend: the one in Datas, or a new one put there.
+    /// </summary>
+    private static StoryModel Made(IStoryConfig config)
+    {
+        StoryModel model;
+        if (!Datas.TryGetValue(config.get_id(), out model))
+        {
+            Datas[config.get_id()] = model = new StoryModel();
+        }
+        model.Config = new StoryInfo(config);
+        model.State = StoryState.Opend;
+        return model;
     }
 
     public static RoleStory GetRoleStory(int roleId)
