@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// three pages (follows, fans, black list) with a tab each; the lists typed as the base
 /// TableViewController (friends, search result, emotes, daily activities) are vertical lists (the
 /// base lays out no cells), friend cells have a whole head; the profile's trump page has an icon
-/// per element; FriendFindView's input has a text placeholder and its two mode images are buttons
+/// per element; FriendFindView's two mode images are buttons
 /// (by id, by name); the message board has send, emote and back buttons, a tab per board and cell
 /// buttons (like, +1, delete) with a whole emote; EmoteView shows a page of 6 group tabs; a daily
 /// activity's jump button jumps. Applied to the loaded view prefabs, so the views made from them
@@ -119,7 +119,6 @@ public static class SocialPrefabs
         FriendFindView find = ViewPath.CachedPrefab<FriendFindView>();
         if (find != null)
         {
-            find.SearchInput.placeholder.GetOrAddComponent<UIText>();
             PrefabCall.Wire(find.IDImage.gameObject, find, "SetIDSearch");
             PrefabCall.Wire(find.NickNameImage.gameObject, find, "SetNickNameSearch");
         }

@@ -62,8 +62,9 @@ public class TownTests
             Assert.Equal(0, Items(1501));
             Assert.Equal(10000 - 500 - 1000, PlayerModel.I.gold);
 
-            town = game.Run("click " + Town + "RenameBtn", "type TownScene/ModifyTownNameView/NameInput Tinaton",
+            town = game.Run("click " + Town + "RenameBtn", "show", "type TownScene/ModifyTownNameView/NameInput Tinaton",
                 "click TownScene/ModifyTownNameView/OnModifyTownNameClick", "show");
+            Assert.Contains("Title \"10101020\"", town);
             Assert.Contains("TownName \"Tinaton\"", town);
             Assert.Equal("Tinaton", TownModel.User.town_name);
         }

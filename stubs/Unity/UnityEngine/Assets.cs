@@ -119,7 +119,8 @@ namespace UnityEngine
     // its serialized Component and GameObject fields (not [HideInInspector]) get blank children named after the field,
     // arrays and lists get one blank element, [Serializable] classes are filled the same way; three levels deep. A field
     // of a stand-in component (e.g. Button's target graphic) gets its component on the same object, as Unity's defaults
-    // have it. A game behaviour also gets the wiring its own code implies (Buttons, Siblings, Templates below).
+    // have it, an engine component's Text being the game's own text class. A game behaviour also gets the wiring its own
+    // code implies (Buttons, Siblings, Templates below).
     internal static class Placeholder
     {
         const int MaxDepth = 3;
@@ -133,6 +134,9 @@ namespace UnityEngine
             .Select(f => (OpCode)f.GetValue(null)).ToDictionary(o => o.Value);
         static readonly Dictionary<Type, List<Use>> uses = new Dictionary<Type, List<Use>>();
         static readonly Dictionary<Component, List<Type>> picked = new Dictionary<Component, List<Type>>();
+        // The game's own text class (the one it derives straight from Text, UIText): its prefabs hold it where an engine
+        // component takes a Text (an input field's placeholder, which the game's code casts to it).
+        static Type ownText;
 
         // A member used by a method: the call target, cast type or loaded field, and whether `this` was pushed just before.
         sealed class Use
@@ -148,6 +152,7 @@ namespace UnityEngine
             picked.Clear();
             var go = new GameObject(name, false);
             Type t = Engine.FindBehaviourType(name);
+            if (t != null && Game(t)) ownText ??= t.Assembly.GetTypes().FirstOrDefault(x => x.BaseType == typeof(UI.Text));
             if (t != null) Add(go, t, 1);
             return go;
         }
@@ -355,7 +360,7 @@ namespace UnityEngine
                 if (type.IsAbstract && type != typeof(Component)) return null;
                 if (engine && typeof(Component).IsAssignableFrom(type) && !typeof(Transform).IsAssignableFrom(type) && owner.GetComponent(type) == null)
                 {
-                    return Add(owner, type, depth);
+                    return Add(owner, type == typeof(UI.Text) ? ownText ?? type : type, depth);
                 }
                 GameObject child = Child(owner, name);
                 if (type == typeof(GameObject)) return child;
