@@ -14,6 +14,8 @@ public sealed class GameSession : IDisposable
     public readonly GameServer Server;
     /// <summary>The player's data folder (PlayerPrefs); pass it to a new session to restart the same device.</summary>
     public readonly string DataPath;
+    /// <summary>The game's log (the host's standard error) since the boot.</summary>
+    public readonly StringWriter Log = new StringWriter();
     private readonly bool ownServer;
 
     /// <summary>Boots to the login view against the given server, or a new one set up by setUp, on the given
@@ -31,6 +33,7 @@ public sealed class GameSession : IDisposable
         G2144PCSDKAPIInterface.api_domain = Server.Url.TrimEnd('/');
         G2144PCSDKAPI.ForgetPasswordWebUrl = Server.Url + "password";
         Player.AddBusyCheck(() => Request.Pending > 0);
+        Player.LogWriter = Log;
         Player.Boot("StartupScene");
     }
 

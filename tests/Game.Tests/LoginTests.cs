@@ -13,6 +13,8 @@ public class LoginTests
             Assert.Contains("PlayerName \"Alice\"", home);
             Assert.Contains("Gold \"" + PlayerModel.I.gold + "\"", home);
             Assert.Equal("Alice", PlayerModel.I.nickname);
+            Assert.Matches("EnergyTip\\s+Label \"\"", home);
+            Assert.DoesNotContain("Exception", game.Log.ToString());
         }
     }
 

@@ -67,6 +67,7 @@ public class TownTests
             Assert.Contains("Title \"10101020\"", town);
             Assert.Contains("TownName \"Tinaton\"", town);
             Assert.Equal("Tinaton", TownModel.User.town_name);
+            Assert.DoesNotContain("Exception", game.Log.ToString());
         }
     }
 

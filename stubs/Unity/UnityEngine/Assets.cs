@@ -120,7 +120,7 @@ namespace UnityEngine
     // arrays and lists get one blank element, [Serializable] classes are filled the same way; three levels deep. A field
     // of a stand-in component (e.g. Button's target graphic) gets its component on the same object, as Unity's defaults
     // have it, an engine component's Text being the game's own text class. A game behaviour also gets the wiring its own
-    // code implies (Buttons, Siblings, Templates below).
+    // code implies (Buttons, Siblings, Templates, Parts below).
     internal static class Placeholder
     {
         const int MaxDepth = 3;
@@ -177,6 +177,7 @@ namespace UnityEngine
             if (!Game(type)) return c;
             Siblings(c, depth);
             Templates(c, depth);
+            Parts(c, depth);
             Buttons(c, depth);
             return c;
         }
@@ -277,6 +278,27 @@ namespace UnityEngine
             Type pick = casts.FirstOrDefault(t => !taken.Contains(t)) ?? casts.FirstOrDefault() ?? (cell.IsAbstract ? null : cell);
             if (pick != null) taken.Add(pick);
             return pick;
+        }
+
+        // Rule 4, a field's parts: the components that the behaviour's code takes from a GameObject field with
+        // `GetComponentInChildren<T>()` (HomeTopView's EnergyTip: its countdown and its text) sit on one child of it named
+        // Label, a graphic first: Unity holds one graphic an object, and a behaviour beside it takes that one (CoolDown's Text).
+        static void Parts(Component c, int depth)
+        {
+            var parts = new List<(GameObject, Type)>();
+            FieldInfo field = null;
+            foreach (Use u in Chain(c.GetType()).SelectMany(Uses))
+            {
+                if (field != null && u.Member is MethodInfo m && m.Name == "GetComponentInChildren" && m.IsGenericMethod
+                    && field.GetValue(c) is GameObject go) parts.Add((go, m.GetGenericArguments()[0]));
+                field = u.OnThis && u.Member is FieldInfo f && f.FieldType == typeof(GameObject) ? f : null;
+            }
+            foreach ((GameObject go, Type t) in parts.OrderBy(p => !typeof(UI.Graphic).IsAssignableFrom(p.Item2)))
+            {
+                if (t.IsAbstract || t.ContainsGenericParameters || !typeof(Component).IsAssignableFrom(t)
+                    || go.GetComponentsInChildren<Component>(true).Any(t.IsInstanceOfType)) continue;
+                Add(go.m_transform.m_children.FirstOrDefault(ch => ch.name == "Label")?.gameObject ?? Child(go, "Label"), t, depth + 1);
+            }
         }
 
         // The members used by the methods and constructors a type declares (calls, casts, field loads), read off the IL
