@@ -5,8 +5,9 @@ using UnityEngine;
 /// <summary>
 /// Stands in for what the town's and the boudoir's prefabs hold and a blank placeholder lacks:
 /// RoleSelectView's role strip is the object named HTableView (its code tells its two lists apart
-/// by that name); VELDEBEXRoleEffectView's slots and VELDEBEXTownRewardListView's rewards are
-/// laid out in rows by a GridListController;
+/// by that name) and its two lists have the cell sizes its OnCellSizeGet states;
+/// VELDEBEXRoleEffectView's slots and VELDEBEXTownRewardListView's rewards are laid out in rows by
+/// a GridListController;
 /// BoudoirView's talk text, progress bar, countdown, combo and cooldown text each sit in a panel of
 /// their own (the view shows and hides the panel), flowers spring up anywhere in a screen-wide
 /// region, the combo pops up (scale 1.5 to 1 over its second), it has a body-switch icon per skin
@@ -26,6 +27,8 @@ public static class TownPrefabs
         if (select != null)
         {
             select.RoleView.gameObject.name = "HTableView";
+            select.RoleView.CellSize = select.OnCellSizeGet(select.RoleView, 0);
+            select.SortOptionView.CellSize = select.OnCellSizeGet(select.SortOptionView, 0);
         }
         VELDEBEXRoleEffectView effect = ViewPath.CachedPrefab<VELDEBEXRoleEffectView>();
         if (effect != null)

@@ -132,6 +132,7 @@ public class RoleTests
             Assert.Contains("Roles0", screen);
             game.Run("click MainScene/TeamChooseView/OnClickConfirm");
             Assert.Equal(2, QuestRequest.TeamId);
+            Assert.DoesNotContain("Exception", game.Log.ToString());
         }
     }
 
