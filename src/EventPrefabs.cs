@@ -4,10 +4,10 @@ using UnityEngine;
 /// <summary>
 /// Stands in for what the events' view prefabs hold and a blank placeholder prefab lacks: the home banner's page
 /// has an image; the rank views have a world and a friend tab and their own row is a rank cell; the collect reward
-/// cells can be taken by the player; the events' lists lay their cells out (a GridListController the size of the
-/// screen), including the lists the raid boss's history and reward views hold without a field; the raid boss's
-/// finish and invite views have its three invite choices. Applied to the loaded prefabs, so the views made from
-/// them have it; idempotent.
+/// cells can be taken by the player; the collect dialog's count input calls InputChange; the events' lists lay
+/// their cells out (a GridListController the size of the screen), including the lists the raid boss's history and
+/// reward views hold without a field; the raid boss's finish and invite views have its three invite choices. Applied
+/// to the loaded prefabs, so the views made from them have it; idempotent.
 /// </summary>
 public static class EventPrefabs
 {
@@ -49,6 +49,13 @@ public static class EventPrefabs
         {
             reward.TableView = Grid(reward.TableView, 1);
             reward.TableView.CellPrefab.GetComponent<CollectActRewardCell>().CanSelfGather = true;
+        }
+        CollectConfirmView collectConfirm = ViewPath.CachedPrefab<CollectConfirmView>();
+        if (collectConfirm != null && collectConfirm.CountInput.GetComponent<PrefabInputCall>() == null)
+        {
+            PrefabInputCall input = collectConfirm.CountInput.gameObject.AddComponent<PrefabInputCall>();
+            input.Target = collectConfirm;
+            input.Method = "InputChange";
         }
         WorldBossActInfoView world = ViewPath.CachedPrefab<WorldBossActInfoView>();
         if (world != null && !(world.TableView is GridListController))

@@ -116,6 +116,11 @@ public class EventTests
                 Collect + "OnRankBtnClick", "show");
             Assert.Contains("RankContentText \"50\"", screen);
             Assert.Contains("PlayerNameText \"ev4\"", screen);
+
+            screen = game.Run("click MainScene/CollectActRankView/OnCloseClick", Collect + "TableView/m_Content/CollectActInfoCell(Clone)/CollectBtn",
+                "type MainScene/CollectConfirmView/CountInput 3", "click MainScene/CollectConfirmView/OnConfirmClick", "show");
+            Assert.Contains("SelfText \"8\"", screen);
+            Assert.Equal(2, ItemModel.GetCount(301));
         }
     }
 
