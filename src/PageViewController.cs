@@ -26,10 +26,16 @@ public class PageViewController : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the current page again, kept inside the page count.
+    /// Shows the current page again, kept inside the page count; while hidden (its view under
+    /// another), at the first Update once shown, as TableViewController lays out its cells.
     /// </summary>
     public void Reload()
     {
+        if (!gameObject.activeInHierarchy)
+        {
+            mShown = false;
+            return;
+        }
         SetPageIndex(PageIndex);
     }
 

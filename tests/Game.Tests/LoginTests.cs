@@ -14,6 +14,8 @@ public class LoginTests
             Assert.Contains("Gold \"" + PlayerModel.I.gold + "\"", home);
             Assert.Equal("Alice", PlayerModel.I.nickname);
             Assert.Matches("EnergyTip\\s+Label \"\"", home);
+            home = game.Run("click MainScene/HomeView/OnClickShops", "wait 700", "click MainScene/CommonView/OnClickHome", "show");
+            Assert.Matches("OperateActivityUI\\s+Page\\s+Page\\s+Icon", home);
             Assert.DoesNotContain("Exception", game.Log.ToString());
         }
     }
