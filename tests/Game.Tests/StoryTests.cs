@@ -15,11 +15,8 @@ public class StoryTests
         {
             // No story made yet, as in a new process: the login block's activities look theirs up first.
             StoryModel.Datas.Clear();
-            var log = new System.IO.StringWriter();
-            UnityEngine.Player.LogWriter = log;
             game.RegisterAndEnter("sam", "pw", "Sam");
-            UnityEngine.Player.LogWriter = System.Console.Error;
-            Assert.DoesNotContain("[Error]", log.ToString());
+            Assert.DoesNotContain("[Error]", game.Log.ToString());
             long gold = PlayerModel.I.gold;
             string screen = game.Run(Stories, "show");
             Assert.Contains("StoryName \"1\"", screen);
