@@ -51,11 +51,9 @@ public static class EventPrefabs
             reward.TableView.CellPrefab.GetComponent<CollectActRewardCell>().CanSelfGather = true;
         }
         CollectConfirmView collectConfirm = ViewPath.CachedPrefab<CollectConfirmView>();
-        if (collectConfirm != null && collectConfirm.CountInput.GetComponent<PrefabInputCall>() == null)
+        if (collectConfirm != null)
         {
-            PrefabInputCall input = collectConfirm.CountInput.gameObject.AddComponent<PrefabInputCall>();
-            input.Target = collectConfirm;
-            input.Method = "InputChange";
+            PrefabInputCall.Wire(collectConfirm.CountInput, collectConfirm, "InputChange");
         }
         WorldBossActInfoView world = ViewPath.CachedPrefab<WorldBossActInfoView>();
         if (world != null && !(world.TableView is GridListController))

@@ -91,11 +91,9 @@ public static class ShopPrefabs
             recharge.Table = Grid(recharge.Table, 4);
         }
         BuyConfirmView buy = ViewPath.CachedPrefab<BuyConfirmView>();
-        if (buy != null && buy.CountInput.GetComponent<PrefabInputCall>() == null)
+        if (buy != null)
         {
-            PrefabInputCall input = buy.CountInput.gameObject.AddComponent<PrefabInputCall>();
-            input.Target = buy;
-            input.Method = "InputChange";
+            PrefabInputCall.Wire(buy.CountInput, buy, "InputChange");
         }
         BusinessView business = ViewPath.CachedPrefab<BusinessView>();
         if (business != null && business.Cells.Length < Offers)
@@ -174,6 +172,20 @@ public class PrefabInputCall : MonoBehaviour
 {
     public MonoBehaviour Target;
     public string Method;
+
+    /// <summary>
+    /// The input's text change calls target's method, as the inspector wired it; an input already
+    /// wired keeps its link.
+    /// </summary>
+    public static void Wire(InputField input, MonoBehaviour target, string method)
+    {
+        if (input.GetComponent<PrefabInputCall>() == null)
+        {
+            PrefabInputCall call = input.gameObject.AddComponent<PrefabInputCall>();
+            call.Target = target;
+            call.Method = method;
+        }
+    }
 
     void Awake()
     {
