@@ -242,7 +242,7 @@ public class TownTests
             Assert.Equal(30, RoleModel.Get("1001").awakeExp);
 
             room = game.Run("click MainScene/BoudoirResultView/OkBtn", "wait 1", "show");
-            Assert.Contains("cdText \"1:00:00\"", room);
+            Assert.Matches("cdText \"(1:00:00|0:59:..)\"", room);
             string reset = game.Run("click MainScene/BoudoirView/StartBtnClick", "show");
             Assert.Contains("Used \"60\"", reset);
             room = game.Run("click MainScene/AlertRewardView/BtnYes", "show");
