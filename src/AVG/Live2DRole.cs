@@ -58,7 +58,7 @@ namespace AVG
         /// happens and the callback is skipped if nothing is loaded yet.
         /// </summary>
         public void AddLive2D(string name, Callback_Prefab cb = null) {
-            if (this.gameObject.name == name) {
+            if (this.gameObject.name == name && Live2DObjectName == name) {
                 if (Live2d != null && cb != null) {
                     cb (Live2d.gameObject);
                 }
@@ -225,6 +225,7 @@ namespace AVG
                 this.transform.RemoveAllChildren();
             }
             Live2d = null;
+            Live2DObjectName = string.Empty;
             AudioLoadMgr.I.LastUnloadLive2dAudio(gameObject.name);
         }
 
