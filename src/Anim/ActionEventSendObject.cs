@@ -132,7 +132,7 @@ namespace Anim
                 {
                     enabled = false;
                     CancelInvoke();
-                    Invoke("Init", Delay);
+                    Invoke("DelayedInit", Delay);
                     if (IsHideAtDelay)
                         gameObject.SetActive(false);
                 }
@@ -152,6 +152,13 @@ namespace Anim
         {
             enabled = true;
             _realDuration = 0;
+        }
+
+        private void DelayedInit()
+        {
+            if (IsHideAtDelay)
+                gameObject.SetActive(true);
+            Init();
         }
 
         public virtual void OnStart()
