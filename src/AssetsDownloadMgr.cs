@@ -159,6 +159,11 @@ public class AssetsDownloadMgr
         downUnit.errorFun = (unit, msg) =>{
             string abStr = "AssetsDownloadMgr Error " + unit.downUrl +" "+ msg + "\n";
             Utils.LogError(abStr);
+            _needDownloadSet[fileName] = false;
+            if (callback != null)
+            {
+                callback();
+            }
         };
         downUnit.completeFun = (unit) =>
         {
