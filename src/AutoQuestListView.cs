@@ -129,6 +129,7 @@ public class AutoQuestListView : ViewController, ITableViewDataSource
         
         // Slot n unlocks at the lowest player level whose level-up config grants map_explore n.
         // The keys are assumed to run 1..N with no gaps.
+        _cellStates.Clear();
         foreach (var pair in ConfigModel<UserLvupConfig>.Datas)
         {
             var lvupConfig = pair.Value;
