@@ -102,8 +102,8 @@ public class BacklogView : ViewController, ITableViewDataSource
 
         var item = cell as BacklogCell;
         HistoryUnit unit = History.GetUnit(cell.Index);
-        // Checks null here but empty elsewhere, so an empty icon shows the headed layout.
-        if (unit.icon == null)
+        // Checks null or empty, as the height estimate does, so an empty icon shows the plain layout.
+        if (string.IsNullOrEmpty(unit.icon))
         {
             item.Head.gameObject.SetActiveEx(false);
             item.Txt2.gameObject.SetActiveEx(true);
