@@ -219,6 +219,8 @@ public class BattleResultView : ViewController {
         // WaitNext slides pages and then opens boxes; None only slides pages and brings back the
         // back button.
         if(status == Status.WaitNext) {
+            // Skip is ignored while the page slides; PlayRewardGet sets RewardAnim afterwards.
+            status = Status.ExpAnim;
             OnShowEffectNext();
         } else if(status == Status.None) {
             OnActionNext();
