@@ -296,8 +296,7 @@ public class BookModel
                     itemGet.IsGet = itemGet != null;
                 }
                 // mNewTagCount is shared static state. Each loop overwrites it with the current
-                // new-id count, and the story-town methods read whatever value the last page left
-                // in it.
+                // new-id count.
                 mNewTagCount = mNewBookIds.Count;
                 if (mNewBookIds != null && mNewTagCount > 0 && i < mNewTagCount)
                 {
@@ -629,9 +628,9 @@ public class BookModel
                 List<EnemyConfig> enemyConfigs = BattleConfig.GetEnemeyWithBattleId(eventConfig.battle_id);
                 if (enemyConfigs == null || enemyConfigs.Count == 0)
                 {
-                    // This returns from the whole method instead of skipping the event. Any event
-                    // ids after a battle with no enemies are not processed in this call.
-                    return;
+                    // An event whose battle has no enemies is skipped, and the remaining event
+                    // ids are still processed in this call.
+                    continue;
                 }
 
                 for (int j = 0, len2 = enemyConfigs.Count; j < len2; j++)
@@ -753,10 +752,8 @@ public class BookModel
 
             foreach (var config in configList)
             {
-                // This uses mNewTagCount as left by an earlier Set*DynamicDatas call, not the
-                // current mNewBookIds count. When it is 0, IsNew keeps its old value on these
-                // shared configs.
-                if (mNewBookIds != null && mNewTagCount > 0)
+                // IsNew is set from the current mNewBookIds on these shared configs.
+                if (mNewBookIds != null)
                 {
                     config.IsNew = mNewBookIds.FindIndex((c) => { return c == config.id; }) != -1;
                 }
@@ -799,7 +796,7 @@ public class BookModel
 
             foreach (var config in configList)
             {
-                if (mNewBookIds != null && mNewTagCount > 0)
+                if (mNewBookIds != null)
                 {
                     config.IsNew = mNewBookIds.FindIndex((c) => { return c == config.id; }) != -1;
                 }
