@@ -161,6 +161,9 @@ public class BookView : ViewController
 				case BookTabType.Story_BYTown:
 					Navigation.OpenViewAsync<BYTownStoryBookView>();
 					break;
+				case BookTabType.Story_Activity_Main:
+					Navigation.OpenViewAsync<ActivityStoryBookView>();
+					break;
 			}
 		}
 	}
