@@ -22,9 +22,9 @@ public class BuildingCellData
 		if (item == null || item.num < 1)
 			return false;
 
-		// Unlike CheckBuildState, a cell without a Model can never build here.
+		// As in CheckBuildState, without a Model the level 0 build cost decides.
 		if (this.Model == null)
-			return false;
+			return Config.GetLvup(0).BuildCost.HaveEnough(1);
 
 		UpLevelPerCost cost = this.Model.LevelUpConfig.BuildCost;
 
