@@ -155,9 +155,23 @@ public class BuildingModel : UserModel<BuildingModel, BuildingConfig>
     }
     public void LevelUp()
     {
-        // Does not adjust BuildingDataModel totals; only updateExtra keeps the effects in sync.
+        // Moves the BuildingDataModel totals from the old level's effects to the new level's.
+        ApplyEffects(false);
         level++;
         LevelUpConfig = Config.GetLvup(level);
+        ApplyEffects(true);
+    }
+
+    private void ApplyEffects(bool add)
+    {
+        if (LevelUpConfig == null)
+            return;
+        foreach (var kv in LevelUpConfig.BuildEffect)
+        {
+            int value = 0;
+            int.TryParse(kv.Value, out value);
+            ModelMgr.GetInstance().GetModel<BuildingDataModel>().Update(kv.Key, value, add);
+        }
     }
 
     //建筑状态
@@ -168,6 +182,7 @@ public class BuildingModel : UserModel<BuildingModel, BuildingConfig>
     public override void OnDelete()
     {
         base.OnDelete();
+        ApplyEffects(false);
         if (LvupDatas.ContainsKey(config_id))
         {
             // Drops the entry when the last copy of this building type is deleted, so the counts
