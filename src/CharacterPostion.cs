@@ -14,8 +14,8 @@ public class CharacterPostion{
     public CharacterPostion(string name ,JsonData data)
     {
         Name = name;
-        FullPos = GetVector2(data["character_position_shu.jpg"]);
-        DetailPos = GetVector2(data["character_position_heng.jpg"]);
+        FullPos = GetVector2(data.ContainsKey("character_position_shu.jpg") ? data["character_position_shu.jpg"] : null);
+        DetailPos = GetVector2(data.ContainsKey("character_position_heng.jpg") ? data["character_position_heng.jpg"] : null);
         // The constructor registers itself, so later entries with the same name would replace
         // earlier ones; Init skips such duplicates.
         _datas[name] = this;
@@ -104,6 +104,8 @@ public class CharacterPostion{
         // Positioning waits until the sprite is loaded so that sizeDelta reflects its native size.
         // Each call adds another handler.
         image.SpriteLoadedHandler += delegate () {
+            // Sized here, once the new sprite is loaded, so the native size is the new sprite's.
+            image.SetNativeSize();
             RectTransform rect = image.GetComponent<RectTransform>();
             Vector2 rectSize = rect.sizeDelta;
             switch(type)
@@ -126,9 +128,6 @@ public class CharacterPostion{
             }
             
         };
-        // Called before the sprite is assigned, so the size applies to the image that is already
-        // there.
-        image.SetNativeSize();
         image.spriteInfo = skin.GetImage(skin_star);
     }
 }
