@@ -93,8 +93,7 @@ public class CollectActDataModel : BaseDataModel
         }
 
 
-        // A present "items" object rebuilds the dictionary from scratch. An empty object clears it
-        // and returns early, so "reward" is then not parsed at all.
+        // A present "items" object rebuilds the dictionary from scratch. An empty object clears it.
         jsonData = data["items"];
         if (!jsonData.IsEmpty() && jsonData.IsObject)
         {
@@ -105,10 +104,6 @@ public class CollectActDataModel : BaseDataModel
             CacheCollectActData.items.Clear();
 
             var tempDict = jsonData.ToObject();
-            if (tempDict == null || tempDict.Count == 0)
-            {
-                return;
-            }
             foreach (var tempItemPair in tempDict)
             {
                 // Keys are item ids sent as strings. Each value is mapped whole onto a new
