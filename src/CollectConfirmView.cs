@@ -87,13 +87,17 @@ public class CollectConfirmView : ViewController
 
     protected void SetCollectValue()
     {
-        // Only the lower bound is enforced here. The upper bound is checked only in InputChange,
-        // so OnRightClick can go above the amount held.
+        // Both bounds are enforced here. When the amount held is 0 the count is still 1,
+        // and the confirm button is disabled.
+        if (mCRUnit != null && mOperateCount > mCRUnit.num)
+        {
+            mOperateCount = mCRUnit.num;
+        }
         if (mOperateCount < 1)
         {
             mOperateCount = 1;
         }
-        BtnOk.SetEnabled(mOperateCount > 0);
+        BtnOk.SetEnabled(mCRUnit == null || mOperateCount <= mCRUnit.num);
         CountInput.text = mOperateCount.ToString();
         // The tip shows the experience for the current count, for example the experience for
         // handing in 3 items.

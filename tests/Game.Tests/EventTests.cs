@@ -121,6 +121,14 @@ public class EventTests
                 "type MainScene/CollectConfirmView/CountInput 3", "click MainScene/CollectConfirmView/OnConfirmClick", "show");
             Assert.Contains("SelfText \"8\"", screen);
             Assert.Equal(2, ItemModel.GetCount(301));
+
+            // The right arrow stops at the amount held.
+            screen = game.Run(Collect + "TableView/m_Content/CollectActInfoCell(Clone)/CollectBtn", "click MainScene/CollectConfirmView/OnRightClick",
+                "click MainScene/CollectConfirmView/OnRightClick", "click MainScene/CollectConfirmView/OnRightClick", "show");
+            Assert.Contains("CountInput [input \"2\"]", screen);
+            screen = game.Run("click MainScene/CollectConfirmView/OnConfirmClick", "show");
+            Assert.Contains("SelfText \"10\"", screen);
+            Assert.Equal(0, ItemModel.GetCount(301));
         }
     }
 
