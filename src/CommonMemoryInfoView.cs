@@ -92,14 +92,15 @@ public class CommonMemoryInfoView : ViewController
         }
 
         RoleConfig roleCfg;
+        this.mCanEquippedRoles.Clear();
         // Role ids with no config are skipped, so the list only holds valid roles.
         foreach (var id in this.mMemoryConfig.WearRoleIds)
         {
             roleCfg = ConfigModel<RoleConfig>.Get(id, true);
             if (roleCfg != null)
             {
-                // Appends without clearing, so repeated SetInfo calls on the same view keep
-                // earlier roles.
+                // Appends to the list, which is cleared above, so each SetInfo call shows only
+                // this memory's roles.
                 this.mCanEquippedRoles.Add(roleCfg);
             }
         }
