@@ -157,9 +157,8 @@ public class ConditionUnit
             case ConditionType.BossLv:
                 {
                     BossActivityModel model = BossActivityModel.GetModelByEventId(this.values[0]);
-                    // Only the first boss in boss_list is compared; this case does not check that
-                    // the list is non-empty, while the three cases below do.
-                    if (model != null && model.boss_list[0].level >= this.values[1])
+                    // Only the first boss in boss_list is compared; an empty list is not met.
+                    if (model != null && model.boss_list != null && model.boss_list.Count > 0 && model.boss_list[0].level >= this.values[1])
                     {
                         return true;
                     }
