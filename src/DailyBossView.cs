@@ -61,11 +61,13 @@ public class DailyBossView : ViewController
         {
             haveCount.text = "#$15d456b6$#";
             count.text = "#$15d456b6$#";
+            num = int.MaxValue;
         }
         else
         {
             haveCount.text = have.ToString();
             count.text = _count.ToString();
+            num = _count;
         }
 
         tip.text = TextConfig.Tr(11900027);

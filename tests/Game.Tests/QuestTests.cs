@@ -106,6 +106,19 @@ public class QuestTests
             Fight(game);
             screen = game.Run(Map + "Point100101", Events + "Event10010103/OnCellClick", "show");
             Assert.Contains("count \"2\"", screen);
+
+            // The runs used up, OK shows the limit instead of the team choice.
+            for (int run = 0; run < 2; run++)
+            {
+                game.Run("click MainScene/DailyBossView/OnOkClick");
+                Fight(game);
+                game.Run(Map + "Point100101", Events + "Event10010103/OnCellClick");
+            }
+            screen = game.Run("show");
+            Assert.Contains("count \"0\"", screen);
+            screen = game.Run("click MainScene/DailyBossView/OnOkClick", "show");
+            Assert.DoesNotContain("TeamChooseView", screen);
+            Assert.Contains("Text \"10200044\"", screen);
         }
     }
 
