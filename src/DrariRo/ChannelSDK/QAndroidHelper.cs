@@ -106,10 +106,14 @@ namespace DrariRo.ChannelSDK
         /// <param name="args"></param>
         public static void CallMethod(string className, string methodName, params object[] args)
         {
-            // The class lookup runs on every platform; only the call itself below is guarded by
-            // the platform check.
-            AndroidJavaClass ajc = GetAndroidJavaClass(className);
-            CallPlugin(ajc, methodName, args);
+            // The method is called on a new instance of the class, made only on Android.
+            if (Application.platform == RuntimePlatform.Android)
+            {
+                using (AndroidJavaObject ajo = new AndroidJavaObject(className))
+                {
+                    CallPlugin(ajo, methodName, args);
+                }
+            }
         }
 
         /// <summary>
@@ -122,8 +126,14 @@ namespace DrariRo.ChannelSDK
         /// <returns></returns>
         public static T CallMethod<T>(string className, string methodName, params object[] args)
         {
-            AndroidJavaClass ajc = GetAndroidJavaClass(className);
-            return CallPluginR<T>(ajc, methodName, args);
+            if (Application.platform == RuntimePlatform.Android)
+            {
+                using (AndroidJavaObject ajo = new AndroidJavaObject(className))
+                {
+                    return CallPluginR<T>(ajo, methodName, args);
+                }
+            }
+            return default(T);
         }
 
         /// <summary>
