@@ -127,8 +127,8 @@ public class EmoteGroupModel
                 egModel.emoteList.Add(configGroup.Value);
                 _datas[groupid] = egModel;
                 _list.Add(egModel);
-                // Assumes every group id has an EmoteGroupConfig.
-                if (egModel.config.EmoteCondition.Unit == null && egModel.config.EmoteCost.Unit == null)
+                // A group without an EmoteGroupConfig counts as unrestricted.
+                if (egModel.config == null || (egModel.config.EmoteCondition.Unit == null && egModel.config.EmoteCost.Unit == null))
                 {
                     if (temp_not_limit == null)
                         temp_not_limit = new List<EmoteGroupModel>();
