@@ -42,8 +42,8 @@ public class EmoteView : ViewController, ITableViewDataSource {
 		}
 		SetTabs();
 		Table.Reload();
-		// emoteList stays null if no group is selected, and the Count check here would then throw.
-		tips.SetActiveEx(emoteList.Count <= 0);
+		// emoteList stays null if no group is selected, which counts as an empty list here.
+		tips.SetActiveEx(emoteList == null || emoteList.Count <= 0);
 	}
 
 	private void SetTabs() {
