@@ -27,7 +27,7 @@ public class HomeTopView : ViewController
 	{
         base.RefreshUI();
         __CommonResChange();
-        CoolDown cd = EnergyTip.GetComponentInChildren<CoolDown>();
+        CoolDown cd = EnergyTip.GetComponentInChildren<CoolDown>(true);
         // The recovery countdown runs only while energy is below max.
         if (PlayerModel.I.ap < PlayerModel.I.ap_max)
         {
