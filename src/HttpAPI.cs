@@ -62,7 +62,7 @@ public class HttpAPI
             // The request timeout is fixed at 4000 ms regardless of Timeout; the Timeout property
             // only drives the thread pool wait registered after BeginGetResponse.
             request.Timeout = 4000;
-            request.ContentType = "application/x-www-form-urlencoded";
+            request.ContentType = contentType ?? "application/x-www-form-urlencoded";
             request.Method = Method;
             request.KeepAlive = false;
             request.UseDefaultCredentials = true;
@@ -110,6 +110,16 @@ public class HttpAPI
         /// </summary>
         protected ManualResetEvent allDone = new ManualResetEvent(false);
 
+        private int callbackInvoked;
+
+        private void InvokeCallback(StateObject state)
+        {
+            if (Interlocked.Exchange(ref callbackInvoked, 1) == 0 && state.ResponseAction != null)
+            {
+                state.ResponseAction(state.Response);
+            }
+        }
+
         //该方法用于发起Web请求
         public void SendWebRequest()
         {
@@ -156,6 +166,7 @@ public class HttpAPI
                 _state.Response.Error = "#$256e9221$#";
                 allDone.Set();
                 IsDone = true;
+                InvokeCallback(_state);
             }
         }
 
@@ -232,6 +243,7 @@ public class HttpAPI
                 }
                 allDone.Set();
                 IsDone = true;
+                InvokeCallback(state);
             }
             catch (WebException e)
             {
@@ -261,6 +273,7 @@ public class HttpAPI
 
             allDone.Set();
             IsDone = true;
+            InvokeCallback(state);
         }
     }
 
