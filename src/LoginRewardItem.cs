@@ -62,6 +62,7 @@ public class LoginRewardItem : TableViewCell
 
     void SetRewardInfos()
     {
+        mCRUnits = null;
         CheckIconList(mRewardModels.Count);
 
         for (int i = 0; i < mRewardModels.Count; i++)
@@ -97,8 +98,7 @@ public class LoginRewardItem : TableViewCell
     void OnClickItemIconNew(object data)
     {
         int index = (data as ItemIconNew).Index;
-        // CRUnit data takes priority; a stale array from an earlier SetData call would win over
-        // newer reward models.
+        // CRUnit data takes priority; the array is cleared whenever reward models are set.
         if (mCRUnits != null && mCRUnits.Length > 0)
         {
             CommonInfoViewHelper.OpenAssetInfoView(mCRUnits[index]);
