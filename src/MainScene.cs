@@ -328,7 +328,7 @@ public class MainScene : NavigateController
 				break;
 			case SceneSwitchState.MysteryShopToAvg:
 				MysteryShopData mysteryShop = ModelMgr.GetInstance().GetModel<MysteryShopData>();
-				// When the shop is closed no view is opened.
+				// When the shop is closed the home view is opened.
 				if (mysteryShop.IsOpen)
 				{
 					MysteryShopRequest.GetItemList(() =>
@@ -337,6 +337,14 @@ public class MainScene : NavigateController
 						{
 							OnStartFinished();
 						});
+					});
+				}
+				else
+				{
+					NavigateController.SwitchState = SceneSwitchState.Normal;
+					this.OpenViewAsync<HomeView>(true, ret =>
+					{
+						OnStartFinished();
 					});
 				}
 				break;
