@@ -67,7 +67,7 @@ public class MapEventInfoView : ViewController, ITableViewDataSource
 
             WaveCount.text = BattleConfig.GetWaveCount(_config.battle_id).ToString();
             Level.text = _config.enemy_level.ToString();
-            Cost.text = _config.Cost.Unit.num.ToString();
+            Cost.text = (_config.Cost.Unit != null ? _config.Cost.Unit.num : 0).ToString();
             BossBg.SetActiveEx(false);
             BG.SetActiveEx(true);
             BG.spriteInfo = Loader.GetSpriteInfo(PathInfo.ImageBossPath + _config.pic_name_bg);
