@@ -124,7 +124,7 @@ public class MapModel : UserModel<MapModel, MapConfig>
         }
         // Type-2 maps recompute event open states once their progress id changes.
         if (map.Config.map_type == 2) {
-            if (data["story_act_max_event_id"] != null) {
+            if (data.IsObject && data["story_act_max_event_id"] != null) {
                 map.story_act_max_event_id = data["story_act_max_event_id"].ToInt();
             }
 
