@@ -14,8 +14,8 @@ public class MemoryRequest : Request
 	}
 
     /// <summary>
-    /// The callback parameter is never invoked; only the memory model is updated from
-    /// "user_memory".
+    /// The memory model is updated from "user_memory", then the callback, if any, is
+    /// invoked.
     /// </summary>
     public static void UnlockMemory(int memoryId, Callback_JsonData callback = null)
     {
@@ -24,6 +24,7 @@ public class MemoryRequest : Request
         Post("Memory/ActiveMemory", data, json =>
         {
             UserModel<MemoryModel, MemoryConfig>.UpdateFromJsonObject(json["user_memory"], "memory_id");
+            if (callback != null) callback(json);
         });
     }
 }
