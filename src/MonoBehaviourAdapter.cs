@@ -92,23 +92,35 @@ public class HotfixViewBaseAdapter : CrossBindingAdaptor {
             object ret = null;
             // A set flag means this call came back in while the interpreted method was still
             // running, for example through base.Update() in hot code. The HotfixViewBase version
-            // then runs by reflection, so the call does not loop back into hot code forever.
+            // then runs through a base call, so the call does not loop back into hot code forever.
             if (_virtualList[method] == true) {
-                var m = typeof(HotfixViewBase).GetMethod(method);
-                if (m != null)
-                    ret = m.Invoke(this, p);
+                InvokeBase(method);
             }
             else {
                 // The flag is cleared afterwards so that the next call goes to hot code again.
                 _virtualList[method] = true;
-                ret = appdomain.Invoke(_methodList[method], instance, p);
-                _virtualList[method] = false;
+                try {
+                    ret = appdomain.Invoke(_methodList[method], instance, p);
+                }
+                finally {
+                    _virtualList[method] = false;
+                }
             }
             return ret;
         }
         object Invoke(string method) {
             // A null params array forwards no arguments.
             return Invoke(method, null);
+        }
+        void InvokeBase(string method) {
+            switch (method) {
+                case "Awake": base.Awake(); break;
+                case "Start": base.Start(); break;
+                case "OnEnable": base.OnEnable(); break;
+                case "OnDisable": base.OnDisable(); break;
+                case "OnDestroy": base.OnDestroy(); break;
+                case "Update": base.Update(); break;
+            }
         }
         
         public override void Awake() {
@@ -197,14 +209,18 @@ public class MonoBehaviourAdapter : CrossBindingAdaptor {
                 return null;
             object ret = null;
             if (_virtualList[method] == true) {
-                var m = typeof(HotfixViewBase).GetMethod(method);
+                var m = typeof(UnityEngine.MonoBehaviour).GetMethod(method);
                 if (m != null)
                     ret = m.Invoke(this, p);
             }
             else {
                 _virtualList[method] = true;
-                ret = appdomain.Invoke(_methodList[method], instance, p);
-                _virtualList[method] = false;
+                try {
+                    ret = appdomain.Invoke(_methodList[method], instance, p);
+                }
+                finally {
+                    _virtualList[method] = false;
+                }
             }
             return ret;
         }
