@@ -74,13 +74,13 @@ public class MultiSortView : ViewController
         BGTrans.sizeDelta = dest;
 
         Vector2 dest1 = Sort1Trans.sizeDelta;
-        // Sizing runs even when an info array is null, so a missing string table for either type
-        // throws here.
-        dest1.y = GetSort1Height(Sort1Infos.Length);
+        // Sizing runs even when an info array is null; a missing string table for either type
+        // is sized as an empty group.
+        dest1.y = GetSort1Height(Sort1Infos == null ? 0 : Sort1Infos.Length);
         Sort1Trans.sizeDelta = dest1;
 
         Vector2 dest2 = Sort2Trans.sizeDelta;
-        dest2.y = GetSort2Height(Sort2Infos.Length);
+        dest2.y = GetSort2Height(Sort2Infos == null ? 0 : Sort2Infos.Length);
         Sort2Trans.sizeDelta = dest2;
 
         Vector2 dest3 = Sort2Trans.anchoredPosition;
@@ -115,8 +115,8 @@ public class MultiSortView : ViewController
     public float GetBGHeight()
     {
         float ret = BGHeight;
-        float sort1 = GetSort1Height(Sort1Infos.Length);
-        float sort2 = GetSort2Height(Sort2Infos.Length);
+        float sort1 = GetSort1Height(Sort1Infos == null ? 0 : Sort1Infos.Length);
+        float sort2 = GetSort2Height(Sort2Infos == null ? 0 : Sort2Infos.Length);
         ret += sort1;
         ret += sort2;
         return ret;
