@@ -30,15 +30,16 @@ public class MultyBossSendView : ViewController
     {
         _model = model;
         Id.text = model.bossOid;
-        // Resets all three slots first, since the view can be reused with another model.
+        // Resets all three slots first, since the view can be reused with another model. Click
+        // sounds stay off while isOn is set here and from the model below.
+        toggleInit = false;
         for (int i = 0; i < 3; i++)
         {
             Sended[i].SetActiveEx(false);
+            SelectImgs[i].isOn = false;
             SelectImgs[i].targetGraphic.transform.GetChild(0).SetActiveEx(true);
             SelectImgs[i].targetGraphic.transform.GetChild(1).SetActiveEx(true);
         }
-        // Suppresses the click sounds while isOn is set from the model.
-        toggleInit = false;
         for (int i = 0; i < model.inviteType.Length; i++)
         {
             // inviteType holds 1-based channel numbers, e.g. 2 marks slot 1; any value outside
