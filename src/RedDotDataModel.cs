@@ -390,8 +390,8 @@ public class RedDotDataModel : BaseDataModel
             if (tabId >= 100)
             {
                 // Every tab id of 100 or more is treated as the combined activity tab: it sums
-                // finished tasks of all activity tabs, and the dot reflects only the last activity
-                // tab in the list.
+                // finished tasks of all activity tabs, and the dot shows when any activity tab has
+                // tasks.
                 List<MissionTabModel> lstActTabs = tabs.FindAll(m => m.IsActivityTab);
                 if (lstActTabs != null)
                 {
@@ -406,7 +406,7 @@ public class RedDotDataModel : BaseDataModel
                         count = tasks == null? 0 : tasks.Count;
                         // Tab dots mark tabs that have any tasks, while the Mission badge counts
                         // only finished tasks.
-                        tabRedDotState[i] = count > 0;
+                        tabRedDotState[i] |= count > 0;
                         taskFinishedCount = tasks == null ? 0 : tasks.CountEx(task => task.finish);
                         this.IncreaseBindablePropertyValue(RedDotMold.Mission, taskFinishedCount);
                     }
