@@ -212,15 +212,15 @@ public class RoleModel : UserModel<RoleModel, RoleConfig>
 		    skin = null;
 		}
 		List<int> skins = new List<int>();
-		// The skins list is only added to, never cleared, so repeated updates can add the same
-		// skin again; SkinModel.Add skips ids it already holds.
+		// The skins list is only added to, never cleared; skins it already holds are skipped,
+		// and SkinModel.Add skips ids it already holds.
 		UpdateValue(ref skins, json["skins"]);
 		foreach (var skin_id in skins)
 		{
 			var skinConfig = ConfigModel<SkinConfig>.Get(skin_id);
 			if (skinConfig != null)
 			{
-				this.skins.Add(skinConfig);
+				if (!this.skins.Contains(skinConfig)) this.skins.Add(skinConfig);
 				SkinModel.Add(skinConfig);
 			}
 		}
