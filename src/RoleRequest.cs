@@ -92,6 +92,7 @@ public class RoleRequest : Request
     private static void RoleAwakeRes(JsonData data)
     {
         UserModel<RoleModel, RoleConfig>.UpdateFromJsonList(data["user_role"], "role_id");
+        Infos[2] = _model.max_level.ToString();
     }
 
     public static void SetRoleNickName(string nickname, RoleModel role)
@@ -148,8 +149,11 @@ public class RoleRequest : Request
         {
             TakeItemTips[3] = _model.mood.ToString();
         }
-        // feel is read even when the response is an array.
-        FeedRecordModel.AddRecord(_model.config_id, ItemForRole.config_id, res["feel"].ToInt());
+        // feel is read only when the response is not an array.
+        if (!res.IsArray)
+        {
+            FeedRecordModel.AddRecord(_model.config_id, ItemForRole.config_id, res["feel"].ToInt());
+        }
     }
 
     public static void SetSkin(SkinConfig skin, int skin_star, RoleModel role , Callback callback = null)
