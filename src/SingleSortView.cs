@@ -39,8 +39,8 @@ public class SingleSortView : ViewController
 
     /// <summary>
     /// Fills the single tab header from the sort strings for this table and sizes the panels to
-    /// fit. If there are no strings for the table, the header is left as it was, but the height
-    /// code below still reads Sort1Infos.Length.
+    /// fit. If there are no strings for the table, the header is left as it was, and the height
+    /// code below sizes the tab block for zero rows.
     /// </summary>
     public void SetViewInfo(SortType table, int sort1, UnityAction<int> callBack)
     {
@@ -83,7 +83,7 @@ public class SingleSortView : ViewController
         BGTrans.sizeDelta = Size;
 
         Vector2 Size1 = Sort1Trans.sizeDelta;
-        Size1.y = GetSort1Height(Sort1Infos.Length);
+        Size1.y = GetSort1Height(length);
         Sort1Trans.sizeDelta = Size1;
 
         _callBack = callBack;
@@ -122,7 +122,7 @@ public class SingleSortView : ViewController
     public float GetBGHeight()
     {
         float value = BGHeight;
-        float value1 = GetSort1Height(Sort1Infos.Length);
+        float value1 = GetSort1Height(Sort1Infos != null ? Sort1Infos.Length : 0);
         value += value1;
         return value;
     }
@@ -135,8 +135,9 @@ public class SingleSortView : ViewController
     public float GetSort1Height(int length)
     {
         float value = Sort1Height;
-        int row = Sort1Infos.Length / RowCount;
-        int y = Sort1Infos.Length % RowCount;
+        int count = Sort1Infos != null ? Sort1Infos.Length : 0;
+        int row = count / RowCount;
+        int y = count % RowCount;
         if (y != 0)
             row++;
 
