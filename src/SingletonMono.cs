@@ -16,7 +16,8 @@ public class SingletonMono<T> : MonoBehaviour where T : MonoBehaviour
         {
             GameObject GoManager = new GameObject(typeof(T).ToString());
             instance = GoManager.AddComponent<T>();
-            (instance as Singleton).Init();
+            Singleton singleton = instance as Singleton;
+            if (singleton != null) singleton.Init();
         }
         return instance;
     }
