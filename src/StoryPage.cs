@@ -64,6 +64,8 @@ public class StoryPage : ViewController
 		{
 			if (GroupIcons.ContainsKey(i))
 			{
+				GroupIcons[i].gameObject.SetActiveEx(true);
+				GroupIcons[i].GetComponent<RectTransform>().anchoredPosition = Vector2.up * (StartY - SecondHeight * 0.5f);
 				GroupIcons[i].SetGroupStorys(storyGroup[i+1]);
 			}
 			else
@@ -85,6 +87,10 @@ public class StoryPage : ViewController
 				latterIndex = storyGroup[i+1].IndexOf(roleStory.StoryLines[i]);
 				GroupIcons[i-1].SetLatterPath(formerIndex, latterIndex);
 			}
+		}
+		for (var j = Mathf.Max(groupCount - 1, 1); GroupIcons.ContainsKey(j); j++)
+		{
+			GroupIcons[j].gameObject.SetActiveEx(false);
 		}
 		var last = ThirdGroup.GetComponent<RectTransform>();
 		last.SetAsLastSibling();
