@@ -111,7 +111,7 @@ public class SwitchTab : MonoBehaviour
                 OffTip.gameObject.SetActiveEx(true);
                 OffTip.color = new Color(1, 1, 1, IsOn ? 1 : 0);
             }
-            On.transform.localPosition = new Vector3(_max / 2, 0, 0);
+            On.transform.localPosition = new Vector3(_max, 0, 0);
             Off.transform.localPosition = new Vector3(_min,0,0);
         }
         else
