@@ -182,16 +182,17 @@ public class System_Buff : BattleECSSystem {
             int basevalue = ECS.GetParamRate(buff.src, BuffType.attack);
             // Tick count is truncated. An interval of 0 makes this a divide by zero, so periodic
             // buffs need a positive interval.
-            int count = (int)(buff.duration/ buff.interval);
+            int count = (int)(buff.duration/ buff.interval) + 1;
             // Spreads the per-mille total over the ticks. Example: attack 2000, hot 500, duration
-            // 10 s, interval 2 s gives 5 ticks, so each tick is 2000*500/1000/5 = 200. This
-            // replaces the stored property, so ActiveBuff then adds the per-tick value.
+            // 10 s, interval 2 s gives 6 ticks (one on add, then one per interval), so each tick
+            // is 2000*500/1000/6 = 166. This replaces the stored property, so ActiveBuff then adds
+            // the per-tick value.
             buff.property[BuffType.hot] = (int)(basevalue * buff.property[BuffType.hot] / 1000f / count);
         }
         if (buff.property[BuffType.dot] > 0)
         {
             int basevalue = ECS.GetParamRate(buff.src, BuffType.attack);
-            int count = (int)(buff.duration / buff.interval);
+            int count = (int)(buff.duration / buff.interval) + 1;
             buff.property[BuffType.dot] = (int)(basevalue * buff.property[BuffType.dot] / 1000f / count);
         }
         buff.target = entity;
@@ -263,9 +264,11 @@ public class System_Buff : BattleECSSystem {
         }
         // This also runs again on every interval tick from Update. For hot/dot that adds the
         // per-tick amount to a total that Update then plays and clears. Any other stat here is
-        // added again on each tick.
+        // added only on the first activation, while time is still 0.
         foreach (var entry in buff.property.values)
         {
+            if (buff.time > 0 && entry.Key != "hot" && entry.Key != "dot")
+                continue;
             entity.Add.values[entry.Key] += entry.Value;
         }
     }
@@ -281,18 +284,19 @@ public class System_Buff : BattleECSSystem {
         target.Buffs.Sort((a, b) => a.time - b.time > 0 ? 1 : -1);
 
         // Walks backwards so RemoveBuff can drop the current index without skipping the next buff.
-        // One buff may carry absorb, reflect and shield at once; after an earlier pool removes it,
-        // the later checks still read the same object, so they keep working.
+        // One buff may carry absorb, reflect and shield at once; a used-up pool only marks it,
+        // and it is removed once after all three checks.
         for (int i = target.Buffs.Count - 1; i >= 0; --i)
         {
             Com_BuffData buff = target.Buffs[i];
+            bool removed = false;
             if (buff.property[BuffType.absorbed] > 0)//吸收
             {
                 if (input > buff.property[BuffType.absorbed])
                 {
                     input -= buff.property[BuffType.absorbed];
                     absorbed += buff.property[BuffType.absorbed];
-                    ECS.Buff.RemoveBuff(target, i);
+                    removed = true;
                 }
                 else
                 {
@@ -305,7 +309,7 @@ public class System_Buff : BattleECSSystem {
                 if (input > buff.property[BuffType.reflect]) {
                     input -= buff.property[BuffType.reflect];
                     reflect += buff.property[BuffType.reflect];
-                    ECS.Buff.RemoveBuff(target, i);
+                    removed = true;
                 }else {
                     buff.property[BuffType.reflect] -= input;
                     reflect += input;
@@ -315,13 +319,15 @@ public class System_Buff : BattleECSSystem {
             if (buff.property[BuffType.shield] > 0) {
                 if (input > buff.property[BuffType.shield]) {
                     input -= buff.property[BuffType.shield];
-                    ECS.Buff.RemoveBuff(target, i);
+                    removed = true;
                 }
                 else {
                     buff.property[BuffType.shield] -= input;
                     input = 0;
                 }
             }
+            if (removed)
+                ECS.Buff.RemoveBuff(target, i);
         }
         if(src != null)
         foreach (Com_BuffData buff in src.Buffs)//吸血
@@ -335,9 +341,9 @@ public class System_Buff : BattleECSSystem {
         }
         if (suck > 0)
         {
-            DamageAnim anim = target.Spine.Unit.CreateDamageText(TargetConfig.HitConfig, Com_DamageData.DamageUnit.DamageType.Heal);
+            DamageAnim anim = src.Spine.Unit.CreateDamageText(TargetConfig.HitConfig, Com_DamageData.DamageUnit.DamageType.Heal);
             anim.Value = suck;
-            anim.PlayDamage(target.Spine.Unit);
+            anim.PlayDamage(src.Spine.Unit);
         }
         if(absorbed > 0)
         {
@@ -371,7 +377,7 @@ public class System_Buff : BattleECSSystem {
             foreach(var a in buff.property.values) {
                 // Hot and dot totals are used up and cleared each frame, so they are not taken
                 // back on removal.
-                if(a.Key == "hot" || a.Key == "dot")
+                if(a.Key == "hot" || a.Key == "dot" || (buff.cond != null && buff.cond.Unit != null && !buff.actived))
                     continue;
                 entity.Add.values[a.Key] -= a.Value;
             }
