@@ -196,8 +196,8 @@ public class System_Reward : BattleECSSystem
             bool isNewItem = true;
             foreach (var oldCr in oldData.items)
             {
-                // Items merge by id only, regardless of type.
-                if (cr.id == oldCr.id)
+                // Items merge by id and type.
+                if (cr.id == oldCr.id && cr.type == oldCr.type)
                 {
                     oldCr.num += cr.num;
                     isNewItem = false;
@@ -211,9 +211,11 @@ public class System_Reward : BattleECSSystem
             }
         }
 
+        // A role keeps its state from before the run's first battle; a role new to the run is added.
         foreach (var rreward in newData.roles)
         {
-            newData.roles[rreward.Key] = oldData.roles[rreward.Key];
+            if (!oldData.roles.ContainsKey(rreward.Key))
+                oldData.roles[rreward.Key] = rreward.Value;
         }
 
     }
