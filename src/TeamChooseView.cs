@@ -69,8 +69,8 @@ public class TeamChooseView : ViewController
             return;
         }
 
-        // With no cost unit this check is skipped. The repeat check below also divides by
-        // Cost.Unit.num, so it relies on Unit being set.
+        // With no cost unit this check is skipped. The repeat check below checks Unit and its num
+        // itself before dividing by Cost.Unit.num.
         if (config.Cost.Unit != null && PlayerModel.I.ap < config.Cost.Unit.num)
         {
             Navigation.OpenViewAsync<EnergyTipView>(false);
@@ -83,7 +83,7 @@ public class TeamChooseView : ViewController
         var eventModel = MapEventModel.Get(config.event_id);
         // Repeat battle is offered only when at least two runs' worth of energy is held. With ap
         // 25 and cost 10, 25/10 is 2 in integer division, which is above 1.
-        if (config.RepeatBattle && eventModel.isExplored && PlayerModel.I.ap / config.Cost.Unit.num > 1)
+        if (config.RepeatBattle && eventModel.isExplored && config.Cost.Unit != null && config.Cost.Unit.num > 0 && PlayerModel.I.ap / config.Cost.Unit.num > 1)
         {
             Navigation.OpenViewAsync<MapEventInfoEnterView>(ViewHideType.None, ret =>
             {
