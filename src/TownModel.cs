@@ -65,9 +65,9 @@ public class TownModel
     {
         get
         {
-            // Index buy_times equal to Count is out of range and throws; values of 0 or less fall
+            // Values of buy_times at or beyond Count, or of 0 or less, fall
             // back to 50.
-            if (buy_times > 0 && buy_times <= ConfigModel<GameConfigConfig>.User.TownVisitCost.Count)
+            if (buy_times > 0 && buy_times < ConfigModel<GameConfigConfig>.User.TownVisitCost.Count)
                 return ConfigModel<GameConfigConfig>.User.TownVisitCost[buy_times];
             else
                 return 50;
