@@ -60,7 +60,9 @@ public class UserStruct
         }
         else
         {
-            return ConfigModel<SkinConfig>.Get(helper_id).GetIcon(star);
+            SkinConfig config = ConfigModel<SkinConfig>.Get(helper_id);
+            if (config == null) return null;
+            return config.GetIcon(star);
         }
     }
 
