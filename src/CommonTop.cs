@@ -34,7 +34,7 @@ public class CommonTop : ViewController
     {
         base.RefreshUI();
         __CommonResChange();
-        CoolDown cooldown = EnergyTip.GetComponentInChildren<CoolDown>();
+        CoolDown cooldown = EnergyTip.GetComponentInChildren<CoolDown>(true);
         // Countdown end = last recovery time + missing points × ap_recovery minutes × 60, shifted
         // to local time by ServerTimeOffset. E.g. 3 missing at 5 min each ends 900 s after
         // ap_updatetime.
@@ -46,7 +46,7 @@ public class CommonTop : ViewController
         else
         {
             // At full energy no end time is set and the finished text is shown instead.
-            EnergyTip.GetComponentInChildren<VELDEBEXText>().text = cooldown.FinishedText;
+            EnergyTip.GetComponentInChildren<VELDEBEXText>(true).text = cooldown.FinishedText;
         }
     }
 
