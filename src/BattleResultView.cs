@@ -413,7 +413,7 @@ public class BattleResultView : ViewController {
     /// </summary>
     public void OnAgainBattleClick() {
         //行动力是否足够
-        if(PlayerModel.I.ap < QuestRequest.BattleCfg.Cost.Unit.num) {
+        if(QuestRequest.BattleCfg.Cost.Unit != null && PlayerModel.I.ap < QuestRequest.BattleCfg.Cost.Unit.num) {
             ViewController.Navigation.OpenViewAsync<EnergyTipView>(false);
             return;
         }
