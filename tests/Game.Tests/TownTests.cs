@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// Issue 15: the town (buildings, prosperity, name, stationed roles, a friend's town, ranks, the visit rewards), cooking,
+/// The town (buildings, prosperity, name, stationed roles, a friend's town, ranks, the visit rewards), cooking,
 /// combining in the workshop and the boudoir.
 /// </summary>
 public class TownTests
