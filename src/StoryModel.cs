@@ -97,11 +97,11 @@ public class StoryModel
         TownStorys.Clear();
         foreach (StoryConfig config in ConfigModel<StoryConfig>.Datas.Values)
         {
-            Made(config).StoryRoleConfig = config;
+            GetOrCreate(config).StoryRoleConfig = config;
         }
         foreach (StoryTownConfig config in ConfigModel<StoryTownConfig>.Datas.Values)
         {
-            StoryModel model = Made(config);
+            StoryModel model = GetOrCreate(config);
             model.StoryTownConfig = config;
             if (!StoryWithTypeSon.ContainsKey(config.type_son))
             {
@@ -122,7 +122,7 @@ public class StoryModel
     /// <summary>
     /// The story of this row, Opend: the one in Datas, or a new one put there.
     /// </summary>
-    private static StoryModel Made(IStoryConfig config)
+    private static StoryModel GetOrCreate(IStoryConfig config)
     {
         StoryModel model;
         if (!Datas.TryGetValue(config.get_id(), out model))
