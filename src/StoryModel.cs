@@ -108,7 +108,7 @@ public class StoryModel
                 StoryWithTypeSon[config.type_son] = new List<StoryModel>();
             }
             StoryWithTypeSon[config.type_son].Add(model);
-            if (config.type == 1)
+            if (config.type == (int)StoryTownType.BaiYe)
             {
                 TownStorys[config.id] = model;
             }
