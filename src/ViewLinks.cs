@@ -130,7 +130,7 @@ public static class ViewLinks
     {
         table.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
         TableViewCell cell = table.CellPrefab == null ? null : table.CellPrefab.GetComponent<TableViewCell>();
-        if (cell != null && Blank(cell))
+        if (cell != null && IsBlank(cell))
         {
             table.CellPrefab = Resources.Load<GameObject>("UI/" + cell.GetType().Name);
         }
@@ -205,7 +205,7 @@ public static class ViewLinks
     /// A cell template made past the placeholder's depth bound has its parts unset; the cell's own
     /// prefab has them.
     /// </summary>
-    private static bool Blank(TableViewCell cell)
+    private static bool IsBlank(TableViewCell cell)
     {
         foreach (FieldInfo field in cell.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
         {
