@@ -160,8 +160,7 @@ public class RewardModel
 
     private static void Add(List<RewardModel> list, string typeName, int id, int num)
     {
-        RewardModel model = new RewardModel { type = (RewardType)Enum.Parse(typeof(RewardType), typeName == "faith_free" ? "faith" : typeName), id = id, num = num };
-        list.Add(model);
+        list.Add(new RewardModel { type = (RewardType)Enum.Parse(typeof(RewardType), typeName == "faith_free" ? "faith" : typeName), id = id, num = num });
     }
 
     /// <summary>

@@ -235,8 +235,7 @@ public class System_Action : BattleECSSystem
 
     private void Play(BattleEntity unit, BattleAnimConfig anim, Com_DamageData damage)
     {
-        var timeline = ECS.PlayEffect(anim.src_path, unit.Sender, damage, anim);
-        unit.Timelines.Add(timeline);
+        unit.Timelines.Add(ECS.PlayEffect(anim.src_path, unit.Sender, damage, anim));
     }
 
     private static void CountHits(Com_DamageData damage)

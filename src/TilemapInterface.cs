@@ -34,17 +34,16 @@ public class TilemapInterface : MonoBehaviour
     {
         foreach (BuildingModel building in UserModel<BuildingModel, BuildingConfig>.Datas.Values)
         {
-            BuildingModel placed = building;
-            if (mBuildings.ContainsKey(placed.config_id))
+            if (mBuildings.ContainsKey(building.config_id))
             {
                 continue;
             }
-            mBuildings[placed.config_id] = null;
-            placed.Config.AddBuild(MapRoot, ret =>
+            mBuildings[building.config_id] = null;
+            building.Config.AddBuild(MapRoot, ret =>
             {
                 GameObject go = ret as GameObject;
-                go.transform.localPosition = TilePosition.TilePosToPosition(placed.Pos.x, placed.Pos.y);
-                mBuildings[placed.config_id] = go.GetOrAddComponent<BuildingUnit>();
+                go.transform.localPosition = TilePosition.TilePosToPosition(building.Pos.x, building.Pos.y);
+                mBuildings[building.config_id] = go.GetOrAddComponent<BuildingUnit>();
             });
         }
     }
