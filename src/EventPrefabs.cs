@@ -11,7 +11,7 @@ using UnityEngine;
 /// </summary>
 public static class EventPrefabs
 {
-    private static readonly Vector2 ScreenSize = new Vector2(1600f, 900f);
+    private static readonly Vector2 ScreenSize = new Vector2(Utils.DesignWidth, Utils.DesignHeight);
     /// <summary>The raid boss's invite kinds: friends, players of the level, everyone.</summary>
     private const int Invites = 3;
 

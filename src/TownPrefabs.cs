@@ -47,7 +47,7 @@ public static class TownPrefabs
             {
                 part.transform.SetParent(Part(boudoir.transform, part.name + "Panel").transform, false);
             }
-            boudoir.flowerRegion.sizeDelta = new Vector2(1600f, 900f);
+            boudoir.flowerRegion.sizeDelta = new Vector2(Utils.DesignWidth, Utils.DesignHeight);
             boudoir.comboCurve = AnimationCurve.Linear(0f, 1.5f, 1f, 1f);
             boudoir.switchBtnIcon = Pad(boudoir.switchBtnIcon, 2);
             boudoir.effectPrefabs = Pad(boudoir.effectPrefabs, 4);
