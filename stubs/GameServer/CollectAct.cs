@@ -35,13 +35,13 @@ public partial class GameServer
         return collects[act];
     }
 
-    Collected CollectedBy(Collect k, Account a)
+    Collected CollectedBy(Collect collect, Account a)
     {
-        if (!k.By.ContainsKey(a))
+        if (!collect.By.ContainsKey(a))
         {
-            k.By[a] = new Collected();
+            collect.By[a] = new Collected();
         }
-        return k.By[a];
+        return collect.By[a];
     }
 
     static int CollectLevel(JsonData row, long count)
@@ -59,15 +59,15 @@ public partial class GameServer
     /// world_total_exp, items {item id: {item_id, world_num, world_level, self_num}}, reward [tiers taken].</summary>
     JsonData CollectInfo(Account a, int act)
     {
-        Collect k = CollectOf(act);
-        Collected mine = CollectedBy(k, a);
+        Collect collect = CollectOf(act);
+        Collected mine = CollectedBy(collect, a);
         JsonData items = Obj();
         int global = int.MaxValue;
         long world = 0, self = 0, worldExp = 0;
         foreach (JsonData row in Rows("collect_item").FindAll(r => Int(r, "collect_event_id") == act))
         {
             int id = Int(row, "collect_item_id");
-            long num = k.World.GetValueOrDefault(id), own = mine.Items.GetValueOrDefault(id);
+            long num = collect.World.GetValueOrDefault(id), own = mine.Items.GetValueOrDefault(id);
             items[id.ToString()] = Obj("item_id", id, "world_num", num, "world_level", CollectLevel(row, num), "self_num", own);
             global = Math.Min(global, CollectLevel(row, num));
             world += num;
@@ -99,9 +99,9 @@ public partial class GameServer
         BattleCheck(row != null && num > 0, "not an item of this activity");
         ShopMark mark = Mark(a);
         ShopPay(a, Unit("item", id, num), 1);
-        Collect k = CollectOf(act);
-        Collected mine = CollectedBy(k, a);
-        k.World[id] = k.World.GetValueOrDefault(id) + num;
+        Collect collect = CollectOf(act);
+        Collected mine = CollectedBy(collect, a);
+        collect.World[id] = collect.World.GetValueOrDefault(id) + num;
         mine.Items[id] = mine.Items.GetValueOrDefault(id) + num;
         mine.Exp += num * CollectValue(row);
         return Obj("collect_act_info", CollectInfo(a, act), "changed", ShopChanged(a, mark, Obj()));
@@ -126,11 +126,11 @@ public partial class GameServer
     JsonData CollectRank(Call c, List<Account> among)
     {
         int act = Int(OperateActOf(c, ActCollect), "act_id");
-        Collect k = CollectOf(act);
-        List<Account> ranked = new List<Account>(k.By.Keys);
-        ranked.RemoveAll(x => k.By[x].Exp <= 0 || (among != null && !among.Contains(x)));
-        ranked.Sort((x, y) => k.By[y].Exp.CompareTo(k.By[x].Exp));
-        return RankPage(c, ranked, (who, row) => row["total_exp"] = CollectedBy(k, who).Exp);
+        Collect collect = CollectOf(act);
+        List<Account> ranked = new List<Account>(collect.By.Keys);
+        ranked.RemoveAll(x => collect.By[x].Exp <= 0 || (among != null && !among.Contains(x)));
+        ranked.Sort((x, y) => collect.By[y].Exp.CompareTo(collect.By[x].Exp));
+        return RankPage(c, ranked, (who, row) => row["total_exp"] = CollectedBy(collect, who).Exp);
     }
 
     /// <summary>act_id, beginIndex, num: the world's rank by exp.</summary>
