@@ -155,9 +155,9 @@ public partial class GameServer
         int offset = (int)Num(Field(Field(cfg, gift ? "GiftOffset" : "FoodOffset"), itemId.ToString()));
         int feel = offset > 0 ? 0 : offset < 0 ? 4 : 2;
         int rise = offset > 0 ? 20 : offset < 0 ? 0 : 10;
-        int rarity = Int(cfg, "rarity") - 1;
+        int rarityIndex = Int(cfg, "rarity") - 1;
         string key = gift ? "love" : "mood";
-        long max = gift ? GameConfigAt("MaxRoleLove", Int(role, "star"), rarity) : GameConfigAt("MaxRoleMood", 0, rarity);
+        long max = gift ? GameConfigAt("MaxRoleLove", Int(role, "star"), rarityIndex) : GameConfigAt("MaxRoleMood", 0, rarityIndex);
         role[key] = (int)Math.Min(max, Int(role, key) + rise);
         JsonData r = RoleReply(a, role);
         r["feel"] = feel;
