@@ -47,7 +47,7 @@ public partial class GameServer
 
     JsonData User_Remind(Call c)
     {
-        Account a = c.User;
+        _ = c.User;
         return Obj("remind", Arr());
     }
 

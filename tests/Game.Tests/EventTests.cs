@@ -182,7 +182,7 @@ public class EventTests
             screen = b.Run("click MainScene/MultyBossEnterView/HistoryBtn", "wait 1",
                 "click MainScene/MultyBossHistoryView/GridListController/m_Content/MultyBossHistoryCell(Clone)/OnReportClick", "show");
             Assert.Contains("AlertView", screen);
-            Assert.Equal((int)ConfigModel<GameConfigConfig>.User.report_times - 1, MultyBossUser.User.reportTimes);
+            Assert.Equal(ConfigModel<GameConfigConfig>.User.report_times - 1, MultyBossUser.User.reportTimes);
         }
         server.Stop();
     }
