@@ -36,7 +36,7 @@ public class LoginTests
                 "click LoginScene/LoginInputView/LoginBtn", "show");
             Assert.Contains("LoginInputView", screen);
             Assert.DoesNotContain("[scene MainScene]", screen);
-            Assert.Contains("(2)", screen);
+            Assert.Contains("(" + GameServer.Errors.WrongPassword + ")", screen);
         }
         server.Stop();
     }
@@ -54,7 +54,7 @@ public class LoginTests
             screen = game.Run("type LoginScene/LoginInviteCodeView/CodeInput 1234",
                 "click LoginScene/LoginInviteCodeView/ConfirmBtn", "show");
             Assert.Contains("LoginInviteCodeView", screen);
-            Assert.Contains("MsgText \"invite code not accepted (5)\"", screen);
+            Assert.Contains("MsgText \"invite code not accepted (" + GameServer.Errors.Invite + ")\"", screen);
             Assert.DoesNotContain("[scene MainScene]", screen);
         }
     }

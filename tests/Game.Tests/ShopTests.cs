@@ -80,7 +80,7 @@ public class ShopTests
                 "click MainScene/LotteryMainView/BtnItemTemplate(Clone)/Btn", "show");
             Assert.Contains("Tips \"<color=red>10200099</color>\"", screen);
             screen = game.Run("click MainScene/AlertRewardView/BtnYes", "show");
-            Assert.Contains("MsgText \"not enough faith_free (6)\"", screen);
+            Assert.Contains("MsgText \"not enough faith_free (" + GameServer.Errors.NotEnough + ")\"", screen);
             Assert.DoesNotContain("LotteryScene", screen);
             Assert.Equal(300, PlayerModel.I.faith_free);
             Assert.Equal(trumps, UserModel<TrumpModel, TrumpConfig>.Datas.Count);
