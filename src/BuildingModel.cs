@@ -61,15 +61,7 @@ public class BuildingModel : UserModel<BuildingModel, BuildingConfig>
 
         // The old level's effects are removed before LevelUpConfig is replaced, then the new ones
         // are added below. Without this, the totals would accumulate on every update.
-        if (LevelUpConfig != null)
-        {
-            foreach (var kv in LevelUpConfig.BuildEffect)
-            {
-                int value = 0;
-                int.TryParse(kv.Value,out value);
-                ModelMgr.GetInstance().GetModel<BuildingDataModel>().Update(kv.Key, value,false);
-            }
-        }
+        ApplyEffects(false);
         LevelUpConfig = Config.GetLvup(level);
 
         if (json["createtime"] != null)
@@ -101,15 +93,7 @@ public class BuildingModel : UserModel<BuildingModel, BuildingConfig>
         // reflect the new timer.
         CheckBuildingState();
 
-        if (LevelUpConfig != null)
-        {
-            foreach (var kv in LevelUpConfig.BuildEffect)
-            {
-                int value = 0;
-                int.TryParse(kv.Value,out value);
-                ModelMgr.GetInstance().GetModel<BuildingDataModel>().Update(kv.Key, value , true);
-            }
-        }
+        ApplyEffects(true);
     }
 
     /// <summary>根据建筑的唯一ID获取对象</summary>
