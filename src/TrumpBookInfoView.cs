@@ -102,11 +102,11 @@ public class TrumpBookInfoView : SubBookIntroduceInfoView<TrumpConfig>
             }
             if (subSkillConfig.skill_type == SkillExclusiveType.Aid)
             {
-				masterSkillConfig = subSkillConfig;
+				aidSkillConfig = subSkillConfig;
             }
             else if (subSkillConfig.skill_type == SkillExclusiveType.MasterTrump)
             {
-				aidSkillConfig = subSkillConfig;
+				masterSkillConfig = subSkillConfig;
 			}
 		}
 
