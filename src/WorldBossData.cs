@@ -262,7 +262,7 @@ public class WorldBossRankInfo
     [SerializeField]
     public int rank; // 排名
     [SerializeField]
-    public int hurt; // 伤害
+    public long hurt; // 伤害
     [SerializeField]
     public FriendRelation relation; // 更上角标关系
     [SerializeField]
