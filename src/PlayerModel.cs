@@ -295,7 +295,7 @@ public class PlayerModel
         UserModel<GuideModel, GuideConfig>.ClearInstance();
         if (user_base["guide_force"] != null)
         {
-            // guide_id is forced to an array type before it is read, so each entry's key is used
+            // guide_id is forced to an object type before it is read, so each entry's key is used
             // as the guide type and its value as the guide id.
             user_base["guide_force"]["guide_id"].SetJsonType(JsonType.Object);
             foreach (var pair in user_base["guide_force"]["guide_id"].ToObject())
@@ -545,8 +545,11 @@ public class PlayerModel
         // The local starts at 0, so any nonzero amount marks _valueChanged and sends the change
         // notice below.
         UpdateValue(user_base, ref temp, "ap");
-        // Assigning ap stores the refilled value minus the cost as the new base without touching
-        // ap_updatetime, so the elapsed time is counted again on the next read.
+        // The refilled value becomes the base and ap_updatetime moves on by the whole refill
+        // periods counted in it, so the elapsed time is not counted again on the next read.
+        int apPeriod = ConfigModel<GameConfigConfig>.User.ap_recovery * 60;
+        _ap = ap;
+        ap_updatetime += (GameTimeTool.ServerTime() - ap_updatetime) / apPeriod * apPeriod;
         ap -= temp;
         temp = 0;
         UpdateValue(user_base, ref temp, "gold");
