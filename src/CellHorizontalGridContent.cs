@@ -57,7 +57,7 @@ public class CellHorizontalGridContent : MonoBehaviour
             if (actualList.Count < cells.Count)
             {
                 // Walks down from the highest key so only indices at or past the new count are
-                // pooled; the remaining cells are not refreshed with new data on this path.
+                // pooled; the remaining cells are refreshed below.
                 for (int i = cells.Count - 1; i >= actualList.Count; i--)
                 {
                     if (cells.ContainsKey(i))
@@ -72,38 +72,35 @@ public class CellHorizontalGridContent : MonoBehaviour
                     }
                 }
             }
-            else
+            // Every index is refreshed, so existing cells get OnCellUpdate even when their
+            // data did not change.
+            for (int i = 0; i < actualList.Count; i++)
             {
-                // Equal or larger counts refresh every index, so existing cells get OnCellUpdate
-                // even when their data did not change.
-                for (int i = 0; i < actualList.Count; i++)
+                GameObject go = null;
+                if (!cells.ContainsKey(i))
                 {
-                    GameObject go = null;
-                    if (!cells.ContainsKey(i))
-                    {
-                        if (unusedCells.Count == 0)
-                            go = Instantiate(CellTemplate.gameObject, transform);
-                        else
-                        {
-                            // Takes from the end of the pool so RemoveAt does not shift the list.
-                            go = unusedCells[unusedCells.Count - 1];
-                            unusedCells.RemoveAt(unusedCells.Count - 1);
-                        }
-
-                        cells[i] = go;
-                    }
+                    if (unusedCells.Count == 0)
+                        go = Instantiate(CellTemplate.gameObject, transform);
                     else
                     {
-                        go = cells[i];
+                        // Takes from the end of the pool so RemoveAt does not shift the list.
+                        go = unusedCells[unusedCells.Count - 1];
+                        unusedCells.RemoveAt(unusedCells.Count - 1);
                     }
 
-                    // The template must carry a TableViewCell, or this call returns null and the
-                    // next line throws.
-                    var cell = go.GetComponent<TableViewCell>();
-                    cell.gameObject.SetActive(true);
-                    cell.Index = i;
-                    OnCellUpdate.Invoke(cell, actualList[i]);
+                    cells[i] = go;
                 }
+                else
+                {
+                    go = cells[i];
+                }
+
+                // The template must carry a TableViewCell, or this call returns null and the
+                // next line throws.
+                var cell = go.GetComponent<TableViewCell>();
+                cell.gameObject.SetActive(true);
+                cell.Index = i;
+                OnCellUpdate.Invoke(cell, actualList[i]);
             }
         }
 
