@@ -103,6 +103,7 @@ public class RechargeCommodityDataModel : BaseDataModel
                 {
                     recharges = new List<RechargeCommodityDataVo>();
                     TabRechargeDict.Add(tabName,recharges);
+                    TabControlEntries.Add(new TabControlEntry(tabName));
                 }
 
                 // A deep copy is stored because recharge is a shared field reused on every loop
