@@ -212,11 +212,11 @@ public static class Loader
     {
         if (!AtlasLoadMgr.I.IsSpriteExist(path))
             path = def;
+        image.spriteInfo = GetSpriteInfo(path);
         if (nativeSize)
         {
             image.SetNativeSize();
         }
-        image.spriteInfo = GetSpriteInfo(path);
     }
 
     private static Texture2D GetTexture(string path)
