@@ -35,7 +35,8 @@ public class MultyBossRewardView : ViewController,ITableViewDataSource
         _rewards = model.overReward;
         _firstRewards = model.firstReward;
         // Tips index: 0/1 when killed by others, 3/4 when this player landed the last hit, with
-        // the odd index used when damage was below BossDamage; 2 when the boss is still alive.
+        // the later index of each pair used when damage was below BossDamage; 2 when the boss is
+        // still alive.
         if (_model.leftBlood <= 0)
         {
             if (!model.last)
